@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class BtnDisconnectLogic : MonoBehaviour {
+
+	/// <summary>
+	/// Replaces any click handlers set in the Inspector with a single Disconnect call on the tagged
+	/// connector.
+	/// </summary>
+	void Awake () {
+		GameObject scriptPath = GameObject.FindGameObjectWithTag("MultiplayerConnector");
+		
+		gameObject.GetComponent<UIButton>().onClick.Clear();
+		gameObject.GetComponent<UIButton>().onClick.Add(new EventDelegate(scriptPath.GetComponent<MultiplayerConnector>(),"Disconnect"));		
+	}
+	
+	
+}
