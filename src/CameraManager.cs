@@ -17,7 +17,7 @@ public class CameraManager : MonoBehaviour {
     private FollowEnemy followEnemy;
 
     public enum CamStates   {
-        FOLLOW_PLAYER, FOLLOW_TORPEDO, FOLLOW_ENEMY, RETURN_TO_PLAYER
+        FOLLOW_PLAYER, FOLLOW_TORPEDO, FOLLOW_ENEMY, RETURN_TO_PLAYER, BEHIND_PLAYER
     }
 
     private Dictionary<CamStates, MonoBehaviour> followScripts = new Dictionary<CamStates, MonoBehaviour>();

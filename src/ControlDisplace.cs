@@ -33,7 +33,7 @@ public class ControlDisplace : MonoBehaviour, IPlayerDependent {
         waterLevel = WaterLevel.Instance;
 
         // In other modes the player arrives through FillPlayer instead of polling.
-        if (Game_Resources.Instance.currentMission.mode == GameMode.SINGLE_PLAYER) {
+        if (Game_Resources.Instance.currentMission.mode == GameModes.SINGLEPLAYER) {
             StartCoroutine(DoGetPlayer());
         }
 	}

@@ -86,9 +86,10 @@ public class EndMissionLogic : MonoBehaviour {
 
 	string GetStringMinutes(float timeInSec)
 	{
-		// e.g. 125.4 s gives 02:05 MIN. Rounding the seconds can give 60, e.g. 59.6 s shows 00:60.
-		int minutes = (int)(timeInSec / 60);
-		int seconds = Mathf.RoundToInt(timeInSec) - minutes * 60;
+		// e.g. 125.4 s gives 02:05 MIN; 59.6 s rounds to 01:00.
+		int total = Mathf.RoundToInt(timeInSec);
+		int minutes = total / 60;
+		int seconds = total - minutes * 60;
 
 		string s_minutes = minutes < 10 ? "0" + minutes : minutes.ToString();
 		string s_seconds = seconds < 10 ? "0" + seconds : seconds.ToString();

@@ -1,5 +1,4 @@
 using System;
-using Photon;
 using System.Collections.Generic;
 using System.Diagnostics;
 using Debug = UnityEngine.Debug;

@@ -65,7 +65,7 @@ public class LightLevel : MonoBehaviour {
                 sceneLight.intensity = MaxLightIntensity;
             }
 
-            if (animLight == true) {
+            if (animAmbient == true) {
                 RenderSettings.ambientLight = up_ambient;
             }
 
@@ -85,7 +85,7 @@ public class LightLevel : MonoBehaviour {
             if (animLight == true) {
                 sceneLight.intensity = 0f;
             }
-            if (animLight == true)  {
+            if (animAmbient == true)  {
                 RenderSettings.ambientLight = down_ambient;
             }
 
@@ -118,7 +118,7 @@ public class LightLevel : MonoBehaviour {
                     sceneLight.intensity = Mathf.Lerp(MaxLightIntensity, 0f, f );
                 }
 
-                if (animLight == true) {
+                if (animAmbient == true) {
                     RenderSettings.ambientLight = Color.Lerp( up_ambient,  down_ambient, f );
                 }
 

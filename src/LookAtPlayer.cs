@@ -32,7 +32,7 @@ public class LookAtPlayer : MonoBehaviour, IPlayerDependent {
 
         startParams = new Vector4(camWater.offset.x, camWater.offset.y, camWater.scaleDisplace, camWater.smoothFactor);
 
-        if (Game_Resources.Instance.currentMission.mode == GameMode.SINGLE_PLAYER) {
+        if (Game_Resources.Instance.currentMission.mode == GameModes.SINGLEPLAYER) {
             StartCoroutine(DoGetPlayer());
         }
 

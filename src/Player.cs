@@ -158,7 +158,7 @@ public class Player : Photon.MonoBehaviour
         modelLoader.MultiplayerMode = Network.peerType != NetworkPeerType.Disconnected;
         Debug.Log(modelLoader.MultiplayerMode+" modelLoader.MultiplayerMode");
         modelLoader.tag = GameTags.Player;
-        if (Game_Resources.Instance.currentMission.mode == Game_Resources.GameMode.SinglePlayer)
+        if (Game_Resources.Instance.currentMission.mode == GameModes.SINGLEPLAYER)
             modelLoader.currentModel = (PrefabsManager.PrefabTypes)Game_Resources.Instance.currentMission.shipType;
 
 		modelLoader.Reload = true;

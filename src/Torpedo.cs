@@ -349,7 +349,7 @@ public class Torpedo : Photon.MonoBehaviour
 
     /// <summary>
     /// Touch turns the torpedo about its local x axis; the finger's side of the screen picks the
-    /// direction, mirrored when the holder's look is not STANDARD.
+    /// direction, mirrored when the holder's look is not Right.
     /// </summary>
     void PlayerControl()
     {
@@ -377,7 +377,7 @@ public class Torpedo : Photon.MonoBehaviour
                     float axis = 0;
 
 
-                    if (playerLook == Stering.Look.STANDARD)
+                    if (playerLook == Stering.Look.Right)
                         axis = fingerPos.x > w_half_Screen ? 1 : -1;
                     else
                         axis = fingerPos.x > w_half_Screen ? -1 : 1;

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class AdsManager : MonoBehaviourSingleton<AdsManager>, IAdvertisementSystem
+{
+	private bool noAds;
+
+	public void ShowAd(IAdvertisementSystem.AdType adType, System.Action onFinished)
+	{
+		if (noAds)
+			return;
+		AdService.Show(adType.ToString());
+		if (onFinished != null)
+			onFinished();
+	}
+
+	public void SetNoAds(bool value)
+	{
+		noAds = value;
+	}
+
+	public bool GetNoAds()
+	{
+		return noAds;
+	}
+}

@@ -1,0 +1,7 @@
+public enum AlarmParts
+{
+	SONAR,
+	TORPEDO,
+	BALAST,
+	STEERING
+}

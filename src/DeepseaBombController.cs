@@ -1,0 +1,71 @@
+using UnityEngine;
+
+/// <summary>
+/// A bomb dropped by a ship: sinks and explodes near or on the player, on the terrain or when its
+/// life is up; a torpedo blast destroys it harmlessly.
+/// </summary>
+public class DeepseaBombController : MonoBehaviour
+{
+	public float sinkSpeed = 3f;
+	public float triggerDistance = 4f;
+	public float damage = 20f;
+	public float explosionRange = 10f;
+	public float lifeTime = 15f;
+
+	bool exploded;
+
+	void Update()
+	{
+		transform.position += Vector3.down * sinkSpeed * Time.deltaTime;
+
+		lifeTime -= Time.deltaTime;
+		if (lifeTime <= 0)
+		{
+			Explode(true);
+			return;
+		}
+
+		if (Player.Instance != null && (Player.Instance.cachedTransform.position - transform.position).sqrMagnitude < triggerDistance * triggerDistance)
+			Explode(true);
+	}
+
+	void OnTriggerEnter(Collider other)
+	{
+		if (other.CompareTag(GameTags.Player) || other.CompareTag(GameTags.Terrain))
+			Explode(true);
+	}
+
+	public void DestroyByHit()
+	{
+		Explode(false);
+	}
+
+	void Explode(bool hurt)
+	{
+		if (exploded)
+			return;
+		exploded = true;
+
+		if (PrefabsManager.Instance != null && PrefabsManager.Instance.underwaterExplosion != null)
+			Instantiate(PrefabsManager.Instance.underwaterExplosion, transform.position, Quaternion.identity);
+
+		if (hurt)
+		{
+			Collider[] cols = Physics.OverlapSphere(transform.position, explosionRange);
+			foreach (Collider col in cols)
+			{
+				if (col.CompareTag(GameTags.Player) && Player.Instance != null)
+				{
+					float distToPlayer = (col.transform.position - transform.position).magnitude / explosionRange;
+					LookAtPlayer look = GameData.Instance.getLookAtPlayer;
+					if (look != null)
+						look.ShakeCamOnHit(1.5f, 2.0f, 20.0f, distToPlayer);
+					Player.Instance.GetHit(damage, distToPlayer);
+					break;
+				}
+			}
+		}
+
+		Destroy(gameObject);
+	}
+}

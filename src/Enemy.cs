@@ -1,0 +1,34 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class Enemy : MonoBehaviour
+{
+	public static List<Enemy> enemiesAtCurrentLevel = new List<Enemy>();
+	public static int enemyCount { get { return enemiesAtCurrentLevel.Count; } }
+
+	[HideInInspector]
+	public EnemyController enemyController;
+
+	public static void Restart()
+	{
+		enemiesAtCurrentLevel.Clear();
+	}
+
+	void Awake()
+	{
+		if (enemyController == null)
+			enemyController = GetComponent<EnemyController>();
+	}
+
+	// Registers after every Awake of the scene, so Player.Awake's Restart cannot wipe it.
+	void Start()
+	{
+		if (!enemiesAtCurrentLevel.Contains(this))
+			enemiesAtCurrentLevel.Add(this);
+	}
+
+	void OnDestroy()
+	{
+		enemiesAtCurrentLevel.Remove(this);
+	}
+}

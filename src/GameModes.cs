@@ -1,0 +1,5 @@
+public enum GameModes
+{
+	SINGLEPLAYER,
+	MULTIPLAYER
+}

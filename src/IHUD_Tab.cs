@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public interface IHUD_Tab
+{
+	GameObject gameObject { get; }
+
+	void ShowTab();
+
+	void HideTab();
+}

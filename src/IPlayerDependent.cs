@@ -1,0 +1,4 @@
+public interface IPlayerDependent
+{
+	void FillPlayer(Player player);
+}

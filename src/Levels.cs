@@ -1,0 +1,20 @@
+public enum Levels
+{
+	UNDEFINED,
+	Menu_Main,
+	USA_Scene_1,
+	USA_Scene_2,
+	USA_Scene_3,
+	USA_Scene_4,
+	USA_Scene_5,
+	USA_Scene_6,
+	USA_Scene_7,
+	ZSRR_Scene_1,
+	ZSRR_Scene_2,
+	ZSRR_Scene_3,
+	ZSRR_Scene_4,
+	ZSRR_Scene_5,
+	ZSRR_Scene_6,
+	ZSRR_Scene_7,
+	Multiplayer_Arena
+}

@@ -1,0 +1,5 @@
+public class MapQueueEntry
+{
+	public string Name;
+	public MultiplayerMode Mode;
+}

@@ -1,0 +1,5 @@
+public enum MultiplayerMode
+{
+	Deathmatch,
+	TeamDeathmatch
+}

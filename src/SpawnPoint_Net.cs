@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SpawnPoint_Net : MonoBehaviour
+{
+	public Sides team;
+	public Stering.Look look;
+}

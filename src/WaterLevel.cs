@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class WaterLevel : MonoBehaviour
+{
+	public static WaterLevel Instance;
+
+	[HideInInspector]
+	public Transform cachedTransf;
+
+	private void Awake()
+	{
+		Instance = this;
+		cachedTransf = base.transform;
+	}
+}

@@ -1,0 +1,24 @@
+// Stand-in for NGUI's UICamera: the UI event camera component; Notify sends a UI event message, the statics are plain state.
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+	public enum EventType { World_3D, UI_3D, World_2D, UI_2D }
+	public enum ClickNotification { None, Always, BasedOnDelta }
+
+	public class MouseOrTouch
+	{
+		public ClickNotification clickNotification = ClickNotification.Always;
+	}
+
+	public EventType eventType = EventType.UI_3D;
+	public static GameObject hoveredObject;
+	public static MouseOrTouch currentTouch = new MouseOrTouch();
+
+	public static void Notify(GameObject go, string funcName, object obj)
+	{
+		if (NGUITools.GetActive(go)) go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+	}
+
+	internal static void HostReset() { hoveredObject = null; currentTouch = new MouseOrTouch(); }
+}

@@ -1,0 +1,25 @@
+// Stand-in for Unity's Resources (UnityEngine): assets registered by the host with Host.RegisterResource.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        internal static readonly Dictionary<string, Object> registry = new Dictionary<string, Object>();
+
+        public static Object Load(string path)
+        {
+            Object o;
+            return registry.TryGetValue(path, out o) && o ? o : null;
+        }
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            Object o = Load(path);
+            return o != null && systemTypeInstance.IsInstanceOfType(o) ? o : null;
+        }
+        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+        internal static void HostReset() { registry.Clear(); }
+    }
+}
