@@ -200,8 +200,7 @@ public static partial class Scenes
 			if (i < 7) res.USA_Missions[i] = m; else res.ZSRR_Missions[i - 7] = m;
 		}
 		for (int i = 0; i < 12; i++)
-			res.shipsParams[i] = new Game_Resources.ShipParams { speed = 3f + i * 0.25f, healthFactor = 1f + i * 0.1f, MaxNoise = 50 + i * 5, repairSpeed = 1f, TorpedoPower = 20f + i * 2f, TorpdeoLife = 5f, TorpdeoMaxSpeed = 4f, TorpdeoRotSpeed = 2f, LvlAvaiable = i };
-		res.shipMax = new Game_Resources.ShipMax { TorpdeoPower = 42f, TorpdeoSpeed = 4f, TorpdeoRotSpeed = 2f, TorpdeoRange = 10f, SubSpeed = 5.75f, SubHealth = 2.1f, SubRepairSpeed = 1f, SubSilence = 105f };
+			res.shipsParams[i] = new Game_Resources.ShipParams { speed = 3f + i * 0.25f, healthFactor = 1f + i * 0.1f, MaxNoise = 50 + i * 5, repairSpeed = 10f, TorpedoPower = 20f + i * 2f, TorpdeoLife = 5f, TorpdeoMaxSpeed = 4f, TorpdeoRotSpeed = 2f };
 		Root("GameSettings").AddComponent<GameSettings>();
 
 		PrefabsManager prefabs = Root("PrefabsManager").AddComponent<PrefabsManager>();

@@ -48,6 +48,7 @@ public class DeepseaBombController : MonoBehaviour
 
 		if (PrefabsManager.Instance != null && PrefabsManager.Instance.underwaterExplosion != null)
 			Instantiate(PrefabsManager.Instance.underwaterExplosion, transform.position, Quaternion.identity);
+		Destroy(gameObject);
 
 		if (hurt)
 		{
@@ -65,7 +66,5 @@ public class DeepseaBombController : MonoBehaviour
 				}
 			}
 		}
-
-		Destroy(gameObject);
 	}
 }

@@ -66,6 +66,7 @@ public class MineController : MonoBehaviour
 
 		if (PrefabsManager.Instance != null && PrefabsManager.Instance.underwaterExplosion != null)
 			Instantiate(PrefabsManager.Instance.underwaterExplosion, transform.position, Quaternion.identity);
+		Destroy(gameObject);
 
 		Collider[] cols = Physics.OverlapSphere(transform.position, explosionRange);
 		foreach (Collider col in cols)
@@ -80,7 +81,5 @@ public class MineController : MonoBehaviour
 				break;
 			}
 		}
-
-		Destroy(gameObject);
 	}
 }

@@ -83,6 +83,7 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Host.Cast<T>(GetComponentsInChildren(typeof(T), includeInactive)); }
         public Component GetComponentInParent(Type type)
         {
+            if (!activeInHierarchy) return null;
             for (Transform t = tr; t != null; t = t.parent)
             {
                 Component c = t.gameObject.GetComponent(type);

@@ -300,6 +300,7 @@ namespace UnityEngine
             }
             Coroutine co = new Coroutine(mb, routine, methodName);
             co.Step();
+            if (!mb || !mb._go.activeInHierarchy) co.done = true;
             if (!co.done) coroutines.Add(co);
             return co;
         }
@@ -401,9 +402,8 @@ namespace UnityEngine
             string line = "Exception: " + ex.GetType().Name + ": " + ex.Message;
             Console.WriteLine(line + Environment.NewLine + ex.StackTrace);
             AddLog(line);
-            if (ThrowExceptions) ExceptionDispatchInfoThrow(ex);
+            if (ThrowExceptions) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex).Throw();
         }
-        static void ExceptionDispatchInfoThrow(Exception ex) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex).Throw(); }
         internal static void AddLog(string line)
         {
             if (Log.Count >= 2000) Log.RemoveRange(0, 1000);
@@ -435,10 +435,11 @@ namespace UnityEngine
             GameObject src = original as GameObject ?? (original is Component ? ((Component)original)._go : null);
             if (src == null)
             {
-                object copy;
-                CopyValue(original, map, out copy, true);
-                ((Object)copy).name = original.name + "(Clone)";
-                return (Object)copy;
+                Object copy = (Object)New(original.GetType());
+                map[original] = copy;
+                CopyFields(original, copy, original.GetType(), map);
+                copy.name = original.name + "(Clone)";
+                return copy;
             }
             GameObject root = CloneTree(src, null, map);
             foreach (KeyValuePair<object, object> p in new List<KeyValuePair<object, object>>(map))
@@ -480,7 +481,7 @@ namespace UnityEngine
                 bool stub = k.Assembly == stubs;
                 foreach (FieldInfo f in k.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly || f.IsLiteral) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || f.IsLiteral) continue;
                     if (stub || f.IsPublic || f.IsDefined(typeof(SerializeField), false)) list.Add(f);
                 }
             }
@@ -491,15 +492,19 @@ namespace UnityEngine
             foreach (FieldInfo f in Fields(type))
             {
                 object v;
-                if (CopyValue(f.GetValue(from), map, out v, false)) f.SetValue(to, v);
+                if (CopyValue(f.GetValue(from), map, out v, f.DeclaringType.Assembly == stubs)) f.SetValue(to, v);
             }
         }
-        static bool CopyValue(object v, Dictionary<object, object> map, out object nv, bool asset)
+        static object New(Type t)
+        {
+            try { return Activator.CreateInstance(t, true); } catch (MissingMethodException) { return RuntimeHelpers.GetUninitializedObject(t); }
+        }
+        static bool CopyValue(object v, Dictionary<object, object> map, out object nv, bool stub)
         {
             nv = v;
             if (v == null || v is string) return true;
             object m;
-            if (!asset && v is Object) { if (map.TryGetValue(v, out m)) nv = m; return true; }
+            if (v is Object) { if (map.TryGetValue(v, out m)) nv = m; return true; }
             Type t = v.GetType();
             if (t.IsPrimitive || t.IsEnum || v is decimal) return true;
             if (v is Delegate) return false;
@@ -517,20 +522,19 @@ namespace UnityEngine
                 if (a.Rank != 1) return false;
                 Array na = Array.CreateInstance(t.GetElementType(), a.Length);
                 map[v] = nv = na;
-                for (int i = 0; i < a.Length; i++) { object e; if (CopyValue(a.GetValue(i), map, out e, false)) na.SetValue(e, i); }
+                for (int i = 0; i < a.Length; i++) { object e; if (CopyValue(a.GetValue(i), map, out e, stub)) na.SetValue(e, i); }
                 return true;
             }
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
                 IList l = (IList)v, nl = (IList)Activator.CreateInstance(t);
                 map[v] = nv = nl;
-                foreach (object e in l) { object ne; nl.Add(CopyValue(e, map, out ne, false) ? ne : e); }
+                foreach (object e in l) { object ne; nl.Add(CopyValue(e, map, out ne, stub) ? ne : e); }
                 return true;
             }
             for (Type k = t; k != typeof(object); k = k.BaseType) if (k.Assembly == corlib) return false;
-            if (!t.IsSerializable && t.Assembly != stubs) return false;
-            object n;
-            try { n = Activator.CreateInstance(t, true); } catch (MissingMethodException) { n = RuntimeHelpers.GetUninitializedObject(t); }
+            if (!t.IsDefined(typeof(SerializableAttribute), false) || t.IsDefined(typeof(CompilerGeneratedAttribute), false)) return stub;
+            object n = New(t);
             map[v] = nv = n;
             CopyFields(v, n, t, map);
             return true;
