@@ -226,6 +226,7 @@ public static partial class Scenes
 		flare.tag = GameTags.Flare;
 		flare.AddComponent<SphereCollider>().isTrigger = true;
 		Flare f = flare.AddComponent<Flare>();
+		f.forceConst = new Vector3(0f, 2f, 0f);
 		f.rotParticles = Add<ParticleSystem>(flare, "Particles");
 		f.bubblesFront = Child(flare, "BubblesFront").transform;
 		prefabs.flare = SealPrefab(flare);

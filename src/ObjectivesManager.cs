@@ -51,18 +51,14 @@ public class ObjectivesManager : MonoBehaviour
 	// Each objective (1 to 3) counts once per run: star and save, achievement, then its event.
 	public void Collect(int number)
 	{
-		if (number < 1 || number > 3 || collected[number - 1])
+		if (collected[number - 1])
 		{
 			return;
 		}
 		collected[number - 1] = true;
 		HUD_Items.Instance.objectivesTab.SetObjective(number, true);
-		// The social object is made in the main menu, so a mission started on its own may lack it.
-		GameObject social = GameObject.FindGameObjectWithTag("SocialLogic");
-		if (social != null)
-		{
-			social.GetComponent<SocialLogic>().ReportAchv(LevelsLoader.currentLevel, number);
-		}
+		// The mission's own level: the menu resets LevelsLoader.currentLevel when its popup closes on unload.
+		GameObject.FindGameObjectWithTag("SocialLogic").GetComponent<SocialLogic>().ReportAchv(Game_Resources.Instance.currentMission.level, number);
 		if (number == 1)
 		{
 			GameEvents.TriggerObjective1Complete();

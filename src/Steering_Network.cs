@@ -45,6 +45,6 @@ public class Steering_Network : MonoBehaviour
 		Vector3 heading = movement.normalized;
 		// Slerp by deltaTime only eases toward the target each frame rather than snapping.
 		transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler((Mathf.Atan2(heading.y, heading.x)*Mathf.Rad2Deg), 270, 0), Time.deltaTime);
-		transform.Translate(movement * Time.deltaTime, Space.Self);
+		transform.Translate(movement * Time.deltaTime, Space.World);
 	}
 }

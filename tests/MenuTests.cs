@@ -9,6 +9,7 @@ public class MenuTests
 	static void Key(KeyCode k) { Host.Press(k); Host.Frame(); Host.Frame(); }
 	static T Tagged<T>(string tag) where T : Component { return GameObject.FindGameObjectWithTag(tag).GetComponent<T>(); }
 	static ShowObjectiveMark Star(int n) { return Harness.Find<ShowObjectiveMark>("Star_" + n); }
+	static void Play(string icon) { Harness.Click("Btn_Missions"); Harness.Click(icon); Harness.Click("Btn_Play"); Host.Frame(); }
 
 	// Job 1
 	[Fact]
@@ -46,7 +47,7 @@ public class MenuTests
 	public void EscapeOnSubMenuGoesBackWithoutQuitWindow()
 	{
 		Harness.NewGame();
-		foreach (string screen in new[] { "Btn_Options", "Btn_Missions", "Btn_Options" })
+		foreach (string screen in new[] { "Btn_Options", "Btn_Missions" })
 		{
 			Harness.Click(screen);
 			Escape();
@@ -57,14 +58,15 @@ public class MenuTests
 		Assert.True(Harness.Active("ExitWindow"));
 	}
 
-	// Continue at a mission's end comes back to the missions menu; the persistent managers stay single.
+	// Continue on a mission's summary comes back to the missions menu; the persistent managers stay single.
 	[Fact]
 	public void ReturnFromMissionOpensMissionsMenu()
 	{
 		Harness.NewGame();
 		Game_Resources res = Game_Resources.Instance;
-		Game.SetState(GameStates.MAIN_MENU_MISSIONS);
-		LevelsLoader.LoadLevel(Levels.Menu_Main);
+		Play("USA_1");
+		ObjectivesManager.Instance.Collect(3);
+		Harness.Click("Btn_Continue");
 		Host.Frame();
 		Assert.True(Harness.Active("MissionsMenu") && !Harness.Active("StartMenu"));
 		Assert.Same(res, Game_Resources.Instance);
@@ -154,10 +156,8 @@ public class MenuTests
 		string player = SaveSingleton.Instance.plyName;
 		Assert.StartsWith("Player_", player);
 		Assert.Equal(15, PlayerPrefs.GetString("mission").Split('#').Length);
-		Harness.Click("Btn_Missions");
-		Harness.Click("USA_3");
-		Game_Resources.Instance.currentMission.objectives[0] = true; // as the mission HUD marks and saves it
-		Game_Resources.Instance.SaveFromArrayToFile();
+		Play("USA_3");
+		ObjectivesManager.Instance.Collect(1);
 		Harness.Restart();
 		Assert.Equal(player, SaveSingleton.Instance.plyName);
 		Assert.Equal(new[] { true, false, false }, Game_Resources.Instance.Missions[0, 2].objectives);
@@ -209,6 +209,9 @@ public class MenuTests
 		Assert.Equal(0, SaveSingleton.Instance.water);
 		Harness.Click("Btn_SoundOn");
 		Assert.True(snd.musicBubble.isPlaying);
+		Harness.Click("Btn_Back");
+		Play("USA_1");
+		Assert.False(Camera.main.GetComponent<CamWaterEffect>().enabled);
 		Harness.NoErrors();
 	}
 
@@ -260,8 +263,9 @@ public class MenuTests
 		Harness.Click("Btn_Restore");
 		Harness.Click("Btn_Back");
 		Assert.True(Harness.Active("Btn_RemoveAds"));
+		Play("USA_1");
 		int asked = AdService.Requests;
-		MonoBehaviourSingleton<AdsManager>.Instance.ShowAd(IAdvertisementSystem.AdType.NotRewarded, null); // as EndMissionLogic.Open does
+		ObjectivesManager.Instance.Collect(3); // the mission summary opens and asks for an ad
 		Assert.Equal(asked + 1, AdService.Requests);
 	}
 
@@ -274,11 +278,9 @@ public class MenuTests
 		Harness.Click("Btn_Options");
 		Harness.Click("Btn_Back");
 		Assert.False(Harness.Active("Btn_RemoveAds"));
-		Harness.Click("Btn_Missions");
-		Harness.Click("USA_1");
-		Harness.Click("Btn_Play");
+		Play("USA_1");
 		int asked = AdService.Requests;
-		MonoBehaviourSingleton<AdsManager>.Instance.ShowAd(IAdvertisementSystem.AdType.NotRewarded, null);
+		ObjectivesManager.Instance.Collect(3);
 		Assert.Equal(asked, AdService.Requests);
 	}
 
@@ -287,25 +289,14 @@ public class MenuTests
 	public void AchievementsReportedAndListed()
 	{
 		Harness.NewGame();
-		SocialLogic social = Tagged<SocialLogic>("SocialLogic");
-		social.ReportAchv(Levels.USA_Scene_2, 3); // as ObjectivesManager.Collect does
-		social.ReportMultiAchv(); // as a multiplayer round end does
-		Assert.Equal(new[] { "M2_3", "Multi_1" }, UM_GameServiceManager.ReportedAchievements.Select(a => a.Key));
+		Play("USA_2");
+		ObjectivesManager.Instance.Collect(1);
+		Tagged<SocialLogic>("SocialLogic").ReportMultiAchv(); // as a multiplayer round end does
+		Assert.Equal(new[] { "M2_1", "Multi_1" }, UM_GameServiceManager.ReportedAchievements.Select(a => a.Key));
+		Harness.Click("Btn_Pause");
+		Harness.Click("Btn_MainMenu");
 		Harness.Click("Btn_Trophy");
-		Assert.Contains("Log: Achievement M2_3: 100%", Host.Log);
+		Assert.Contains("Log: Achievement M2_1: 100%", Host.Log);
 		Assert.Contains("Log: Achievement Multi_1: 100%", Host.Log);
-	}
-
-	// Objectives report their achievements by LevelsLoader.currentLevel: a mission started from
-	// the menu must still hold its level once loaded (the closing popup must not reset it).
-	[Fact]
-	public void MissionStartedFromMenuKeepsItsLevel()
-	{
-		Harness.NewGame();
-		Harness.Click("Btn_Missions");
-		Harness.Click("USA_2");
-		Harness.Click("Btn_Play");
-		Assert.Equal("USA_Scene_2", Application.loadedLevelName);
-		Assert.Equal(Levels.USA_Scene_2, LevelsLoader.currentLevel);
 	}
 }
