@@ -226,7 +226,7 @@ public static partial class Scenes
 		flare.tag = GameTags.Flare;
 		flare.AddComponent<SphereCollider>().isTrigger = true;
 		Flare f = flare.AddComponent<Flare>();
-		f.forceConst = new Vector3(0f, 2f, 0f);
+		f.forceConst = new Vector3(0f, 1f, 0f);
 		f.rotParticles = Add<ParticleSystem>(flare, "Particles");
 		f.bubblesFront = Child(flare, "BubblesFront").transform;
 		prefabs.flare = SealPrefab(flare);
@@ -248,14 +248,6 @@ public static partial class Scenes
 		foreach (FieldInfo field in typeof(SndManager).GetFields())
 			if (field.FieldType == typeof(AudioClip)) field.SetValue(snd, new AudioClip(field.Name, 0.5f));
 		return snd;
-	}
-
-	// An object built inactive (so no Awake runs on the asset), turned into a prefab, then marked active for its clones.
-	static GameObject SealPrefab(GameObject go)
-	{
-		Host.Prefab(go);
-		go.SetActive(true);
-		return go;
 	}
 
 	static SetActiveOnEnable MenuSetup(GameObject ui, string name, GameObject show, GameObject[] screens)

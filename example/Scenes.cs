@@ -53,8 +53,17 @@ public static partial class Scenes
 	public static GameObject Prefab(string name, params Type[] components)
 	{
 		GameObject go = new GameObject(name);
+		go.SetActive(false);
 		foreach (Type t in components) go.AddComponent(t);
-		return Host.Prefab(go);
+		return SealPrefab(go);
+	}
+
+	// An object built inactive (so no Awake runs on the asset), turned into a prefab, then marked active for its clones.
+	public static GameObject SealPrefab(GameObject go)
+	{
+		Host.Prefab(go);
+		go.SetActive(true);
+		return go;
 	}
 
 	public static EventDelegate Call(MonoBehaviour target, string method)

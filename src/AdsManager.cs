@@ -4,6 +4,11 @@ public class AdsManager : MonoBehaviourSingleton<AdsManager>, IAdvertisementSyst
 {
 	private bool noAds;
 
+	void Awake()
+	{
+		DontDestroyOnLoad(gameObject);
+	}
+
 	public void ShowAd(IAdvertisementSystem.AdType adType, System.Action onFinished)
 	{
 		if (noAds)

@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The device back button (Escape) calls the most recently added listener.
+/// The device back button (Escape) calls the most recently added listener. A press in the frame a
+/// listener was added is ignored, so the press that opened a screen does not reach that screen too.
 /// </summary>
 public class HardwareButtonService : MonoBehaviour
 {
 	static HardwareButtonService instance;
 	List<Action> listeners = new List<Action>();
+	int addedFrame = -1;
 
 	static HardwareButtonService Instance
 	{
@@ -28,6 +30,7 @@ public class HardwareButtonService : MonoBehaviour
 	public static void AddListener(Action listener)
 	{
 		Instance.listeners.Add(listener);
+		instance.addedFrame = Time.frameCount;
 	}
 
 	public static void RemoveListener(Action listener)
@@ -38,7 +41,7 @@ public class HardwareButtonService : MonoBehaviour
 
 	void Update()
 	{
-		if (Input.GetKeyDown(KeyCode.Escape) && listeners.Count > 0)
+		if (Input.GetKeyDown(KeyCode.Escape) && listeners.Count > 0 && addedFrame != Time.frameCount)
 			listeners[listeners.Count - 1]();
 	}
 }

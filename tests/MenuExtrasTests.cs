@@ -8,7 +8,6 @@ public class MenuExtrasTests
 	public void CreditsSlidersFpsAndBackground()
 	{
 		Harness.NewGame();
-		GameObject bg = GameObject.Find("BG");
 		Assert.Equal(55f, GameObject.Find("BG_Image").transform.localScale.x);
 		Harness.Click("Btn_Options");
 		UISlider slider = Harness.Find<UISlider>("Slider_Sensitivity");

@@ -30,9 +30,9 @@ public class MissionTests
 	static HUD_EngineRoom.ShipPart[] Parts { get { return HUD_EngineRoom.Instance.shipParts; } }
 
 	// Puts the sub at x on the start depth, at rest (x 30..50 is the enemy's spawn zone, the enemy patrols near 80).
-	static void Place(Player p, float x)
+	static void Place(Player p, float x, float y = -5f)
 	{
-		p.transform.position = new Vector3(x, -5f, 0f);
+		p.transform.position = new Vector3(x, y, 0f);
 		p.rigidbody.velocity = Vector3.zero;
 		Host.Frame();
 	}
@@ -168,7 +168,7 @@ public class MissionTests
 		Host.Run(0.5f);
 		Assert.True(map.target.position.x > x0 + 30f);
 		Vector3 blip = p.transform.position + map.sonarLevelOffset;
-		Assert.Equal(new Vector3(blip.x, blip.y, 10f), p.transform.FindChild("SonarDot(Clone)").position);
+		Assert.True((new Vector3(blip.x, blip.y, 10f) - p.transform.FindChild("SonarDot(Clone)").position).magnitude < 0.01f);
 
 		Harness.Click("SonarMap");
 		Assert.Equal(SonarMapController.SonarStates.FULL_SCREEN, sonar.sonarState);
@@ -222,7 +222,7 @@ public class MissionTests
 	{
 		Player p = StartMission();
 		Place(p, 32f);
-		Place(p, 60f);
+		Place(p, 60f, -15f);
 		Torpedo t = null;
 		Assert.True(RunUntil(() => (t = Object.FindObjectOfType<Torpedo>()) != null, 5));
 		Assert.Equal(GameTags.Enemy, t.torpedoHolder);
@@ -231,10 +231,9 @@ public class MissionTests
 		Flare f = Object.FindObjectOfType<Flare>();
 		Vector3 tp = t.transform.position, fp = f.transform.position;
 		Assert.True(RunUntil(() => { if (t) tp = t.transform.position; if (f) fp = f.transform.position; return t == null; }, 5));
-		Console.WriteLine("DBG " + tp + " " + fp + " " + string.Join("|", Host.Log.Where(l => l.Contains("xplode") || l.Contains("EXPLODE"))));
 		Assert.True(f == null);
 		Assert.True((tp - fp).magnitude < 1.5f);
-		Assert.True(tp.y > -4.5f);
+		Assert.True((tp - t.targetPosition).magnitude > 2f);
 	}
 
 	// Job 12

@@ -71,7 +71,7 @@ public class ObjectiveTests
 	{
 		Player p = Start("USA_6");
 		Host.Run(1f);
-		output.WriteLine("timer " + Harness.Find<UILabel>("TimeCounter").text);
+		output.WriteLine("timer " + GameObject.Find("TimeCounter").transform.GetChild(0).GetComponent<UILabel>().text);
 		Place(p, Scenes.EscapeZonePos);
 		Host.Frame();
 		Dump("zone");
@@ -86,9 +86,13 @@ public class ObjectiveTests
 	public void Usa7()
 	{
 		Player p = Start("USA_7");
-		Place(p, Scenes.GeneralPos + new Vector3(-15f, 0f, 0f));
+		Place(p, Scenes.GeneralPos + new Vector3(-35f, 0f, 0f));
+		int n0 = Host.Log.Count;
 		Harness.Click("Btn_Fire");
-		for (int i = 0; i < 8; i++) { Host.Run(0.25f); Dump("run hp=" + (GameObject.Find("EnemyGeneral") ? GameObject.Find("EnemyGeneral").GetComponent<EnemyStats>().Health.ToString() : "-")); }
+		foreach (var l in Host.Log.Skip(n0)) output.WriteLine("LOG " + l);
+		foreach (var e in Host.Exceptions) output.WriteLine(e.ToString());
+		output.WriteLine("toggle " + HUD_Items.Instance.fireToggle.value + " ready " + HUD_Items.Instance.torpedoTab.isTorpedoReady + " pstate " + p.currentState + " parent " + p.transform.parent);
+		for (int i = 0; i < 8; i++) { Host.Run(0.25f); foreach (var l in Host.Log.Skip(n0)) output.WriteLine("LOG " + l); n0 = Host.Log.Count; Dump("torps " + string.Join(",", UnityEngine.Object.FindObjectsOfType<Torpedo>().Select(t => t.torpedoHolder + t.transform.position)) + " run hp=" + (GameObject.Find("EnemyGeneral") ? GameObject.Find("EnemyGeneral").GetComponent<EnemyStats>().Health.ToString() : "-")); }
 		Harness.Click("Msg_GeneralHit");
 		for (int i = 0; i < 4; i++) { Host.Run(0.25f); Dump("after cam=" + Camera.main.transform.position + " general " + Harness.Active("EnemyGeneral")); }
 		foreach (var e in Host.Exceptions) output.WriteLine(e.ToString());
