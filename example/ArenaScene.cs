@@ -14,9 +14,10 @@ public static partial class Scenes
 		Root("WaterLevel").AddComponent<WaterLevel>();
 		sonarDot = PointerPrefab("SonarDot");
 		Camera cam = CameraRig();
-		cam.GetComponent<FollowTorpedo>().enabled = false;
 		GameObject war = WarMenu(Levels.Multiplayer_Arena.ToString());
 		Hud(NetworkPrefabs(), war);
+		// The fire toggle fires for the local network player, which hooks itself up (PlayerShooting), not for the asset.
+		roots.Find(r => r.name == "Player+HUD").GetComponent<HUD_Items>().fireToggle.onChange.Clear();
 		Atmosphere(cam);
 		Solid("Seabed", new Vector3(0f, -85f, 0f), new Vector3(300f, 10f, 40f));
 		SpawnPoint(Sides.USA, SpawnUSA, Stering.Look.Right);

@@ -47,6 +47,7 @@ public static partial class Scenes
 		tip.Pause = tip.DestroySelf = true;
 		tip.ToActiveObject = war.transform.FindChild("Msg_Tutorial").GetComponent<MessageLogic>();
 		tip.ActiveOther = tip.DeactiveOther = tip.ActiveAfterClick = tip.DeactiveAfterClick = new GameObject[0];
+		MissionLevel(level);
 		war.transform.position = new Vector3(0f, 20000f, 0f);
 	}
 
@@ -77,7 +78,7 @@ public static partial class Scenes
 		PlayerShooting shooting = go.AddComponent<PlayerShooting>();
 		shooting.torpedoLaunch = launch;
 		shooting.flareLaunch = flareLaunch;
-		go.AddComponent<ModelLoader>().scale = Vector3.one;
+		go.AddComponent<ModelLoader>();
 		Pointer(go, Color.green);
 		Sense<PlayerNoise>(go, "PlayerNoise", GameTags.PlayerNoise, 40f);
 		Sense<PlayerVision>(go, "PlayerVision", GameTags.PlayerVision, 100f);
@@ -245,6 +246,17 @@ public static partial class Scenes
 		Button(end, "Btn_Restart", Call(summary, "RestartMission"));
 		Button(end, "Btn_Continue", Call(summary, "Continue"));
 
+		if (level != Levels.Multiplayer_Arena.ToString()) Captain(war);
+		MessageLogic msg = Add<MessageLogic>(war, "Msg_Tutorial", false);
+		Label(msg.gameObject, "Label", "Dive deeper to hide from the enemy sonar. Tap to continue.");
+		msg.gameObject.AddComponent<BoxCollider>();
+		msg.gameObject.AddComponent<UIButton>().onClick.Add(Call(msg, "ClickMessage"));
+		return war;
+	}
+
+	// The captain's briefing for the mission (one label per side and mission), gone after a few seconds.
+	static void Captain(GameObject war)
+	{
 		CaptainTalk captain = Add<CaptainTalk>(war, "CaptainTalk");
 		Add<UISprite>(captain.gameObject, "Sprite-captain");
 		captain.USA_Labels = new GameObject[7];
@@ -256,12 +268,6 @@ public static partial class Scenes
 			captain.USA_Labels[i].SetActive(false);
 			captain.ZSRR_Labels[i].SetActive(false);
 		}
-
-		MessageLogic msg = Add<MessageLogic>(war, "Msg_Tutorial", false);
-		Label(msg.gameObject, "Label", "Dive deeper to hide from the enemy sonar. Tap to continue.");
-		msg.gameObject.AddComponent<BoxCollider>();
-		msg.gameObject.AddComponent<UIButton>().onClick.Add(Call(msg, "ClickMessage"));
-		return war;
 	}
 
 	// ---- the HUD (tag "Player+HUD"): tabs, fire and flare buttons, speed sliders, engine room, sonar, maps ----

@@ -11,6 +11,7 @@ public static class Program
 		string line;
 		while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
 		{
+			Console.WriteLine("> " + line);
 			string[] words = line.Trim().Split(new[] { ' ' }, 2);
 			string arg = words.Length > 1 ? words[1].Trim() : "";
 			switch (words[0])

@@ -26,6 +26,11 @@ public static class Harness
 		foreach (Type t in typeof(Game).Assembly.GetTypes())
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 				if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !t.ContainsGenericParameters) f.SetValue(null, null);
+		Enemy.enemiesAtCurrentLevel.Clear();
+		Flare.flaresInWater.Clear();
+		Player.players.Clear();
+		Player.playerCount = 0;
+		HUD_BtnAlarmControl.isAlarmON = false;
 		Time.timeScale = 1f;
 		Scenes.Start();
 	}

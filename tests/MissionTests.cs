@@ -98,6 +98,7 @@ public class MissionTests
 		Host.Run(2);
 		Assert.Equal(1f, Slider("setSpeedX").value);
 		Assert.True(p.steering.currentVelocity.x > 0.5f);
+		Harness.NoErrors();
 	}
 
 	// Job 9
@@ -226,6 +227,7 @@ public class MissionTests
 		Torpedo t = null;
 		Assert.True(RunUntil(() => (t = Object.FindObjectOfType<Torpedo>()) != null, 5));
 		Assert.Equal(GameTags.Enemy, t.torpedoHolder);
+		Vector3 aimed = t.targetPosition;
 		Harness.Click("Btn_Flares");
 		Slider("setSpeedY").value = 0f;
 		Flare f = Object.FindObjectOfType<Flare>();
@@ -233,7 +235,8 @@ public class MissionTests
 		Assert.True(RunUntil(() => { if (t) tp = t.transform.position; if (f) fp = f.transform.position; return t == null; }, 5));
 		Assert.True(f == null);
 		Assert.True((tp - fp).magnitude < 1.5f);
-		Assert.True((tp - t.targetPosition).magnitude > 2f);
+		Assert.True((tp - aimed).magnitude > 2f);
+		Harness.NoErrors();
 	}
 
 	// Job 12

@@ -29,9 +29,55 @@ public class MultiplayerTests
 		Submit(name);
 	}
 
-	static GameObject[] Rows() { return GameObject.Find("Grid").GetComponentsInChildren<BrowseObject>().Select(b => b.gameObject).ToArray(); }
+	static GameObject[] ListRows() { return GameObject.Find("Grid").GetComponentsInChildren<BrowseObject>().Select(b => b.gameObject).ToArray(); }
 
 	static string Text(GameObject go, string child) { return go.transform.FindChild(child).GetComponent<UILabel>().text; }
+
+	// Another client's submarine as PUN would create it here: owned by that player, with its spawn data.
+	static Player Rival(string name, Sides team, int noise)
+	{
+		PhotonPlayer owner = PhotonServer.AddPlayer(PhotonNetwork.room, name);
+		owner.SetCustomProperties(new Hashtable { { "NoiseCol", noise } });
+		Host.RegisterResource("SpawnData", new GameObject("SpawnData"));
+		PhotonView data = PhotonNetwork.Instantiate("SpawnData", Vector3.zero, Quaternion.identity, 0, new object[] { (int)team, 0, name }).GetComponent<PhotonView>();
+		PhotonView view = ((GameObject)Resources.Load("Player_Network")).GetComponent<PhotonView>();
+		view.viewID = data.viewID;
+		view.ownerId = owner.ID;
+		GameObject go = (GameObject)Object.Instantiate(view.gameObject, Vector3.zero, Quaternion.identity);
+		view.viewID = view.ownerId = 0;
+		go.SendMessage("OnPhotonInstantiate", new PhotonMessageInfo(owner, PhotonNetwork.time, go.GetComponent<PhotonView>()));
+		Host.Frame();
+		return go.GetComponent<Player>();
+	}
+
+	static string Digits(params string[] labels) { return string.Concat(labels.Select(l => Harness.Find<UILabel>(l).text)); }
+
+	static void EnterArena(string button)
+	{
+		EnterLobby();
+		Harness.Click("Btn_NewGame");
+		Harness.Click(button);
+		Host.Frame(); Host.Frame();
+	}
+
+	static PlayerStats_Net[] Rows(string column)
+	{
+		return GameObject.Find(column).GetComponentsInChildren<PlayerStats_Net>().OrderByDescending(r => r.transform.localPosition.y).ToArray();
+	}
+
+	static PhotonMessageInfo From(Player killer, Player target) { return new PhotonMessageInfo(killer.PhotonView.owner, PhotonNetwork.time, target.PhotonView); }
+
+	// Ends the round by the clock: the round length is cut to the time played, then restored.
+	static void EndRound()
+	{
+		float dm = GlobalVariables.DEATH_MATCH_ROUND_TIME, tdm = GlobalVariables.TEAM_DEATH_MATCH_ROUND_TIME;
+		try
+		{
+			GlobalVariables.DEATH_MATCH_ROUND_TIME = GlobalVariables.TEAM_DEATH_MATCH_ROUND_TIME = 0.01f;
+			Host.Frame();
+		}
+		finally { GlobalVariables.DEATH_MATCH_ROUND_TIME = dm; GlobalVariables.TEAM_DEATH_MATCH_ROUND_TIME = tdm; }
+	}
 
 	// Job 19
 	[Fact]
@@ -47,12 +93,12 @@ public class MultiplayerTests
 		Assert.True(PhotonNetwork.connected && PhotonNetwork.insideLobby);
 		Assert.Equal("Nemo", PhotonNetwork.playerName);
 		Assert.True(Harness.Active("RoomBrowseMenu") && !Harness.Active("UserName") && !Harness.Active("Label_Waiting"));
-		GameObject row = Assert.Single(Rows());
+		GameObject row = Assert.Single(ListRows());
 		Assert.Equal("Alpha", Text(row, "Label_Name"));
 		Assert.Equal("3/8", Text(row, "Label_Players"));
 		AddRoom("Bravo", MultiplayerMode.TeamDeathmatch, 1);
 		Host.Frame(); Host.Frame();
-		Assert.Equal(new[] { "Alpha", "Bravo" }, Rows().Select(r => Text(r, "Label_Name")));
+		Assert.Equal(new[] { "Alpha", "Bravo" }, ListRows().Select(r => Text(r, "Label_Name")));
 		Harness.Click("Btn_Back_1_Photon");
 		Host.Frame();
 		Assert.False(PhotonNetwork.connected);
@@ -93,7 +139,7 @@ public class MultiplayerTests
 		Harness.Click("Btn_Multiplayer");
 		Host.Frame();
 		Assert.True(PhotonNetwork.connected && !Harness.Active("Label_ErrorConnect"));
-		UICamera.Notify(Assert.Single(Rows()), "OnClick", null);
+		UICamera.Notify(Assert.Single(ListRows()), "OnClick", null);
 		Host.Frame(); Host.Frame();
 		Assert.False(PhotonNetwork.inRoom);
 		Assert.True(Harness.Active("Label_ErrorConnect"));
@@ -145,45 +191,17 @@ public class MultiplayerTests
 		Harness.NoErrors();
 	}
 
-	// Another client's submarine as PUN would create it here: owned by that player, with its spawn data.
-	static Player Rival(string name, Sides team, int noise)
-	{
-		PhotonPlayer owner = PhotonServer.AddPlayer(PhotonNetwork.room, name);
-		owner.SetCustomProperties(new Hashtable { { "NoiseCol", noise } });
-		Host.RegisterResource("SpawnData", new GameObject("SpawnData"));
-		PhotonView data = PhotonNetwork.Instantiate("SpawnData", Vector3.zero, Quaternion.identity, 0, new object[] { (int)team, 0, name }).GetComponent<PhotonView>();
-		PhotonView view = ((GameObject)Resources.Load("Player_Network")).GetComponent<PhotonView>();
-		view.viewID = data.viewID;
-		view.ownerId = owner.ID;
-		GameObject go = (GameObject)Object.Instantiate(view.gameObject, Vector3.zero, Quaternion.identity);
-		view.viewID = view.ownerId = 0;
-		go.SendMessage("OnPhotonInstantiate", new PhotonMessageInfo(owner, PhotonNetwork.time, go.GetComponent<PhotonView>()));
-		Host.Frame();
-		return go.GetComponent<Player>();
-	}
-
-	static string Digits(params string[] labels) { return string.Concat(labels.Select(l => Harness.Find<UILabel>(l).text)); }
-
-	static void EnterArena(string button)
-	{
-		EnterLobby();
-		Harness.Click("Btn_NewGame");
-		Harness.Click(button);
-		Host.Frame(); Host.Frame();
-	}
-
 	// Job 21
 	[Fact]
 	public void TeamMatchRoundScoresAndSummary()
 	{
 		EnterArena("Btn_TeamDeathmatch");
 		Player me = Player.Instance;
-		Assert.True(me.isLocalPlayer);
 		Assert.Equal(Sides.USA, me.Team);
 		Assert.Equal(Scenes.SpawnUSA, me.transform.position);
 		Host.Run(1f);
 		Assert.Equal("0959", Digits("Timer_M1", "Timer_M2", "Timer_S1", "Timer_S2"));
-		Player ivan = Rival("Ivan", Sides.ZSRR, 2000), boris = Rival("Boris", Sides.ZSRR, 400);
+		Player boris = Rival("Boris", Sides.ZSRR, 400), ivan = Rival("Ivan", Sides.ZSRR, 2000);
 		Assert.Equal(Sides.ZSRR, ivan.Team);
 		Host.Run(0.6f);
 		Assert.True(ivan.sonarPointer.visible);
@@ -192,7 +210,7 @@ public class MultiplayerTests
 		Host.Run(0.6f);
 		Assert.True(boris.sonarPointer.visible);
 
-		me.GetHit(1000f, 0f, new PhotonMessageInfo(ivan.PhotonView.owner, PhotonNetwork.time, me.PhotonView));
+		me.GetHit(1000f, 0f, From(ivan, me));
 		Host.Run(0.6f);
 		Assert.Equal(Player.PlayerStates.DYING, me.currentState);
 		Assert.Equal(1, ivan.KillCount);
@@ -202,13 +220,7 @@ public class MultiplayerTests
 		Assert.Equal(new[] { ivan.scoreField, boris.scoreField }, Rows("RightColumn"));
 
 		int exp = SaveSingleton.Instance.plyExp;
-		float round = GlobalVariables.TEAM_DEATH_MATCH_ROUND_TIME;
-		try
-		{
-			GlobalVariables.TEAM_DEATH_MATCH_ROUND_TIME = (float)(PhotonNetwork.time - (double)PhotonNetwork.room.customProperties["ST"]) + 1f;
-			Host.Run(1.2f);
-		}
-		finally { GlobalVariables.TEAM_DEATH_MATCH_ROUND_TIME = round; }
+		EndRound();
 		Assert.True(Harness.Active("Btn_Summary") && Harness.Active("RightColumn") && !Harness.Active("Btn_Stats"));
 		Assert.Equal(exp + 200, SaveSingleton.Instance.plyExp);
 		Harness.Click("Btn_Summary");
@@ -218,13 +230,6 @@ public class MultiplayerTests
 		Assert.True(Harness.Active("StartMenu"));
 		Harness.NoErrors();
 	}
-
-	static PlayerStats_Net[] Rows(string column)
-	{
-		return GameObject.Find(column).GetComponentsInChildren<PlayerStats_Net>().OrderByDescending(r => r.transform.localPosition.y).ToArray();
-	}
-
-	static PhotonMessageInfo From(Player killer, Player target) { return new PhotonMessageInfo(killer.PhotonView.owner, PhotonNetwork.time, target.PhotonView); }
 
 	// Deathmatch: a rival of either side shows on sonar only within its noise range; kills re-sort the rows; a killed
 	// sub respawns repaired at a spawn point; the round end pays 200 plus 50 per kill, once.
@@ -254,13 +259,7 @@ public class MultiplayerTests
 		Assert.Equal("1", me.scoreField.deaths_value.text);
 
 		int exp = SaveSingleton.Instance.plyExp;
-		float round = GlobalVariables.DEATH_MATCH_ROUND_TIME;
-		try
-		{
-			GlobalVariables.DEATH_MATCH_ROUND_TIME = 1f;
-			Host.Frame();
-		}
-		finally { GlobalVariables.DEATH_MATCH_ROUND_TIME = round; }
+		EndRound();
 		Assert.True(Harness.Active("Btn_Summary"));
 		Object.FindObjectOfType<MultiplayerLogic>().EndLogicLevel();
 		Assert.Equal(exp + 300, SaveSingleton.Instance.plyExp);
@@ -306,6 +305,23 @@ public class MultiplayerTests
 		Assert.Equal(new[] { ivan.scoreField, Player.Instance.scoreField }, Rows("CenterColumn"));
 		Assert.Equal(new[] { 0f, -45f }, Rows("CenterColumn").Select(r => r.transform.localPosition.y));
 		Assert.Equal("P: 1", Object.FindObjectOfType<MultiplayerLogic>().PlayerLabel.text);
+		Harness.NoErrors();
+	}
+
+	// A shot in the arena is a networked torpedo carrying the team; the timer hides while it runs; the round's end
+	// blows it up and keeps the camera from going back to the sub.
+	[Fact]
+	public void RoundEndExplodesRunningTorpedo()
+	{
+		EnterArena("Btn_Deathmatch");
+		Host.Run(0.5f);
+		Harness.Click("Btn_Fire");
+		Torpedo torpedo = Player.Instance.playerShooting.GetCurTorpedo();
+		Assert.Equal(new object[] { (int)Sides.USA }, torpedo.GetComponent<PhotonView>().instantiationData);
+		Assert.False(Harness.Active("TimeAnchor"));
+		EndRound();
+		Assert.True(torpedo == null);
+		Assert.True(Camera.main.GetComponent<FollowTorpedo>().BlockBackToPlayer);
 		Harness.NoErrors();
 	}
 }

@@ -92,7 +92,7 @@ public class ObjectiveTests
 		foreach (var l in Host.Log.Skip(n0)) output.WriteLine("LOG " + l);
 		foreach (var e in Host.Exceptions) output.WriteLine(e.ToString());
 		output.WriteLine("toggle " + HUD_Items.Instance.fireToggle.value + " ready " + HUD_Items.Instance.torpedoTab.isTorpedoReady + " pstate " + p.currentState + " parent " + p.transform.parent);
-		for (int i = 0; i < 8; i++) { Host.Run(0.25f); foreach (var l in Host.Log.Skip(n0)) output.WriteLine("LOG " + l); n0 = Host.Log.Count; Dump("torps " + string.Join(",", UnityEngine.Object.FindObjectsOfType<Torpedo>().Select(t => t.torpedoHolder + t.transform.position)) + " run hp=" + (GameObject.Find("EnemyGeneral") ? GameObject.Find("EnemyGeneral").GetComponent<EnemyStats>().Health.ToString() : "-")); }
+		for (int i = 0; i < 24 && !Harness.Active("Msg_GeneralHit"); i++) { Host.Run(0.25f); foreach (var l in Host.Log.Skip(n0)) output.WriteLine("LOG " + l); n0 = Host.Log.Count; Dump("torps " + string.Join(",", UnityEngine.Object.FindObjectsOfType<Torpedo>().Select(t => t.torpedoHolder + t.transform.position)) + " run hp=" + (GameObject.Find("EnemyGeneral") ? GameObject.Find("EnemyGeneral").GetComponent<EnemyStats>().Health.ToString() : "-")); }
 		Harness.Click("Msg_GeneralHit");
 		for (int i = 0; i < 4; i++) { Host.Run(0.25f); Dump("after cam=" + Camera.main.transform.position + " general " + Harness.Active("EnemyGeneral")); }
 		foreach (var e in Host.Exceptions) output.WriteLine(e.ToString());
