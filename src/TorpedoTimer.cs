@@ -46,5 +46,10 @@ public class TorpedoTimer : MonoBehaviour
 		}
 		label_timer.text = string.Format(stringFormat, 0f);
 		tween_timerPos.PlayReverse();
+		// Online the round timer and team scores were hidden for the shot: they come back with it.
+		if (PhotonNetwork.connected)
+		{
+			GameObject.FindGameObjectWithTag(GameTags.MultiPlayerLogic).GetComponent<MultiplayerLogic>().LunchTorpedo(null, false);
+		}
 	}
 }

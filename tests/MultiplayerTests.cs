@@ -25,6 +25,7 @@ public class MultiplayerTests
 	static void EnterLobby(string name = "Nemo")
 	{
 		Harness.NewGame();
+		Player.players.Clear(); // subs of an earlier test, killed by Host.Reset without OnDestroy
 		Harness.Click("Btn_Multiplayer");
 		Submit(name);
 	}
@@ -322,6 +323,20 @@ public class MultiplayerTests
 		EndRound();
 		Assert.True(torpedo == null);
 		Assert.True(Camera.main.GetComponent<FollowTorpedo>().BlockBackToPlayer);
+		Harness.NoErrors();
+	}
+
+	// Once the shot's timer is done, the round timer shows again.
+	[Fact]
+	public void RoundTimerReturnsWhenTorpedoIsGone()
+	{
+		EnterArena("Btn_Deathmatch");
+		Host.Run(0.5f);
+		Harness.Click("Btn_Fire");
+		Assert.False(Harness.Active("TimeAnchor"));
+		Host.Run(Player.Instance.playerStats.TorpedoLifeTime + 1f);
+		Assert.True(Player.Instance.playerShooting.GetCurTorpedo() == null);
+		Assert.True(Harness.Active("TimeAnchor"));
 		Harness.NoErrors();
 	}
 }

@@ -1,15 +1,11 @@
-using System;
+// Job 14: objectives, the mission summary, Restart and Continue, and the USA_4/6/7 mission scripts, started from the menu.
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 public class ObjectiveTests
 {
-	readonly ITestOutputHelper output;
-	public ObjectiveTests(ITestOutputHelper o) { output = o; }
-
-	static Player Start(string icon)
+	static Player StartMission(string icon)
 	{
 		Harness.NewGame();
 		Harness.Click("Btn_Missions");
@@ -18,83 +14,221 @@ public class ObjectiveTests
 		Host.Frame();
 		return Player.Instance;
 	}
-	static void Place(Player p, Vector3 at) { p.transform.position = at; p.rigidbody.velocity = Vector3.zero; Host.Frame(); }
-	void Dump(string what)
+
+	// Moves the submarine there at rest; two frames hold at least one physics step.
+	static void Place(Player p, Vector3 at)
 	{
-		var om = ObjectivesManager.Instance;
-		output.WriteLine(what + " t=" + Time.time.ToString("0.00") + " ts=" + Time.timeScale + " state=" + Game.currentState + " obj=" + (om ? om.numObjectivesComplete + "/" + om.isMissionComplete + " kills " + om.enemiesKilled : "-") +
-			" ach=" + string.Join(",", UM_GameServiceManager.ReportedAchievements.Select(a => a.Key)) + " msgs=" + string.Join(",", new[] { "Msg_StealthPass", "Msg_Spotted", "Msg_Escaped", "Msg_GeneralHit" }.Where(Harness.Active)) +
-			" end=" + Harness.Active("Btn_Continue") + " player=" + (Player.Instance ? Player.Instance.transform.position.ToString() : "-"));
+		p.transform.position = at;
+		p.rigidbody.velocity = Vector3.zero;
+		Host.Frame();
+		Host.Frame();
+	}
+
+	static string[] Achievements() { return UM_GameServiceManager.ReportedAchievements.Select(a => a.Key).ToArray(); }
+
+	static bool[] Stars() { return HUD_Items.Instance.objectivesTab.objectives.Select(o => o.star_on.activeInHierarchy).ToArray(); }
+
+	// A message box shown by a mission script; the player reads it (a frame) and taps it.
+	static void Dismiss(string message)
+	{
+		Assert.True(Harness.Active(message), message);
+		Host.Frame();
+		Harness.Click(message);
+	}
+
+	static string Text(string label) { return Harness.Find<UILabel>(label).text; }
+
+	// The summary's headline sprite and medal: accomplished with a medal, or aborted without one.
+	static void AssertSummary(bool accomplished, string medal)
+	{
+		Assert.True(Harness.Active("Btn_Continue") && Harness.Active("Btn_Restart"));
+		Assert.Equal(GameStates.GAME_OVER, Game.currentState);
+		Assert.Equal(accomplished ? "win_mission_accomplished" : "mission_aborted", Harness.Find<UISprite>("Sprite-mission_accomplished").spriteName);
+		UISprite sprite = Harness.Find<UISprite>("Sprite-Medal");
+		Assert.Equal(medal != null, sprite.enabled);
+		if (medal != null) Assert.Equal(medal, sprite.spriteName);
+	}
+
+	static void SinkWithTorpedoes(Player p, GameObject target)
+	{
+		for (int shot = 0; shot < 8 && target; shot++)
+		{
+			Harness.Click("Btn_Fire");
+			for (int i = 0; i < 600 && p.playerShooting.GetCurTorpedo(); i++) Host.Frame();
+			Host.Run(0.5f);
+		}
+		Assert.False(target);
 	}
 
 	[Fact]
-	public void Usa4Win()
+	public void EscapingCollectsTheObjectivesSavesThemAndOpensTheSummary()
 	{
-		Player p = Start("USA_4");
-		Place(p, Scenes.StealthPassPos);
+		Player p = StartMission("USA_6");
+		Host.Run(1f);
+		Harness.Click("btnObjectives");
+		UILabel countdown = GameObject.Find("TimeCounter").GetComponentInChildren<UILabel>();
+		Assert.Equal("4:59", countdown.text);
+		Assert.Equal(new[] { false, false, false }, Stars());
+
+		// The escape zone pauses the game behind a message; its click completes the mission.
+		Place(p, Scenes.EscapeZonePos);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.False(Harness.Active("Btn_Continue"));
+		Dismiss("Msg_Escaped");
+
+		Assert.Equal(new[] { true, true, true }, Stars());
+		Assert.Equal(new[] { "M6_1", "M6_2", "M6_3" }, Achievements());
+		AssertSummary(true, "medal_gold_usa");
+		Assert.Equal("00:01 MIN", Text("Label-time-val"));
+		Assert.Equal("1280.0", Text("Label-depth-val"));
+		Assert.Equal("00.0 PERCENTAGE", Text("Label-accuracy-val"));
+		Assert.Equal("0", Text("Label-killed-val"));
+		Assert.False(Harness.Active("Label-fail"));
+
+		// Continue: back to the mission list, the mission's stars read from the save.
+		Harness.Click("Btn_Continue");
 		Host.Frame();
-		Dump("pass");
-		Harness.Click("Msg_StealthPass");
-		Host.Run(0.2f);
-		Dump("clicked");
+		Assert.Equal("Menu_Main", Application.loadedLevelName);
+		Assert.Equal(GameStates.MAIN_MENU_MISSIONS, Game.currentState);
+		Assert.True(Harness.Active("USA_6"));
+		Harness.NoErrors();
+		Harness.Restart();
+		Assert.Equal(new[] { true, true, true }, Game_Resources.Instance.USA_Missions[5].objectives);
+		Assert.Equal(new[] { false, false, false }, Game_Resources.Instance.USA_Missions[4].objectives);
+	}
+
+	[Fact]
+	public void AnObjectiveCountsOnceAndTheThirdOpensTheSummary()
+	{
+		StartMission("USA_2");
+		Harness.Click("btnObjectives");
+		ObjectivesManager.Instance.Collect(2);
+		ObjectivesManager.Instance.Collect(2);
+		Assert.Equal(new[] { "M2_2" }, Achievements());
+		Assert.Equal(1, ObjectivesManager.Instance.numObjectivesComplete);
+		Assert.Equal(new[] { false, true, false }, Stars());
+		Assert.False(ObjectivesManager.Instance.isMissionComplete);
+		Assert.False(Harness.Active("Btn_Continue"));
+
+		ObjectivesManager.Instance.Collect(3);
+		Assert.Equal(new[] { "M2_2", "M2_3" }, Achievements());
+		AssertSummary(true, "medal_silver_usa");
+		Assert.Equal(new[] { false, true, true }, Game_Resources.Instance.USA_Missions[1].objectives);
+		Harness.NoErrors();
+	}
+
+	[Fact]
+	public void KillingTheGuardCostsObjectiveOneAndTheSummaryTimeRoundsToAMinute()
+	{
+		Player p = StartMission("USA_6");
+		Place(p, Scenes.GuardPos + new Vector3(-25f, 0f, 0f));
+		SinkWithTorpedoes(p, GameObject.Find("EnemyGuard"));
+
+		// Escaping at 59.6 s: the countdown shows 4:00 and the summary a full minute, never "00:60".
+		Place(p, Scenes.GuardPos + new Vector3(-40f, 0f, 0f));
+		while (Time.timeSinceLevelLoad < 59.58f) Host.Frame();
+		Place(p, Scenes.EscapeZonePos);
+		Assert.Equal("4:00", GameObject.Find("TimeCounter").GetComponentInChildren<UILabel>().text);
+		Dismiss("Msg_Escaped");
+		Assert.Equal(new[] { "M6_2", "M6_3" }, Achievements());
+		AssertSummary(true, "medal_silver_usa");
+		Assert.Equal("01:00 MIN", Text("Label-time-val"));
+		Assert.Equal("1", Text("Label-killed-val"));
+		Harness.NoErrors();
+	}
+
+	[Fact]
+	public void WhenTheCountdownRunsOutTheMissionIsLost()
+	{
+		Player p = StartMission("USA_6");
+		Place(p, Scenes.PlayerStart + Vector3.down * 20f);
+		Host.Run(299.5f);
+		Assert.Equal(GameStates.GAME_STARTED, Game.currentState);
+		Host.Run(1f);
+		Assert.Equal("0:00", GameObject.Find("TimeCounter").GetComponentInChildren<UILabel>().text);
+		AssertSummary(false, null);
+		Assert.Equal("05:00 MIN", Text("Label-time-val"));
+		Assert.True(Harness.Active("Label-fail"));
+		Assert.Empty(Achievements());
+		Harness.NoErrors();
+	}
+
+	[Fact]
+	public void SpottedBeforeThePassFailsTheMissionWithItsCauseAndRestartBeginsAgain()
+	{
+		Player p = StartMission("USA_4");
+		Place(p, new Vector3(100f, -30f, 0f));
+		Assert.Equal(0f, Time.timeScale);
+		Dismiss("Msg_Spotted");
+
+		AssertSummary(false, null);
+		Assert.True(MissionFailLogic.Instance.FailMission);
+		Assert.Equal("You have been spotted", Text("Label-fail"));
+		Assert.False(Harness.Active("Label-killed-val") || Harness.Active("Label-accuracy-val"));
+		Assert.Empty(Achievements());
+		Assert.Equal(new[] { false, false, false }, Game_Resources.Instance.USA_Missions[3].objectives);
+
+		Harness.Click("Btn_Restart");
+		Host.Frame();
+		Assert.Equal("USA_Scene_4", Application.loadedLevelName);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(GameStates.GAME_STARTED, Game.currentState);
+		Assert.False(Harness.Active("Btn_Continue") || Harness.Active("Msg_Spotted"));
+		Assert.False(MissionFailLogic.Instance.FailMission);
+		Assert.True(Vector3.Distance(Scenes.PlayerStart, Player.Instance.transform.position) < 0.1f);
+		Harness.NoErrors();
+	}
+
+	[Fact]
+	public void PastTheFleetATorpedoOnTheChainLiftsTheMineIntoTheDestroyer()
+	{
+		Player p = StartMission("USA_4");
+		Place(p, Scenes.StealthPassPos);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(new[] { "M4_1" }, Achievements());
+		Dismiss("Msg_StealthPass");
+		Assert.Equal(1f, Time.timeScale);
+
+		// Firing is no longer a fault: the torpedo frees the big mine, which rises into the destroyer's hull.
 		Place(p, new Vector3(85f, -60f, 0f));
 		Harness.Click("Btn_Fire");
-		for (int i = 0; i < 12; i++)
-		{
-			Host.Run(0.5f);
-			var big = GameObject.Find("BigMine");
-			var d = GameObject.Find("Destroyer");
-			Dump("run big=" + (big ? big.transform.position.ToString() : "-") + " destroyer=" + (d ? d.transform.position.ToString() : "-"));
-		}
-		foreach (var l in new[] { "Label-time-val", "Label-depth-val", "Label-accuracy-val", "Label-killed-val", "Label-fail" }) output.WriteLine(l + ": " + (Harness.Active(l) ? Harness.Find<UILabel>(l).text : "(hidden)"));
-		output.WriteLine("medal " + Harness.Find<UISprite>("Sprite-Medal").spriteName + " " + Harness.Find<UISprite>("Sprite-Medal").enabled);
-		foreach (var e in Host.Exceptions) output.WriteLine(e.ToString());
+		Transform mine = GameObject.Find("BigMine").transform;
+		Host.Run(2f);
+		Assert.False(Harness.Active("Msg_Spotted"));
+		Assert.True(mine.position.y > Scenes.BigMinePos.y + 5f);
+		for (int i = 0; i < 600 && Game.currentState == GameStates.GAME_STARTED; i++) Host.Frame();
+
+		Assert.False(mine);
+		Assert.Empty(Harness.Find<ShipManager>("ShipManager").ShipsArr.Where(s => s.name == "Destroyer"));
+		Assert.Equal(new[] { "M4_1", "M4_2", "M4_3" }, Achievements());
+		AssertSummary(true, "medal_gold_usa");
+		Assert.Equal("1", Text("Label-killed-val"));
+		Harness.NoErrors();
 	}
 
 	[Fact]
-	public void Usa4Fail()
+	public void HittingTheGeneralCompletesObjectiveOneAndTeleportsThePlayer()
 	{
-		Player p = Start("USA_4");
-		Harness.Click("Btn_Fire");
-		Host.Frame();
-		Dump("fired");
-		Harness.Click("Msg_Spotted");
-		Host.Run(0.2f);
-		Dump("clicked");
-		foreach (var l in new[] { "Label-time-val", "Label-depth-val", "Label-accuracy-val", "Label-killed-val", "Label-fail" }) output.WriteLine(l + ": " + (Harness.Active(l) ? Harness.Find<UILabel>(l).text : "(hidden)"));
-		output.WriteLine("medal " + Harness.Find<UISprite>("Sprite-Medal").spriteName + " " + Harness.Find<UISprite>("Sprite-Medal").enabled);
-		foreach (var e in Host.Exceptions) output.WriteLine(e.ToString());
-	}
+		Player p = StartMission("USA_7");
+		Assert.True(Harness.Active("Talk_USA_7"));
+		Assert.False(Harness.Active("Talk_USA_1") || Harness.Active("Talk_ZSRR_7"));
+		Host.Run(5.1f);
+		Assert.False(Harness.Active("CaptainTalk"));
 
-	[Fact]
-	public void Usa6()
-	{
-		Player p = Start("USA_6");
-		Host.Run(1f);
-		output.WriteLine("timer " + GameObject.Find("TimeCounter").transform.GetChild(0).GetComponent<UILabel>().text);
-		Place(p, Scenes.EscapeZonePos);
-		Host.Frame();
-		Dump("zone");
-		Harness.Click("Msg_Escaped");
-		Host.Run(0.2f);
-		Dump("clicked");
-		foreach (var l in new[] { "Label-time-val", "Label-depth-val", "Label-accuracy-val", "Label-killed-val", "Label-fail" }) output.WriteLine(l + ": " + (Harness.Active(l) ? Harness.Find<UILabel>(l).text : "(hidden)"));
-		foreach (var e in Host.Exceptions) output.WriteLine(e.ToString());
-	}
-
-	[Fact]
-	public void Usa7()
-	{
-		Player p = Start("USA_7");
+		GameObject general = GameObject.Find("EnemyGeneral");
 		Place(p, Scenes.GeneralPos + new Vector3(-35f, 0f, 0f));
-		int n0 = Host.Log.Count;
 		Harness.Click("Btn_Fire");
-		foreach (var l in Host.Log.Skip(n0)) output.WriteLine("LOG " + l);
-		foreach (var e in Host.Exceptions) output.WriteLine(e.ToString());
-		output.WriteLine("toggle " + HUD_Items.Instance.fireToggle.value + " ready " + HUD_Items.Instance.torpedoTab.isTorpedoReady + " pstate " + p.currentState + " parent " + p.transform.parent);
-		for (int i = 0; i < 24 && !Harness.Active("Msg_GeneralHit"); i++) { Host.Run(0.25f); foreach (var l in Host.Log.Skip(n0)) output.WriteLine("LOG " + l); n0 = Host.Log.Count; Dump("torps " + string.Join(",", UnityEngine.Object.FindObjectsOfType<Torpedo>().Select(t => t.torpedoHolder + t.transform.position)) + " run hp=" + (GameObject.Find("EnemyGeneral") ? GameObject.Find("EnemyGeneral").GetComponent<EnemyStats>().Health.ToString() : "-")); }
-		Harness.Click("Msg_GeneralHit");
-		for (int i = 0; i < 4; i++) { Host.Run(0.25f); Dump("after cam=" + Camera.main.transform.position + " general " + Harness.Active("EnemyGeneral")); }
-		foreach (var e in Host.Exceptions) output.WriteLine(e.ToString());
+		for (int i = 0; i < 600 && !Harness.Active("Msg_GeneralHit"); i++) Host.Frame();
+		Assert.Equal(new[] { "M7_1" }, Achievements());
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(general.GetComponent<EnemyStats>().Health < 100f);
+		Assert.False(Harness.Active("Btn_Continue"));
+
+		Dismiss("Msg_GeneralHit");
+		Host.Run(0.5f);
+		Assert.False(Harness.Active("EnemyGeneral"));
+		Assert.True(Vector3.Distance(Scenes.TeleportPos, p.transform.position) < 0.1f);
+		Assert.False(Harness.Active("Btn_Continue"));
+		Harness.NoErrors();
 	}
 }
