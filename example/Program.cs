@@ -7,7 +7,7 @@ public static class Program
 	public static void Main()
 	{
 		Scenes.Start();
-		Console.WriteLine("Commands: click <object name> | key <KeyCode> | wait <seconds> | quit");
+		Console.WriteLine("Commands: click <object name> | key <KeyCode> | type <text> | wait <seconds> | quit");
 		string line;
 		while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
 		{
@@ -26,6 +26,12 @@ public static class Program
 					KeyCode key;
 					if (Enum.TryParse(arg, out key)) { Host.Press(key); Host.Frame(); Host.Frame(); }
 					else Console.WriteLine("Unknown key " + arg);
+					break;
+				case "type":
+					UIInput input = UnityEngine.Object.FindObjectOfType<UIInput>();
+					if (input == null) Console.WriteLine("No text field is shown");
+					else { input.value = arg; input.Submit(); }
+					Host.Frame();
 					break;
 				case "wait":
 					float seconds;
