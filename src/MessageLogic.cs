@@ -32,9 +32,9 @@ public class MessageLogic : MonoBehaviour
         // Unsubscribes first, so a second hardware press cannot dismiss it again.
         HardwareButtonService.RemoveListener(ClickMessage);
         GameObject.FindGameObjectWithTag("SndManager").GetComponent<SndManager>().PlayClickBtnSfx();
+        Time.timeScale = 1;
         if (ClickMsq != null)
             ClickMsq();
-        Time.timeScale = 1;
         if (BlockHud)
             blockClickHud.SetActive(false);
         // The back button comes back and the object is destroyed two Updates later. Until then,

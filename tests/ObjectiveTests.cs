@@ -79,6 +79,7 @@ public class ObjectiveTests
 		Assert.Equal(new[] { true, true, true }, Stars());
 		Assert.Equal(new[] { "M6_1", "M6_2", "M6_3" }, Achievements());
 		AssertSummary(true, "medal_gold_usa");
+		Assert.Equal(0f, Time.timeScale); // the summary stays frozen after the message's click
 		Assert.Equal("00:01 MIN", Text("Label-time-val"));
 		Assert.Equal("1280.0", Text("Label-depth-val"));
 		Assert.Equal("00.0 PERCENTAGE", Text("Label-accuracy-val"));

@@ -15,7 +15,7 @@ namespace UnityEngine
         public virtual string name { get { return objName; } set { objName = value; } }
         public int GetInstanceID() { return instanceId; }
         public override string ToString() { return destroyed ? "null" : name + " (" + GetType().FullName + ")"; }
-        public override bool Equals(object o) { Object other = o as Object; return (o == null || other != null) && this == other; }
+        public override bool Equals(object o) { return ReferenceEquals(this, o) || (o == null && destroyed); }
         public override int GetHashCode() { return instanceId; }
 
         static bool Alive(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
