@@ -23,7 +23,7 @@ public class Gamemode
 	}
 
 	/// <summary>
-	/// A random spawn point of the team; in deathmatch, or when the team has none, any of them.
+	/// A random spawn point of the team; in deathmatch any of them.
 	/// </summary>
 	public Transform GetSpawnPoint(Sides team)
 	{
@@ -33,14 +33,6 @@ public class Gamemode
 			SpawnPoint_Net sp = (SpawnPoint_Net)points[i];
 			if (type == MultiplayerMode.Deathmatch || sp.team == team)
 				fit.Add(sp.transform);
-		}
-		if (fit.Count == 0) {
-			for (int i = 0; i < points.Length; i++)
-				fit.Add(((SpawnPoint_Net)points[i]).transform);
-		}
-		if (fit.Count == 0) {
-			Debug.LogError("No SpawnPoint_Net in scene");
-			return null;
 		}
 		return fit[Random.Range(0, fit.Count)];
 	}

@@ -14,10 +14,7 @@ public class GamemodeManager : MonoBehaviour {
 
 	void Awake () {
 		Instance = this;
-		MultiplayerMode mode = MultiplayerMode.Deathmatch;
-		if (PhotonNetwork.room != null && PhotonNetwork.room.customProperties != null && PhotonNetwork.room.customProperties.ContainsKey("C1"))
-			mode = (MultiplayerMode)System.Convert.ToInt32(PhotonNetwork.room.customProperties["C1"]);
-		CurrentGamemode = new Gamemode(mode);
+		CurrentGamemode = new Gamemode((MultiplayerMode)PhotonNetwork.room.customProperties["C1"]);
 	}
 
 	public Gamemode GetCurrentGamemode() {
@@ -29,43 +26,30 @@ public class GamemodeManager : MonoBehaviour {
 	}
 
 	void Update () {
-		if (roundEnded || !PhotonNetwork.connected || PhotonNetwork.room == null)
+		// The room is gone once the player leaves for the menu.
+		if (roundEnded || PhotonNetwork.room == null)
 			return;
 
-		ExitGames.Client.Photon.Hashtable props = PhotonNetwork.room.customProperties;
-		if (props == null || !props.ContainsKey("ST"))
-			return;
-
-		if (PhotonNetwork.time - System.Convert.ToDouble(props["ST"]) >= CurrentGamemode.GetRoundTime()) {
+		if (PhotonNetwork.time - (double)PhotonNetwork.room.customProperties["ST"] >= CurrentGamemode.GetRoundTime()) {
 			roundEnded = true;
 			GameObject.FindGameObjectWithTag(GameTags.MultiPlayerLogic).GetComponent<MultiplayerLogic>().EndLogicLevel();
 		}
 	}
 
 	private void SpawnLocalPlayer() {
-		if (!PhotonNetwork.connected || PhotonNetwork.room == null) {
-			Debug.LogError("GamemodeManager: not in a room, no player spawned");
-			return;
-		}
-
 		Sides team = PickTeam();
 		Transform spawn = CurrentGamemode.GetSpawnPoint(team);
-		Vector3 pos = spawn != null ? spawn.position : Vector3.zero;
-		Quaternion rot = spawn != null ? spawn.rotation : Quaternion.identity;
 
 		int model = Mathf.Clamp(SaveSingleton.Instance.plySubModel, 0, 11);
 		string plyName = Game_Resources.PlayerName;
 		if (string.IsNullOrEmpty(plyName))
 			plyName = SaveSingleton.Instance.plyName;
 
-		GameObject go = PhotonNetwork.Instantiate(playerPrefabName, pos, rot, 0, new object[] { (int)team, model, plyName });
-		if (go == null)
-			return;
+		GameObject go = PhotonNetwork.Instantiate(playerPrefabName, spawn.position, spawn.rotation, 0, new object[] { (int)team, model, plyName });
 
 		Player player = go.GetComponent<Player>();
 		player.SetTeam(team);
-		if (spawn != null)
-			go.GetComponent<Stering>().look = spawn.GetComponent<SpawnPoint_Net>().look;
+		go.GetComponent<Stering>().look = spawn.GetComponent<SpawnPoint_Net>().look;
 
 		Object[] all = FindObjectsOfType(typeof(MonoBehaviour));
 		for (int i = 0; i < all.Length; i++) {
@@ -84,7 +68,7 @@ public class GamemodeManager : MonoBehaviour {
 		GameObject[] players = GameObject.FindGameObjectsWithTag(GameTags.Player);
 		for (int i = 0; i < players.Length; i++) {
 			Player p = players[i].GetComponent<Player>();
-			if (p == null || p.isLocalPlayer)
+			if (p.isLocalPlayer)
 				continue;
 			if (p.Team == Sides.USA)
 				usa++;

@@ -5,11 +5,9 @@ public class Helper
 {
 	public static int GetCustomProperty(PhotonView view, string property, int offlineValue)
 	{
-		if (PhotonNetwork.connected && view != null && view.owner != null) {
-			ExitGames.Client.Photon.Hashtable props = view.owner.customProperties;
-			if (props != null && props.ContainsKey(property))
-				return (int)props[property];
-		}
+		// Until the owner has set it, the property reads as the local field.
+		if (PhotonNetwork.connected && view.owner.customProperties.ContainsKey(property))
+			return (int)view.owner.customProperties[property];
 		return offlineValue;
 	}
 
@@ -19,7 +17,7 @@ public class Helper
 	public static void SetCustomProperty(PhotonView view, string property, ref int offlineValue, int value)
 	{
 		offlineValue = value;
-		if (PhotonNetwork.connected && view != null && view.isMine && view.owner != null) {
+		if (PhotonNetwork.connected && view.isMine) {
 			ExitGames.Client.Photon.Hashtable props = new ExitGames.Client.Photon.Hashtable();
 			props[property] = value;
 			view.owner.SetCustomProperties(props);
