@@ -25,7 +25,7 @@ public class DeepseaBombController : MonoBehaviour
 			return;
 		}
 
-		if (Player.Instance != null && (Player.Instance.cachedTransform.position - transform.position).sqrMagnitude < triggerDistance * triggerDistance)
+		if ((Player.Instance.cachedTransform.position - transform.position).sqrMagnitude < triggerDistance * triggerDistance)
 			Explode(true);
 	}
 
@@ -46,25 +46,10 @@ public class DeepseaBombController : MonoBehaviour
 			return;
 		exploded = true;
 
-		if (PrefabsManager.Instance != null && PrefabsManager.Instance.underwaterExplosion != null)
+		if (hurt)
+			MineController.Blast(transform.position, explosionRange, damage);
+		else
 			Instantiate(PrefabsManager.Instance.underwaterExplosion, transform.position, Quaternion.identity);
 		Destroy(gameObject);
-
-		if (hurt)
-		{
-			Collider[] cols = Physics.OverlapSphere(transform.position, explosionRange);
-			foreach (Collider col in cols)
-			{
-				if (col.CompareTag(GameTags.Player) && Player.Instance != null)
-				{
-					float distToPlayer = (col.transform.position - transform.position).magnitude / explosionRange;
-					LookAtPlayer look = GameData.Instance.getLookAtPlayer;
-					if (look != null)
-						look.ShakeCamOnHit(1.5f, 2.0f, 20.0f, distToPlayer);
-					Player.Instance.GetHit(damage, distToPlayer);
-					break;
-				}
-			}
-		}
 	}
 }

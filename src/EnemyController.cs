@@ -28,8 +28,6 @@ public class EnemyController : MonoBehaviour
 
 	void Awake()
 	{
-		if (detectTrigger == null)
-			detectTrigger = GetComponentInChildren<DetectPlayerTrigger>();
 		followWayPoints = GetComponent<FollowWayPoints>();
 	}
 
@@ -38,12 +36,12 @@ public class EnemyController : MonoBehaviour
 		if (reload > 0)
 			reload -= Time.deltaTime;
 
-		bool detected = detectTrigger != null && detectTrigger.detected && Player.Instance != null;
+		bool detected = detectTrigger.detected;
 
 		if (detected && currentState == EnemyStates.PATROL)
 		{
 			currentState = EnemyStates.ATTACK;
-			wasPatrolling = followWayPoints != null && followWayPoints.enabled;
+			wasPatrolling = followWayPoints.enabled;
 			if (wasPatrolling)
 				followWayPoints.enabled = false;
 		}
@@ -63,8 +61,7 @@ public class EnemyController : MonoBehaviour
 		if (dir.sqrMagnitude > 0.01f)
 			transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(dir, Vector3.up), Time.deltaTime * turnSpeed);
 
-		if (rigidbody != null)
-			rigidbody.velocity = Vector3.Lerp(rigidbody.velocity, Vector3.zero, Time.deltaTime);
+		rigidbody.velocity = Vector3.Lerp(rigidbody.velocity, Vector3.zero, Time.deltaTime);
 
 		if (reload <= 0 && Game.currentState == GameStates.GAME_STARTED && Player.Instance.currentState == Player.PlayerStates.ALIVE)
 		{
@@ -75,15 +72,14 @@ public class EnemyController : MonoBehaviour
 
 	void FireTorpedo()
 	{
-		Transform launch = torpedoLaunch != null ? torpedoLaunch : transform;
-		GameObject go = (GameObject)Instantiate(PrefabsManager.Instance.torpedo, launch.position, launch.rotation);
+		GameObject go = (GameObject)Instantiate(PrefabsManager.Instance.torpedo, torpedoLaunch.position, torpedoLaunch.rotation);
 		go.GetComponent<Torpedo>().SetParams(gameObject, firePower, Player.Instance.cachedTransform.position, torpedoLifeTime, 1f, explosionRange, 0f, 0f);
 	}
 
 	void StopAttack()
 	{
 		currentState = EnemyStates.PATROL;
-		if (wasPatrolling && followWayPoints != null)
+		if (wasPatrolling)
 			followWayPoints.enabled = true;
 		wasPatrolling = false;
 	}

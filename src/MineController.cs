@@ -24,14 +24,13 @@ public class MineController : MonoBehaviour
 	void Awake()
 	{
 		mine = transform.FindChild("mine");
-		if (mine != null)
-			mineStart = mine.localPosition;
+		mineStart = mine.localPosition;
 		bobAngle = Random.value * Mathf.PI * 2;
 	}
 
 	void Update()
 	{
-		if (IsMoveAnim && mine != null)
+		if (IsMoveAnim)
 		{
 			bobAngle += Time.deltaTime * bobSpeed;
 			mine.localPosition = mineStart + Vector3.up * (Mathf.Sin(bobAngle) * bobHeight);
@@ -63,20 +62,21 @@ public class MineController : MonoBehaviour
 		if (exploded)
 			return;
 		exploded = true;
-
-		if (PrefabsManager.Instance != null && PrefabsManager.Instance.underwaterExplosion != null)
-			Instantiate(PrefabsManager.Instance.underwaterExplosion, transform.position, Quaternion.identity);
+		Blast(transform.position, explosionRange, damage);
 		Destroy(gameObject);
+	}
 
-		Collider[] cols = Physics.OverlapSphere(transform.position, explosionRange);
+	// The explosion, and a hit on the player in range that falls with distance, as a torpedo's.
+	public static void Blast(Vector3 position, float range, float damage)
+	{
+		Instantiate(PrefabsManager.Instance.underwaterExplosion, position, Quaternion.identity);
+		Collider[] cols = Physics.OverlapSphere(position, range);
 		foreach (Collider col in cols)
 		{
-			if (col.CompareTag(GameTags.Player) && Player.Instance != null)
+			if (col.CompareTag(GameTags.Player))
 			{
-				float distToPlayer = (col.transform.position - transform.position).magnitude / explosionRange;
-				LookAtPlayer look = GameData.Instance.getLookAtPlayer;
-				if (look != null)
-					look.ShakeCamOnHit(1.5f, 2.0f, 20.0f, distToPlayer);
+				float distToPlayer = (col.transform.position - position).magnitude / range;
+				GameData.Instance.getLookAtPlayer.ShakeCamOnHit(1.5f, 2.0f, 20.0f, distToPlayer);
 				Player.Instance.GetHit(damage, distToPlayer);
 				break;
 			}

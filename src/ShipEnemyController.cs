@@ -53,7 +53,7 @@ public class ShipEnemyController : MonoBehaviour
 		if (reload > 0)
 			reload -= Time.deltaTime;
 
-		if (PlayerDetected && reload <= 0 && Player.Instance != null && Player.Instance.currentState == Player.PlayerStates.ALIVE
+		if (PlayerDetected && reload <= 0 && Player.Instance.currentState == Player.PlayerStates.ALIVE
 		    && Game.currentState == GameStates.GAME_STARTED)
 		{
 			reload = reloadTime;
@@ -63,15 +63,13 @@ public class ShipEnemyController : MonoBehaviour
 
 	void Fire()
 	{
-		Transform launch = launchPoint != null ? launchPoint : transform;
 		if (Weapon == WEAPON_TYPE.WEAPON_MINE)
 		{
-			if (bombPrefab != null)
-				Instantiate(bombPrefab, launch.position, Quaternion.identity);
+			Instantiate(bombPrefab, launchPoint.position, Quaternion.identity);
 		}
 		else
 		{
-			GameObject go = (GameObject)Instantiate(PrefabsManager.Instance.torpedo, launch.position, launch.rotation);
+			GameObject go = (GameObject)Instantiate(PrefabsManager.Instance.torpedo, launchPoint.position, launchPoint.rotation);
 			Torpedo torpedo = go.GetComponent<Torpedo>();
 			torpedo.SetParams(gameObject, firePower, Player.Instance.cachedTransform.position, torpedoLifeTime, 1f, explosionRange, 0f, 0f);
 			// Torpedo steers only for the Player and Enemy tags; a ship's torpedo homes as a sub's does.
@@ -108,15 +106,13 @@ public class ShipEnemyController : MonoBehaviour
 		sunk = true;
 		Health = 0;
 		PlayerDetected = false;
-		if (manager != null)
-			manager.ShipsArr.Remove(this);
+		manager.ShipsArr.Remove(this);
 
 		FollowWayPoints follow = GetComponent<FollowWayPoints>();
 		if (follow != null)
 			follow.enabled = false;
 
-		if (PrefabsManager.Instance != null && PrefabsManager.Instance.underwaterExplosion != null)
-			Instantiate(PrefabsManager.Instance.underwaterExplosion, transform.position, Quaternion.identity);
+		Instantiate(PrefabsManager.Instance.underwaterExplosion, transform.position, Quaternion.identity);
 		GameEvents.TriggerEnemyKilled();
 	}
 
