@@ -10,26 +10,17 @@ public class HUD_TorpedoTab : MonoBehaviour, IHUD_Tab
 
 	private HUD_EngineRoom.ShipPart torpedoPart;
 
-	private PlayerShooting playerShooting;
-
 	private void Start()
 	{
-		if (torpedoPart == null)
-		{
-			torpedoPart = HUD_EngineRoom.Instance.torpedoPart;
-		}
+		torpedoPart = HUD_EngineRoom.Instance.torpedoPart;
 		isTorpedoReady = !torpedoPart.isDamaged;
 		SetLook(isTorpedoReady);
 	}
 
 	private void Update()
 	{
-		if (playerShooting == null && Player.Instance != null)
-		{
-			playerShooting = Player.Instance.playerShooting;
-		}
 		// The fired torpedo counts until it is gone, and a damaged torpedo part keeps the tab unready.
-		if (isFired && playerShooting != null && playerShooting.GetCurTorpedo() == null)
+		if (isFired && Player.Instance.playerShooting.GetCurTorpedo() == null)
 		{
 			isFired = false;
 		}
@@ -55,12 +46,9 @@ public class HUD_TorpedoTab : MonoBehaviour, IHUD_Tab
 
 	private void SetLook(bool ready)
 	{
-		if (spriteActive != null)
-		{
-			spriteActive.spriteName = ready ? "button_on_fire" : "button_off_unPressed";
-		}
+		spriteActive.spriteName = ready ? "button_on_fire" : "button_off_unPressed";
 		// As with the flares button, a ready fire toggle reads true, so the next click turns it off and fires.
-		if (ready && HUD_Items.Instance != null && HUD_Items.Instance.fireToggle != null)
+		if (ready)
 		{
 			HUD_Items.Instance.fireToggle.value = true;
 		}

@@ -16,10 +16,6 @@ public class MainHUDContoller : MonoBehaviour
 	{
 		foreach (UITweener tween in hudTweens)
 		{
-			if (tween == null)
-			{
-				continue;
-			}
 			tween.duration = seconds;
 			if (hide)
 			{
@@ -36,10 +32,7 @@ public class MainHUDContoller : MonoBehaviour
 	{
 		foreach (UITweener tween in hudTweens)
 		{
-			if (tween != null)
-			{
-				NGUITools.SetActive(tween.gameObject, state);
-			}
+			NGUITools.SetActive(tween.gameObject, state);
 		}
 	}
 
