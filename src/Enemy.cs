@@ -16,15 +16,13 @@ public class Enemy : MonoBehaviour
 
 	void Awake()
 	{
-		if (enemyController == null)
-			enemyController = GetComponent<EnemyController>();
+		enemyController = GetComponent<EnemyController>();
 	}
 
 	// Registers after every Awake of the scene, so Player.Awake's Restart cannot wipe it.
 	void Start()
 	{
-		if (!enemiesAtCurrentLevel.Contains(this))
-			enemiesAtCurrentLevel.Add(this);
+		enemiesAtCurrentLevel.Add(this);
 	}
 
 	void OnDestroy()

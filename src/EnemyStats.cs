@@ -30,8 +30,7 @@ public class EnemyStats : MonoBehaviour
 			KillEnemy();
 		GameEvents.TriggerEnemyKilled();
 
-		if (PrefabsManager.Instance != null && PrefabsManager.Instance.underwaterExplosion != null)
-			Instantiate(PrefabsManager.Instance.underwaterExplosion, transform.position, Quaternion.identity);
+		Instantiate(PrefabsManager.Instance.underwaterExplosion, transform.position, Quaternion.identity);
 		Destroy(gameObject);
 	}
 }

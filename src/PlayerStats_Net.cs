@@ -31,22 +31,16 @@ public class PlayerStats_Net : MonoBehaviour, IComparable<PlayerStats_Net>
 		m_Kills = m_player.KillCount;
 		kills_value.text = m_Kills.ToString();
 		deaths_value.text = m_player.DeathCount.ToString();
-		if (Container != null)
-			Container.SortRecords();
+		Container.SortRecords();
 	}
 
 	public void Remove()
 	{
-		if (Container != null)
-			Container.RemoveRecord(this);
-		else
-			Destroy(gameObject);
+		Container.RemoveRecord(this);
 	}
 
 	public int CompareTo(PlayerStats_Net other)
 	{
-		if (other == null)
-			return -1;
 		int c = other.m_Kills.CompareTo(m_Kills);
 		if (c != 0)
 			return c;

@@ -12,9 +12,7 @@ public class Scorekeeper : MonoBehaviour
 	public void UpdatePlayersInfo()
 	{
 		for (int i = 0; i < Player.players.Count; i++) {
-			Player p = Player.players[i];
-			if (p != null && p.scoreField != null)
-				p.scoreField.Refresh();
+			Player.players[i].scoreField.Refresh();
 		}
 	}
 }

@@ -7,9 +7,6 @@ public class Scores_net : MonoBehaviour
 
 	public void CreateScoreField(Player player)
 	{
-		if (Container == null)
-			Container = (StatsContainer)FindObjectOfType(typeof(StatsContainer));
-
 		GameObject row = NGUITools.AddChild(Container.gameObject, scoreFieldPrefab);
 		Container.CreateAndFill(player, row.GetComponent<PlayerStats_Net>());
 	}
