@@ -5,33 +5,14 @@ using Xunit;
 
 public class EnemyTests
 {
-	static Player StartMission(string icon)
-	{
-		Harness.NewGame();
-		Harness.Click("Btn_Missions");
-		Harness.Click(icon);
-		Harness.Click("Btn_Play");
-		Host.Frame();
-		return Player.Instance;
-	}
-
 	// USA_4's fleet only fights once the player has slipped past it: before that, being heard fails the mission.
 	static Player PastTheFleet()
 	{
-		Player p = StartMission("USA_4");
-		Place(p, Scenes.StealthPassPos);
+		Player p = Harness.StartMission("USA_4");
+		Harness.Place(p, Scenes.StealthPassPos);
 		Host.Frame();
 		Harness.Click("Msg_StealthPass");
 		return p;
-	}
-
-	// Moves the submarine there at rest; two frames hold at least one physics step.
-	static void Place(Player p, Vector3 at)
-	{
-		p.transform.position = at;
-		p.rigidbody.velocity = Vector3.zero;
-		Host.Frame();
-		Host.Frame();
 	}
 
 	static float Health() { return HUD_EngineRoom.Instance.shipParts.Sum(x => x.health); }
@@ -47,12 +28,12 @@ public class EnemyTests
 	[Fact]
 	public void HiddenSubSpawnsPatrolsHearsThePlayerAndFiresAHomingTorpedo()
 	{
-		Player p = StartMission("USA_1");
+		Player p = Harness.StartMission("USA_1");
 		Host.Run(0.5f);
 		Assert.False(Harness.Active("EnemySub"));
 		Assert.Equal(0, Enemy.enemyCount);
 
-		Place(p, Scenes.SpawnZone);
+		Harness.Place(p, Scenes.SpawnZone);
 		Host.Frame();
 		GameObject sub = GameObject.Find("EnemySub");
 		Assert.NotNull(sub);
@@ -67,7 +48,7 @@ public class EnemyTests
 		Assert.Equal(EnemyController.EnemyStates.PATROL, ctrl.currentState);
 
 		// Close ahead of it: it hears the player, stops patrolling and fires a torpedo aimed at him, which hits.
-		Place(p, sub.transform.position + Vector3.right * 12f);
+		Harness.Place(p, sub.transform.position + Vector3.right * 12f);
 		Assert.Equal(EnemyController.EnemyStates.ATTACK, ctrl.currentState);
 		Assert.False(sub.GetComponent<FollowWayPoints>().enabled);
 		Torpedo torpedo = Object.FindObjectOfType<Torpedo>();
@@ -82,12 +63,12 @@ public class EnemyTests
 	[Fact]
 	public void HearingGrowsWithThePlayersSpeedAndTheSubPatrolsAgainWhenHeLeaves()
 	{
-		Player p = StartMission("USA_1");
-		Place(p, Scenes.SpawnZone);
+		Player p = Harness.StartMission("USA_1");
+		Harness.Place(p, Scenes.SpawnZone);
 		GameObject sub = GameObject.Find("EnemySub");
 		EnemyController ctrl = sub.GetComponent<EnemyController>();
 		SphereCollider ears = (SphereCollider)ctrl.detectTrigger.collider;
-		Place(p, new Vector3(48f, -5f, 0f));
+		Harness.Place(p, new Vector3(48f, -5f, 0f));
 		Host.Run(1f);
 		Assert.Equal(EnemyController.EnemyStates.PATROL, ctrl.currentState);
 		Assert.Equal(20f, ears.radius, 1);
@@ -111,16 +92,16 @@ public class EnemyTests
 	[Fact]
 	public void EnemyTorpedoChasesANearbyFlareInsteadOfThePlayer()
 	{
-		Player p = StartMission("USA_6");
+		Player p = Harness.StartMission("USA_6");
 		Vector3 aim = new Vector3(100f, -40f, 0f);
-		Place(p, aim);
+		Harness.Place(p, aim);
 		Torpedo torpedo = Object.FindObjectOfType<Torpedo>();
 		Assert.True(Vector3.Distance(aim, torpedo.targetPosition) < 0.1f);
 
 		// A flare, then a dive out of the torpedo's way: the torpedo turns to the flare and blows up on it.
 		Harness.Click("Btn_Flares");
 		Flare flare = Flare.flaresInWater.Single();
-		Place(p, aim + Vector3.down * 15f);
+		Harness.Place(p, aim + Vector3.down * 15f);
 		Vector3 last = flare.transform.position;
 		for (int i = 0; i < 400 && torpedo; i++) { if (flare) last = flare.transform.position; Host.Frame(); }
 		Assert.False(torpedo);
@@ -139,7 +120,7 @@ public class EnemyTests
 		ShipEnemyController destroyer = Harness.Find<ShipEnemyController>("Destroyer"), gunboat = Harness.Find<ShipEnemyController>("Gunboat");
 
 		// Under the destroyer: it hears him (so does the alarm) and drops a bomb that sinks onto him.
-		Place(p, new Vector3(100f, -30f, 0f));
+		Harness.Place(p, new Vector3(100f, -30f, 0f));
 		Host.Frame();
 		Assert.True(destroyer.PlayerDetected);
 		Assert.False(gunboat.PlayerDetected);
@@ -154,7 +135,7 @@ public class EnemyTests
 		Assert.True(Health() < 400f);
 
 		// Under the gunboat: a torpedo from below its hull, aimed at him.
-		Place(p, new Vector3(170f, -30f, 0f));
+		Harness.Place(p, new Vector3(170f, -30f, 0f));
 		Host.Frame();
 		Assert.True(gunboat.PlayerDetected);
 		Torpedo torpedo = Object.FindObjectsOfType<Torpedo>().Single();
@@ -162,7 +143,7 @@ public class EnemyTests
 		Assert.True(torpedo.transform.position.y < -1.5f);
 
 		// Far away: nobody hears him.
-		Place(p, new Vector3(20f, -60f, 0f));
+		Harness.Place(p, new Vector3(20f, -60f, 0f));
 		Host.Frame();
 		Assert.False(destroyer.PlayerDetected || gunboat.PlayerDetected || p.m_PlayerNoise.detected);
 		Harness.NoErrors();
@@ -173,14 +154,14 @@ public class EnemyTests
 	{
 		Player p = PastTheFleet();
 		MineController mine = Harness.Find<MineController>("Mine2");
-		Place(p, new Vector3(-50f, -60f, 0f));
+		Harness.Place(p, new Vector3(-50f, -60f, 0f));
 		Host.Frame();
 		Assert.False(mine.enabled);
-		Place(p, new Vector3(30f, -60f, 0f));
+		Harness.Place(p, new Vector3(30f, -60f, 0f));
 		Host.Frame();
 		Assert.True(mine.enabled);
 
-		Place(p, mine.transform.position + Vector3.up);
+		Harness.Place(p, mine.transform.position + Vector3.up);
 		Host.Frame();
 		Assert.False(mine);
 		Assert.Single(Explosions());
@@ -192,11 +173,11 @@ public class EnemyTests
 	[Fact]
 	public void TorpedoBlastsWearTheSubDownAndTheKillIsCounted()
 	{
-		Player p = StartMission("USA_5");
-		Place(p, Scenes.SpawnZone);
+		Player p = Harness.StartMission("USA_5");
+		Harness.Place(p, Scenes.SpawnZone);
 		GameObject sub = GameObject.Find("EnemySub");
 		EnemyStats stats = sub.GetComponent<EnemyStats>();
-		Place(p, new Vector3(50f, -5f, 0f));
+		Harness.Place(p, new Vector3(50f, -5f, 0f));
 		float power = p.playerStats.FirePower;
 		for (int shot = 1; shot <= 3; shot++)
 		{

@@ -35,6 +35,26 @@ public static class Harness
 		Scenes.Start();
 	}
 
+	// A new game, then a mission chosen and played from the menu as a player does.
+	public static Player StartMission(string icon = "USA_1")
+	{
+		NewGame();
+		Click("Btn_Missions");
+		Click(icon);
+		Click("Btn_Play");
+		Host.Frame();
+		return Player.Instance;
+	}
+
+	// Moves the submarine there at rest; two frames hold at least one physics step.
+	public static void Place(Player p, Vector3 at)
+	{
+		p.transform.position = at;
+		p.rigidbody.velocity = Vector3.zero;
+		Host.Frame();
+		Host.Frame();
+	}
+
 	public static void Click(string name)
 	{
 		GameObject go = GameObject.Find(name);

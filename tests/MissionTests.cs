@@ -7,17 +7,6 @@ using Object = UnityEngine.Object;
 
 public class MissionTests
 {
-	static Player StartMission()
-	{
-		Harness.NewGame();
-		Flare.flaresInWater.Clear(); // a fresh process starts with no flares
-		Harness.Click("Btn_Missions");
-		Harness.Click("USA_1");
-		Harness.Click("Btn_Play");
-		Host.Frame();
-		return Player.Instance;
-	}
-
 	static bool RunUntil(Func<bool> done, float seconds)
 	{
 		for (int i = 0; i < seconds * 60 && !done(); i++) Host.Frame();
@@ -46,7 +35,7 @@ public class MissionTests
 	[Fact]
 	public void SlidersAndArrowKeysSteerTheSub()
 	{
-		Player p = StartMission();
+		Player p = Harness.StartMission();
 		Stering s = p.steering;
 		Transform cam = Camera.main.transform;
 		float camX = cam.position.x;
@@ -80,7 +69,7 @@ public class MissionTests
 	[Fact]
 	public void DamagedSteeringAndBallastHoldTheirSliders()
 	{
-		Player p = StartMission();
+		Player p = Harness.StartMission();
 		for (int i = 0; i < 7; i++) Key(KeyCode.Alpha4);
 		Assert.True(HUD_EngineRoom.Instance.steeringPart.isDamaged);
 		Slider("setSpeedX").value = 1f;
@@ -105,7 +94,7 @@ public class MissionTests
 	[Fact]
 	public void FireButtonLaunchesTorpedoTheCameraFollowsUntilItsLifeEnds()
 	{
-		Player p = StartMission();
+		Player p = Harness.StartMission();
 		UILabel timer = GameObject.FindGameObjectWithTag("Menu_WarScene").transform.FindChild("torpedoLabels").GetComponentInChildren<UILabel>();
 		Harness.Click("Btn_Fire");
 		Torpedo t = Object.FindObjectOfType<Torpedo>();
@@ -135,7 +124,7 @@ public class MissionTests
 	[Fact]
 	public void TorpedoExplodesOnEnemyAndOnTerrain()
 	{
-		Player p = StartMission();
+		Player p = Harness.StartMission();
 		Place(p, 32f);
 		GameObject enemy = GameObject.FindGameObjectWithTag(GameTags.Enemy);
 		Assert.NotNull(enemy);
@@ -162,7 +151,7 @@ public class MissionTests
 	[Fact]
 	public void SonarSweepsAndTheFullSonarFiresAtTheAimedPoint()
 	{
-		Player p = StartMission();
+		Player p = Harness.StartMission();
 		MapFollowShader map = Object.FindObjectOfType<MapFollowShader>();
 		SonarMapController sonar = HUD_Items.Instance.sonarMapController;
 		float x0 = map.target.position.x;
@@ -200,7 +189,7 @@ public class MissionTests
 	[Fact]
 	public void FlareHasACooldownAndRisesToTheSurface()
 	{
-		Player p = StartMission();
+		Player p = Harness.StartMission();
 		Harness.Click("Btn_Flares");
 		Flare f = Object.FindObjectOfType<Flare>();
 		Assert.Equal(9, p.playerStats.flares);
@@ -221,7 +210,7 @@ public class MissionTests
 	[Fact]
 	public void EnemyTorpedoChasesAFlare()
 	{
-		Player p = StartMission();
+		Player p = Harness.StartMission();
 		Place(p, 32f);
 		Place(p, 60f, -15f);
 		Torpedo t = null;
@@ -243,7 +232,7 @@ public class MissionTests
 	[Fact]
 	public void HitsBreakPartsRepairRestoresThreeBrokenPartsEndTheMission()
 	{
-		Player p = StartMission();
+		Player p = Harness.StartMission();
 		Place(p, 32f);
 		Place(p, 60f);
 		Assert.True(RunUntil(() => Parts.Any(x => x.health < 100f), 5));
@@ -275,7 +264,7 @@ public class MissionTests
 	[Fact]
 	public void DamagedSonarAndTorpedoPartsDisableTheirTools()
 	{
-		Player p = StartMission();
+		Player p = Harness.StartMission();
 		HUD_EngineRoom.ShipPart sonar = Parts[0];
 		sonar.health = 30f;
 		Host.Frame();

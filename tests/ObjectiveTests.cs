@@ -5,25 +5,6 @@ using Xunit;
 
 public class ObjectiveTests
 {
-	static Player StartMission(string icon)
-	{
-		Harness.NewGame();
-		Harness.Click("Btn_Missions");
-		Harness.Click(icon);
-		Harness.Click("Btn_Play");
-		Host.Frame();
-		return Player.Instance;
-	}
-
-	// Moves the submarine there at rest; two frames hold at least one physics step.
-	static void Place(Player p, Vector3 at)
-	{
-		p.transform.position = at;
-		p.rigidbody.velocity = Vector3.zero;
-		Host.Frame();
-		Host.Frame();
-	}
-
 	static string[] Achievements() { return UM_GameServiceManager.ReportedAchievements.Select(a => a.Key).ToArray(); }
 
 	static bool[] Stars() { return HUD_Items.Instance.objectivesTab.objectives.Select(o => o.star_on.activeInHierarchy).ToArray(); }
@@ -63,7 +44,7 @@ public class ObjectiveTests
 	[Fact]
 	public void EscapingCollectsTheObjectivesSavesThemAndOpensTheSummary()
 	{
-		Player p = StartMission("USA_6");
+		Player p = Harness.StartMission("USA_6");
 		Host.Run(1f);
 		Harness.Click("btnObjectives");
 		UILabel countdown = GameObject.Find("TimeCounter").GetComponentInChildren<UILabel>();
@@ -71,7 +52,7 @@ public class ObjectiveTests
 		Assert.Equal(new[] { false, false, false }, Stars());
 
 		// The escape zone pauses the game behind a message; its click completes the mission.
-		Place(p, Scenes.EscapeZonePos);
+		Harness.Place(p, Scenes.EscapeZonePos);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.False(Harness.Active("Btn_Continue"));
 		Dismiss("Msg_Escaped");
@@ -101,7 +82,7 @@ public class ObjectiveTests
 	[Fact]
 	public void AnObjectiveCountsOnceAndTheThirdOpensTheSummary()
 	{
-		StartMission("USA_2");
+		Harness.StartMission("USA_2");
 		Harness.Click("btnObjectives");
 		ObjectivesManager.Instance.Collect(2);
 		ObjectivesManager.Instance.Collect(2);
@@ -121,14 +102,14 @@ public class ObjectiveTests
 	[Fact]
 	public void KillingTheGuardCostsObjectiveOneAndTheSummaryTimeRoundsToAMinute()
 	{
-		Player p = StartMission("USA_6");
-		Place(p, Scenes.GuardPos + new Vector3(-25f, 0f, 0f));
+		Player p = Harness.StartMission("USA_6");
+		Harness.Place(p, Scenes.GuardPos + new Vector3(-25f, 0f, 0f));
 		SinkWithTorpedoes(p, GameObject.Find("EnemyGuard"));
 
 		// Escaping at 59.6 s: the countdown shows 4:00 and the summary a full minute, never "00:60".
-		Place(p, Scenes.GuardPos + new Vector3(-40f, 0f, 0f));
+		Harness.Place(p, Scenes.GuardPos + new Vector3(-40f, 0f, 0f));
 		while (Time.timeSinceLevelLoad < 59.58f) Host.Frame();
-		Place(p, Scenes.EscapeZonePos);
+		Harness.Place(p, Scenes.EscapeZonePos);
 		Assert.Equal("4:00", GameObject.Find("TimeCounter").GetComponentInChildren<UILabel>().text);
 		Dismiss("Msg_Escaped");
 		Assert.Equal(new[] { "M6_2", "M6_3" }, Achievements());
@@ -141,8 +122,8 @@ public class ObjectiveTests
 	[Fact]
 	public void WhenTheCountdownRunsOutTheMissionIsLost()
 	{
-		Player p = StartMission("USA_6");
-		Place(p, Scenes.PlayerStart + Vector3.down * 20f);
+		Player p = Harness.StartMission("USA_6");
+		Harness.Place(p, Scenes.PlayerStart + Vector3.down * 20f);
 		Host.Run(299.5f);
 		Assert.Equal(GameStates.GAME_STARTED, Game.currentState);
 		Host.Run(1f);
@@ -157,8 +138,8 @@ public class ObjectiveTests
 	[Fact]
 	public void SpottedBeforeThePassFailsTheMissionWithItsCauseAndRestartBeginsAgain()
 	{
-		Player p = StartMission("USA_4");
-		Place(p, new Vector3(100f, -30f, 0f));
+		Player p = Harness.StartMission("USA_4");
+		Harness.Place(p, new Vector3(100f, -30f, 0f));
 		Assert.Equal(0f, Time.timeScale);
 		Dismiss("Msg_Spotted");
 
@@ -183,15 +164,15 @@ public class ObjectiveTests
 	[Fact]
 	public void PastTheFleetATorpedoOnTheChainLiftsTheMineIntoTheDestroyer()
 	{
-		Player p = StartMission("USA_4");
-		Place(p, Scenes.StealthPassPos);
+		Player p = Harness.StartMission("USA_4");
+		Harness.Place(p, Scenes.StealthPassPos);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(new[] { "M4_1" }, Achievements());
 		Dismiss("Msg_StealthPass");
 		Assert.Equal(1f, Time.timeScale);
 
 		// Firing is no longer a fault: the torpedo frees the big mine, which rises into the destroyer's hull.
-		Place(p, new Vector3(85f, -60f, 0f));
+		Harness.Place(p, new Vector3(85f, -60f, 0f));
 		Harness.Click("Btn_Fire");
 		Transform mine = GameObject.Find("BigMine").transform;
 		Host.Run(2f);
@@ -210,14 +191,14 @@ public class ObjectiveTests
 	[Fact]
 	public void HittingTheGeneralCompletesObjectiveOneAndTeleportsThePlayer()
 	{
-		Player p = StartMission("USA_7");
+		Player p = Harness.StartMission("USA_7");
 		Assert.True(Harness.Active("Talk_USA_7"));
 		Assert.False(Harness.Active("Talk_USA_1") || Harness.Active("Talk_ZSRR_7"));
 		Host.Run(5.1f);
 		Assert.False(Harness.Active("CaptainTalk"));
 
 		GameObject general = GameObject.Find("EnemyGeneral");
-		Place(p, Scenes.GeneralPos + new Vector3(-35f, 0f, 0f));
+		Harness.Place(p, Scenes.GeneralPos + new Vector3(-35f, 0f, 0f));
 		Harness.Click("Btn_Fire");
 		for (int i = 0; i < 600 && !Harness.Active("Msg_GeneralHit"); i++) Host.Frame();
 		Assert.Equal(new[] { "M7_1" }, Achievements());

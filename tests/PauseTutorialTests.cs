@@ -9,16 +9,6 @@ public class PauseTutorialTests
 {
 	static readonly Vector3 Tip = new Vector3(0f, -35f, 0f), Spot = new Vector3(-20f, -5f, 0f);
 
-	static Player StartMission()
-	{
-		Harness.NewGame();
-		Harness.Click("Btn_Missions");
-		Harness.Click("USA_1");
-		Harness.Click("Btn_Play");
-		Host.Frame();
-		return Player.Instance;
-	}
-
 	static void Back() { Host.Press(KeyCode.Escape); Host.Frame(); }
 
 	static void MoveTo(Component c, Vector3 pos) { c.transform.position = pos; Host.Frame(); }
@@ -61,7 +51,7 @@ public class PauseTutorialTests
 	[Fact]
 	public void PauseButtonFreezesTheGameAndFadesInThePauseScreen()
 	{
-		Player p = StartMission();
+		Player p = Harness.StartMission();
 		TweenAlpha fade = Harness.Find<TweenAlpha>("Fader");
 		UICamera hud = Cameras.Instance.cam_HUD.GetComponent<UICamera>();
 		for (int i = 0; i < 3; i++) { Host.Press(KeyCode.RightArrow); Host.Frame(); }
@@ -87,7 +77,7 @@ public class PauseTutorialTests
 	[Fact]
 	public void BackButtonTogglesThePauseInStepWithTheButtons()
 	{
-		StartMission();
+		Harness.StartMission();
 		Back();
 		Paused(true);
 		Harness.Click("Btn_Resume");
@@ -102,7 +92,7 @@ public class PauseTutorialTests
 	[Fact]
 	public void RestartReloadsTheLevelRunningWithAWorkingPause()
 	{
-		Player first = StartMission();
+		Player first = Harness.StartMission();
 		Harness.Click("Btn_Pause");
 		Harness.Click("Btn_Restart");
 		Host.Frame();
@@ -121,7 +111,7 @@ public class PauseTutorialTests
 	[Fact]
 	public void MainMenuLeavesThePauseForTheStartMenu()
 	{
-		StartMission();
+		Harness.StartMission();
 		Back();
 		Harness.Click("Btn_MainMenu");
 		Host.Frame();
@@ -138,7 +128,7 @@ public class PauseTutorialTests
 	[Fact]
 	public void DivingIntoTheTipShowsThePausedMessageUntilClicked()
 	{
-		Player p = StartMission();
+		Player p = Harness.StartMission();
 		TriggerMessageInfo tip = GameObject.Find("TutorialTrigger").GetComponent<TriggerMessageInfo>();
 		GameObject war = GameObject.FindGameObjectWithTag("Menu_WarScene"), tabs = GameObject.Find("Tabs"), fire = GameObject.Find("Btn_Fire");
 		GameObject arrow = Obj("Arrow", false, war), next = Obj("NextTip", false, war);
@@ -176,7 +166,7 @@ public class PauseTutorialTests
 	[Fact]
 	public void BackButtonDismissesTheMessageOnceAndThenPauses()
 	{
-		Player p = StartMission();
+		Player p = Harness.StartMission();
 		MoveTo(p, Tip);
 		Assert.True(Harness.Active("Msg_Tutorial"));
 		Back();
@@ -192,7 +182,7 @@ public class PauseTutorialTests
 	[Fact]
 	public void MessageTriggerFiresOnceForItsTagsAndHonoursItsSwitches()
 	{
-		Player p = StartMission();
+		Player p = Harness.StartMission();
 		TriggerMessageInfo tip = GameObject.Find("TutorialTrigger").GetComponent<TriggerMessageInfo>();
 		GameObject war = GameObject.FindGameObjectWithTag("Menu_WarScene");
 		GameObject hint = Obj("Hint", false, war), next = Obj("NextTip", false, war);
@@ -227,7 +217,7 @@ public class PauseTutorialTests
 	[Fact]
 	public void EnterAndExitZonesSwitchObjectsForTheirTags()
 	{
-		Player p = StartMission();
+		Player p = Harness.StartMission();
 		GameObject a = Obj("A", false), b = Obj("B", true);
 		TriggerEnterActivate enter = Zone<TriggerEnterActivate>("EnterZone", Spot);
 		enter.tags = new[] { "Flare", GameTags.Player };
@@ -264,7 +254,7 @@ public class PauseTutorialTests
 	[Fact]
 	public void TutorialHelpersSwitchScriptsAndPointAtTargets()
 	{
-		Player p = StartMission();
+		Player p = Harness.StartMission();
 		Stering steer = p.GetComponent<Stering>();
 		GameObject war = GameObject.FindGameObjectWithTag("Menu_WarScene"), fire = GameObject.Find("Btn_Fire");
 		GameObject arrow = Obj("Arrow", false, war);
