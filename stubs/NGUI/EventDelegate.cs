@@ -11,11 +11,7 @@ public class EventDelegate
 	[SerializeField] MonoBehaviour mTarget;
 	[SerializeField] string mMethodName;
 
-	public EventDelegate() { }
 	public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
-
-	public MonoBehaviour target { get { return mTarget; } set { mTarget = value; } }
-	public string methodName { get { return mMethodName; } set { mMethodName = value; } }
 
 	public bool Execute()
 	{

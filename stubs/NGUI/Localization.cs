@@ -13,14 +13,9 @@ public static class Localization
 
 	public static string[] knownLanguages { get { return mLanguages; } }
 
-	public static string language
-	{
-		get { return mLanguage ?? (mLanguages != null && mLanguages.Length > 0 ? mLanguages[0] : null); }
-		set { mLanguage = value; Select(); }
-	}
+	public static string language { set { mLanguage = value; Select(); } }
 
 	public static bool LoadCSV(TextAsset asset) { return asset != null && Load(asset.text); }
-	public static bool LoadCSV(byte[] bytes) { return bytes != null && Load(Encoding.UTF8.GetString(bytes)); }
 
 	static bool Load(string text)
 	{
@@ -91,8 +86,6 @@ public static class Localization
 		}
 		return key;
 	}
-
-	public static bool Exists(string key) { return key != null && mDictionary.ContainsKey(key); }
 
 	internal static void HostReset()
 	{

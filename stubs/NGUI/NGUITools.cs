@@ -14,7 +14,6 @@ public static class NGUITools
 		for (int i = 0; i < t.childCount; ++i) SetActive(t.GetChild(i).gameObject, state);
 	}
 
-	public static GameObject AddChild(GameObject parent) { return Attach(parent, new GameObject()); }
 	public static GameObject AddChild(GameObject parent, GameObject prefab) { return Attach(parent, Object.Instantiate(prefab) as GameObject); }
 
 	static GameObject Attach(GameObject parent, GameObject go)

@@ -3,12 +3,12 @@ using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-	public enum EventType { World_3D, UI_3D, World_2D, UI_2D }
-	public enum ClickNotification { None, Always, BasedOnDelta }
+	public enum EventType { UI_3D, UI_2D }
+	public enum ClickNotification { None }
 
 	public class MouseOrTouch
 	{
-		public ClickNotification clickNotification = ClickNotification.Always;
+		public ClickNotification clickNotification;
 	}
 
 	public EventType eventType = EventType.UI_3D;

@@ -26,9 +26,7 @@ public class UIToggle : MonoBehaviour
 	public static UIToggle current;
 
 	public int group;
-	public UIWidget activeSprite;
 	public bool startsActive;
-	public bool optionCanBeNone;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	[NonSerialized] bool mIsActive = true;
@@ -37,7 +35,7 @@ public class UIToggle : MonoBehaviour
 	public bool value
 	{
 		get { return mStarted ? mIsActive : startsActive; }
-		set { if (!mStarted) startsActive = value; else if (group == 0 || value || optionCanBeNone) Set(value); }
+		set { if (!mStarted) startsActive = value; else if (group == 0 || value) Set(value); }
 	}
 
 	void OnEnable() { list.Add(this); }
@@ -63,7 +61,6 @@ public class UIToggle : MonoBehaviour
 			foreach (UIToggle t in list.ToArray()) if (t != this && t.group == group) t.Set(false);
 		mIsActive = state;
 		if (!mStarted) startsActive = state;
-		if (activeSprite != null) activeSprite.alpha = state ? 1f : 0f;
 		if (!mStarted || current != null) return;
 		current = this;
 		try { EventDelegate.Execute(onChange); } finally { current = null; }
@@ -115,7 +112,6 @@ public class UIInput : MonoBehaviour
 	[SerializeField] protected string mValue = "";
 
 	public string value { get { return mValue; } set { mValue = value ?? ""; if (label != null) label.text = mValue; } }
-	public string text { get { return value; } set { this.value = value; } }
 
 	public void Submit()
 	{

@@ -9,7 +9,6 @@ public abstract class UIRect : MonoBehaviour
 	{
 		public Transform target;
 		public float relative;
-		public int absolute;
 		public AnchorPoint() { }
 		public AnchorPoint(float relative) { this.relative = relative; }
 	}
@@ -38,7 +37,7 @@ public abstract class UIRect : MonoBehaviour
 			Vector3 bl = ToLocal(parent, c[0]), tr = ToLocal(parent, c[2]);
 			v = horizontal ? Mathf.Lerp(bl.x, tr.x, a.relative) : Mathf.Lerp(bl.y, tr.y, a.relative);
 		}
-		return v + a.absolute;
+		return v;
 	}
 
 	static Vector3 ToLocal(Transform parent, Vector3 world) { return parent != null ? parent.InverseTransformPoint(world) : world; }
@@ -46,10 +45,7 @@ public abstract class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
-
 	[SerializeField] protected Color mColor = Color.white;
-	[SerializeField] protected Pivot mPivot = Pivot.Center;
 	[SerializeField] protected int mWidth = 100;
 	[SerializeField] protected int mHeight = 100;
 
@@ -57,8 +53,7 @@ public class UIWidget : UIRect
 	public override float alpha { get { return mColor.a; } set { mColor.a = value; } }
 	public int width { get { return mWidth; } set { mWidth = Mathf.Max(2, value); } }
 	public int height { get { return mHeight; } set { mHeight = Mathf.Max(2, value); } }
-	public Pivot pivot { get { return mPivot; } set { mPivot = value; } }
-	public Vector2 pivotOffset { get { int p = (int)mPivot; return new Vector2((p % 3) * 0.5f, 1f - (p / 3) * 0.5f); } }
+	public Vector2 pivotOffset { get { return new Vector2(0.5f, 0.5f); } }
 
 	public UIPanel panel
 	{
@@ -120,7 +115,7 @@ public class UITexture : UIWidget
 
 public class UIDrawCall : MonoBehaviour
 {
-	public enum Clipping { None = 0, TextureMask = 1, SoftClip = 3, ConstrainButDontClip = 4 }
+	public enum Clipping { None = 0, SoftClip = 3 }
 }
 
 public class UIPanel : UIRect

@@ -10,7 +10,6 @@ namespace UnityEngine
         public void RPC(string name, RPCMode mode, params object[] args)
         {
             if (Network.peerType == NetworkPeerType.Disconnected) { Debug.LogError("Can't send RPC function since no connection was started."); return; }
-            if (mode == RPCMode.Others || mode == RPCMode.OthersBuffered || (mode == RPCMode.Server && !Network.isServer)) return;
             if (!PhotonHandler.Call(gameObject, name, args ?? new object[0], null))
                 Debug.LogError("RPC call failed because the function '" + name + "' does not exist in any script attached to'" + gameObject.name + "'");
         }
@@ -28,10 +27,8 @@ namespace UnityEngine
         }
 
         public bool isWriting { get; private set; }
-        public bool isReading { get { return !isWriting; } }
         public void Serialize(ref Vector3 value) { Value(ref value); }
         public void Serialize(ref Quaternion value) { Value(ref value); }
         void Value<T>(ref T value) { if (isWriting) data.Add(value); else value = (T)data[read++]; }
-        public object[] ToArray() { return data.ToArray(); }
     }
 }

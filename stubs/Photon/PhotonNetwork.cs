@@ -1,20 +1,17 @@
 // Stand-in for PUN's PhotonNetwork: the client of an in-process loopback server (PhotonServer); no other client exists.
-// Requests change local state at once (Disconnect, LeaveRoom, Instantiate, Destroy, RPC to All); the server's answers
-// (OnConnectedToPhoton, OnJoinedLobby, OnCreatedRoom, OnJoinedRoom, failures, ...) arrive on the next frame through
+// Requests change local state at once (Disconnect, Instantiate, Destroy, RPC); the server's answers
+// (OnJoinedLobby, OnJoinedRoom, failures, ...) arrive on the next frame through
 // PhotonHandler, like a round trip, sent as messages to every active scene object as PUN does.
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ExitGames.Client.Photon;
 using UnityEngine;
 
-public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllViaServer, AllBufferedViaServer }
-public enum ConnectionState { Disconnected, Connecting, Connected, Disconnecting }
-public enum DisconnectCause { ExceptionOnConnect, DisconnectByServerTimeout }
+public enum PhotonTargets { All }
+public enum ConnectionState { Disconnected, Connecting, Connected }
 
 public static class PhotonNetwork
 {
-    public static bool autoJoinLobby, automaticallySyncScene, isMessageQueueRunning;
     public static ConnectionState connectionState { get; private set; }
     public static bool insideLobby { get; private set; }
     public static Room room { get; private set; }
@@ -27,7 +24,6 @@ public static class PhotonNetwork
 
     internal static void HostReset()
     {
-        autoJoinLobby = true; automaticallySyncScene = false; isMessageQueueRunning = true;
         connectionState = ConnectionState.Disconnected; insideLobby = false; room = null;
         player = new PhotonPlayer(true, -1, "");
         instData = new Dictionary<int, object[]>(); instantiated = new List<GameObject>();
@@ -40,8 +36,6 @@ public static class PhotonNetwork
     public static string playerName { get { return player.name; } set { player.name = value; } }
     public static PhotonPlayer masterClient { get { return room == null ? null : room.master; } }
     public static bool isMasterClient { get { return room != null && masterClient == player; } }
-    public static PhotonPlayer[] playerList { get { return room == null ? new PhotonPlayer[0] : room.players.OrderBy(p => p.ID).ToArray(); } }
-    public static PhotonPlayer[] otherPlayers { get { return playerList.Where(p => p != player).ToArray(); } }
 
     public static bool ConnectUsingSettings(string gameVersion)
     {
@@ -57,20 +51,14 @@ public static class PhotonNetwork
             if (PhotonServer.FailConnect)
             {
                 connectionState = ConnectionState.Disconnected;
-                PhotonHandler.Send("OnFailedToConnectToPhoton", DisconnectCause.ExceptionOnConnect);
+                PhotonHandler.Send("OnFailedToConnectToPhoton");
                 PhotonHandler.Send("OnDisconnectedFromPhoton");
                 return;
             }
             connectionState = ConnectionState.Connected;
-            PhotonHandler.Send("OnConnectedToPhoton");
-            ToMaster();
+            EnterLobby();
         });
         return true;
-    }
-
-    static void ToMaster()
-    {
-        if (autoJoinLobby) EnterLobby(); else PhotonHandler.Send("OnConnectedToMaster");
     }
 
     static void EnterLobby()
@@ -83,34 +71,15 @@ public static class PhotonNetwork
     public static void Disconnect()
     {
         if (connectionState == ConnectionState.Disconnected) return;
-        bool wasInRoom = room != null;
         LeaveLocal();
         connectionState = ConnectionState.Disconnected;
         insideLobby = false;
-        PhotonHandler.Later(() =>
-        {
-            if (wasInRoom) PhotonHandler.Send("OnLeftRoom");
-            PhotonHandler.Send("OnDisconnectedFromPhoton");
-        });
-    }
-
-    public static bool JoinLobby()
-    {
-        if (!Ready("JoinLobby")) return false;
-        PhotonHandler.Later(() => { if (connected && room == null && !insideLobby) EnterLobby(); });
-        return true;
+        PhotonHandler.Later(() => PhotonHandler.Send("OnDisconnectedFromPhoton"));
     }
 
     public static RoomInfo[] GetRoomList()
     {
         return insideLobby ? PhotonServer.Rooms.Where(r => r.visible).ToArray<RoomInfo>() : new RoomInfo[0];
-    }
-
-    public static bool CreateRoom(string roomName) { return CreateRoom(roomName, null, null); }
-
-    public static bool CreateRoom(string roomName, bool isVisible, bool isOpen, int maxPlayers, Hashtable customRoomProperties, string[] propsToListInLobby)
-    {
-        return CreateRoom(roomName, new RoomOptions { isVisible = isVisible, isOpen = isOpen, maxPlayers = maxPlayers, customRoomProperties = customRoomProperties, customRoomPropertiesForLobby = propsToListInLobby }, null);
     }
 
     public static bool CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
@@ -128,7 +97,6 @@ public static class PhotonNetwork
             Room r = new Room(roomName ?? Guid.NewGuid().ToString(), o.maxPlayers, o.customRoomProperties) { open = o.isOpen, visible = o.isVisible };
             PhotonServer.Rooms.Add(r);
             Enter(r);
-            PhotonHandler.Send("OnCreatedRoom");
             PhotonHandler.Send("OnJoinedRoom");
         });
         return true;
@@ -149,38 +117,7 @@ public static class PhotonNetwork
         return true;
     }
 
-    public static bool JoinRandomRoom(Hashtable expectedCustomRoomProperties = null, int expectedMaxPlayers = 0)
-    {
-        if (!Ready("JoinRandomRoom")) return false;
-        PhotonHandler.Later(() =>
-        {
-            if (!connected || room != null) return;
-            Room r = PhotonServer.Rooms.FirstOrDefault(x => x.open && x.visible && (x.maxPlayers == 0 || x.playerCount < x.maxPlayers)
-                && (expectedMaxPlayers == 0 || x.maxPlayers == expectedMaxPlayers)
-                && (expectedCustomRoomProperties == null || expectedCustomRoomProperties.All(p => Equals(x.customProperties[p.Key], p.Value))));
-            if (r == null) JoinFailed("OnPhotonRandomJoinFailed", 32760, "No match found");
-            else { Enter(r); PhotonHandler.Send("OnJoinedRoom"); }
-        });
-        return true;
-    }
-
-    public static bool LeaveRoom()
-    {
-        if (room == null)
-        {
-            Debug.LogWarning("PhotonNetwork.room is null. You don't have to call LeaveRoom() when you're not in one.");
-            return false;
-        }
-        LeaveLocal();
-        PhotonHandler.Later(() =>
-        {
-            PhotonHandler.Send("OnLeftRoom");
-            if (connected) ToMaster();
-        });
-        return true;
-    }
-
-    public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group, object[] data = null)
+    public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group, object[] data)
     {
         if (room == null) { Debug.LogError("Failed to Instantiate prefab: " + prefabName + ". Client should be in a room."); return null; }
         GameObject prefab = Resources.Load(prefabName) as GameObject;
@@ -221,8 +158,6 @@ public static class PhotonNetwork
     }
 
     public static void LoadLevel(string levelName) { Application.LoadLevel(levelName); }
-
-    public static void SetPlayerCustomProperties(Hashtable customProperties) { player.SetCustomProperties(customProperties); }
 
     internal static PhotonPlayer FindPlayer(int id)
     {

@@ -1,4 +1,4 @@
-// Stand-in for PUN's PhotonPlayer: actor number, name, master flag and custom properties.
+// Stand-in for PUN's PhotonPlayer: actor number, name, local flag and custom properties.
 using ExitGames.Client.Photon;
 
 public class PhotonPlayer
@@ -7,7 +7,6 @@ public class PhotonPlayer
     public string name;
     public int ID { get; internal set; }
     public Hashtable customProperties { get; private set; }
-    public bool isMasterClient { get { return PhotonNetwork.masterClient == this; } }
 
     public PhotonPlayer(bool isLocal, int actorID, string name)
     {
@@ -17,9 +16,6 @@ public class PhotonPlayer
     public void SetCustomProperties(Hashtable propertiesToSet)
     {
         customProperties.Merge(propertiesToSet);
-        Room r = PhotonNetwork.room;
-        if (r != null && r.players.Contains(this))
-            PhotonHandler.Later(() => PhotonHandler.Send("OnPhotonPlayerPropertiesChanged", new object[] { this, propertiesToSet }));
     }
 
     public override string ToString() { return string.Format("#{0:00} '{1}'", ID, name); }

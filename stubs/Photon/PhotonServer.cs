@@ -20,22 +20,14 @@ public static class PhotonServer
     {
         PhotonPlayer p = new PhotonPlayer(false, ++room.lastActor, name);
         room.players.Add(p);
-        if (room == PhotonNetwork.room) PhotonHandler.Later(() => PhotonHandler.Send("OnPhotonPlayerConnected", p));
         return p;
     }
 
     public static void RemovePlayer(Room room, PhotonPlayer p)
     {
-        PhotonPlayer before = room.master;
         if (!room.players.Remove(p)) return;
         if (room.players.Count == 0) Rooms.Remove(room);
-        PhotonPlayer after = room.master;
-        if (room != PhotonNetwork.room) return;
-        PhotonHandler.Later(() =>
-        {
-            PhotonHandler.Send("OnPhotonPlayerDisconnected", p);
-            if (after != before) PhotonHandler.Send("OnMasterClientSwitched", after);
-        });
+        if (room == PhotonNetwork.room) PhotonHandler.Later(() => PhotonHandler.Send("OnPhotonPlayerDisconnected", p));
     }
 
     internal static Room Find(string name) { return Rooms.Find(r => r.name == name); }

@@ -14,7 +14,6 @@ public class PhotonStream
     }
 
     public bool isWriting { get; private set; }
-    public bool isReading { get { return !isWriting; } }
 
     public void SendNext(object obj)
     {
@@ -27,6 +26,4 @@ public class PhotonStream
         if (isWriting) { Debug.LogError("Error: you cannot read this stream for data as it's writeonly."); return null; }
         return data[read++];
     }
-
-    public object[] ToArray() { return data.ToArray(); }
 }

@@ -18,17 +18,9 @@ public class PhotonView : Photon.MonoBehaviour
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
         if (!PhotonNetwork.inRoom) { Debug.LogError("Could not execute RPC " + methodName + ". Not in a room."); return; }
-        if (target == PhotonTargets.Others || target == PhotonTargets.OthersBuffered) return;
-        if (target == PhotonTargets.MasterClient && !PhotonNetwork.isMasterClient) return;
         object[] args = parameters ?? new object[0];
         PhotonMessageInfo info = new PhotonMessageInfo(PhotonNetwork.player, PhotonNetwork.time, this);
-        if (target == PhotonTargets.AllViaServer || target == PhotonTargets.AllBufferedViaServer) PhotonHandler.Later(() => Execute(methodName, args, info));
-        else Execute(methodName, args, info);
-    }
-
-    void Execute(string methodName, object[] args, PhotonMessageInfo info)
-    {
-        if (this != null && !PhotonHandler.Call(gameObject, methodName, args, info))
+        if (!PhotonHandler.Call(gameObject, methodName, args, info))
             Debug.LogError("PhotonView with ID " + viewID + " has no method \"" + methodName + "\" that takes " + args.Length + " argument(s).");
     }
 }
@@ -43,6 +35,4 @@ public class PhotonMessageInfo
     {
         sender = player; this.timestamp = timestamp; photonView = view;
     }
-
-    public override string ToString() { return "[PhotonMessageInfo: Sender='" + sender + "' Timestamp=" + timestamp + "]"; }
 }

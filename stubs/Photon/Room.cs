@@ -15,7 +15,7 @@ public class RoomInfo
 
     public string name { get; private set; }
     public int playerCount { get { return players.Count; } }
-    public int maxPlayers { get; set; }
+    public int maxPlayers { get; private set; }
     public bool open { get; set; } = true;
     public bool visible { get; set; } = true;
     public Hashtable customProperties { get { return props; } }
@@ -24,8 +24,6 @@ public class RoomInfo
     {
         get { PhotonPlayer m = null; foreach (PhotonPlayer p in players) if (m == null || p.ID < m.ID) m = p; return m; }
     }
-
-    public override string ToString() { return "Room: '" + name + "' " + (visible ? "visible" : "hidden") + "," + (open ? "open" : "closed") + " " + playerCount + "/" + maxPlayers; }
 }
 
 public class Room : RoomInfo
@@ -35,8 +33,6 @@ public class Room : RoomInfo
     public void SetCustomProperties(Hashtable propertiesToSet)
     {
         customProperties.Merge(propertiesToSet);
-        if (this == PhotonNetwork.room)
-            PhotonHandler.Later(() => PhotonHandler.Send("OnPhotonCustomRoomPropertiesChanged", propertiesToSet));
     }
 }
 

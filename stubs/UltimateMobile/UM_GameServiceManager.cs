@@ -7,8 +7,6 @@ public class UM_GameServiceManager : SA_Singleton<UM_GameServiceManager>
     public static readonly List<KeyValuePair<string, float>> ReportedAchievements = new List<KeyValuePair<string, float>>();
     static bool connected;
 
-    public bool IsConnected { get { return connected; } }
-
     public void Connect() { connected = true; Debug.Log("Game services connected"); }
 
     public void ReportAchievement(string id, float percent)

@@ -5,7 +5,6 @@ using UnityEngine;
 
 public class UM_InAppPurchaseManager
 {
-    static HashSet<string> bought;
     public static UM_InAppPurchaseManager Client { get; private set; }
     public static List<UM_InAppProduct> InAppProducts { get; private set; }
 
@@ -19,11 +18,8 @@ public class UM_InAppPurchaseManager
     internal static void HostReset()
     {
         Client = new UM_InAppPurchaseManager();
-        bought = new HashSet<string>();
         InAppProducts = new List<UM_InAppProduct>();
     }
-
-    public static void TestMarkPurchased(string id) { bought.Add(id); }
 
     public void Connect()
     {
@@ -40,7 +36,7 @@ public class UM_InAppPurchaseManager
 
     public void RestorePurchases() { OnRestoreFinished(new UM_BaseResult { isSuccess = IsConnected }); }
 
-    public bool IsProductPurchased(UM_InAppProduct product) { return product != null && bought.Contains(product.id); }
+    public bool IsProductPurchased(UM_InAppProduct product) { return false; }
 }
 
 public class UM_InAppProduct

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Application (UnityEngine): level loading through Host.SceneBuilder, Quit/OpenURL recorded for the host.
-using System;
 using System.IO;
 
 namespace UnityEngine
@@ -9,14 +8,11 @@ namespace UnityEngine
         internal static string pendingLevel;
         public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "unity-standin-data");
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
-        public static bool isEditor { get { return false; } }
         public static bool runInBackground { get; set; }
         public static int targetFrameRate { get; set; } = -1;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static int loadedLevel { get; internal set; }
         public static string loadedLevelName { get; internal set; } = "";
-        public static bool isLoadingLevel { get { return pendingLevel != null; } }
-        public static int levelCount { get { return Host.Scenes.Count; } }
 
         public static void LoadLevel(string name)
         {
@@ -26,11 +22,6 @@ namespace UnityEngine
                 return;
             }
             pendingLevel = name;
-        }
-        public static void LoadLevel(int index)
-        {
-            if (index < 0 || index >= Host.Scenes.Count) { Debug.LogError("Level " + index + " couldn't be loaded because it has not been added to the build settings."); return; }
-            pendingLevel = Host.Scenes[index];
         }
         public static void Quit() { Host.QuitRequested = true; Debug.Log("Application.Quit"); }
         public static void OpenURL(string url) { Host.OpenedUrls.Add(url); Debug.Log("OpenURL: " + url); }

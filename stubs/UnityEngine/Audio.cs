@@ -6,7 +6,6 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public float length = 1f;
-        public AudioClip() { }
         public AudioClip(string name, float length) { this.name = name; this.length = length; }
     }
 

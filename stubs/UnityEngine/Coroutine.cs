@@ -1,41 +1,34 @@
-// Stand-in for Unity's coroutine types (UnityEngine): Coroutine, YieldInstruction, WaitForSeconds, WaitForEndOfFrame, WaitForFixedUpdate.
+// Stand-in for Unity's coroutine types (UnityEngine): Coroutine, WaitForSeconds.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction { }
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour owner;
-        internal readonly string methodName;
-        internal readonly IEnumerator Root;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         object waitFor;
         int frame;
         double until;
         internal bool done;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            this.owner = owner; this.methodName = methodName; Root = routine;
+            this.owner = owner;
             stack.Push(routine);
         }
-        internal void Stop() { done = true; }
 
         internal bool Ready(bool endOfFrame)
         {
             if (done) return false;
-            if (waitFor is WaitForEndOfFrame) return endOfFrame;
             if (endOfFrame || frame >= Time.frameCount) return false;
             if (waitFor is WaitForSeconds) return Time.now >= until - 1e-5;
             if (waitFor is Coroutine) return ((Coroutine)waitFor).done;

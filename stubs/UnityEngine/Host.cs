@@ -21,14 +21,13 @@ namespace UnityEngine
         public static List<string> Scenes = new List<string>();
         public static Action<string> SceneBuilder;
         public static bool QuitRequested;
-        public static bool ThrowExceptions;
         public static readonly List<string> OpenedUrls = new List<string>();
         public static readonly List<string> Log = new List<string>();
         public static readonly List<Exception> Exceptions = new List<Exception>();
 
         public static IEnumerable<GameObject> SceneObjects { get { return objects.ToArray(); } }
 
-        class Inv { public MonoBehaviour owner; public string name; public double time; public float rate; public bool dead; }
+        class Inv { public MonoBehaviour owner; public string name; public double time; public bool dead; }
 
         public static void Reset()
         {
@@ -111,13 +110,10 @@ namespace UnityEngine
             Resources.registry[name] = asset;
         }
 
-        public static void LoadScene(string name) { Application.LoadLevel(name); Frame(); }
-
         public static void KeyDown(KeyCode key) { Input.Press(key); }
         public static void KeyUp(KeyCode key) { Input.Release(key); }
         public static void Press(KeyCode key) { Input.Press(key); Input.releaseNext.Add(key); }
         public static void MouseButton(int button, bool down) { if (down) KeyDown(KeyCode.Mouse0 + button); else KeyUp(KeyCode.Mouse0 + button); }
-        public static void Click(int button = 0) { Press(KeyCode.Mouse0 + button); }
         public static Vector3 MousePosition { get { return Input.mousePosition; } set { Input.mousePosition = value; } }
         public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
         public static List<Touch> Touches { get { return Input.touchList; } }
@@ -154,7 +150,7 @@ namespace UnityEngine
             foreach (Component c in t.gameObject.components.ToArray())
             {
                 if (on) Wake(c);
-                else { Disable(c); if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c, co => true); }
+                else { Disable(c); if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c); }
             }
             foreach (Transform ch in t.children.ToArray()) Propagate(ch, on, false);
         }
@@ -203,7 +199,7 @@ namespace UnityEngine
         static void EndComponent(Component c)
         {
             if (c.destroyed) return;
-            if (c is MonoBehaviour) { StopCoroutines((MonoBehaviour)c, co => true); CancelInvokes((MonoBehaviour)c, null); }
+            if (c is MonoBehaviour) { StopCoroutines((MonoBehaviour)c); CancelInvokes((MonoBehaviour)c); }
             if (c._awoken) Message(c, "OnDestroy");
             c.destroyed = true;
         }
@@ -267,7 +263,7 @@ namespace UnityEngine
                 if (inv.dead) continue;
                 if (!inv.owner) { inv.dead = true; continue; }
                 if (Time.now < inv.time - 1e-5) continue;
-                if (inv.rate > 0) inv.time += inv.rate; else inv.dead = true;
+                inv.dead = true;
                 if (!Message(inv.owner, inv.name)) Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.name + " couldn't be called.");
             }
             invokes.RemoveAll(i => i.dead);
@@ -290,7 +286,7 @@ namespace UnityEngine
         }
 
         // ---- coroutines and invokes ----
-        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
         {
             if (routine == null || !mb) return null;
             if (!mb._go.activeInHierarchy)
@@ -298,35 +294,23 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine(mb, routine, methodName);
+            Coroutine co = new Coroutine(mb, routine);
             co.Step();
             if (!mb || !mb._go.activeInHierarchy) co.done = true;
             if (!co.done) coroutines.Add(co);
             return co;
         }
-        internal static void StopCoroutines(MonoBehaviour mb, Predicate<Coroutine> match)
+        internal static void StopCoroutines(MonoBehaviour mb)
         {
-            foreach (Coroutine co in coroutines) if (ReferenceEquals(co.owner, mb) && match(co)) co.done = true;
+            foreach (Coroutine co in coroutines) if (ReferenceEquals(co.owner, mb)) co.done = true;
         }
-        internal static IEnumerator CallForEnumerator(MonoBehaviour mb, string name, object value)
+        internal static void AddInvoke(MonoBehaviour mb, string name, float delay)
         {
-            MethodInfo m = Pick(mb.GetType(), name, value != null);
-            if (m == null) { Debug.LogError("Coroutine '" + name + "' couldn't be started!"); return null; }
-            try { return m.Invoke(mb, Args(m, value)) as IEnumerator; }
-            catch (TargetInvocationException ex) { Report(ex.InnerException ?? ex); return null; }
+            invokes.Add(new Inv { owner = mb, name = name, time = Time.now + delay });
         }
-        internal static void AddInvoke(MonoBehaviour mb, string name, float delay, float rate)
+        internal static void CancelInvokes(MonoBehaviour mb)
         {
-            invokes.Add(new Inv { owner = mb, name = name, time = Time.now + delay, rate = rate });
-        }
-        internal static void CancelInvokes(MonoBehaviour mb, string name)
-        {
-            foreach (Inv i in invokes) if (ReferenceEquals(i.owner, mb) && (name == null || i.name == name)) i.dead = true;
-        }
-        internal static bool IsInvoking(MonoBehaviour mb, string name)
-        {
-            foreach (Inv i in invokes) if (!i.dead && ReferenceEquals(i.owner, mb) && (name == null || i.name == name)) return true;
-            return false;
+            foreach (Inv i in invokes) if (ReferenceEquals(i.owner, mb)) i.dead = true;
         }
 
         // ---- messages ----
@@ -372,7 +356,7 @@ namespace UnityEngine
             catch (TargetInvocationException ex) { Report(ex.InnerException ?? ex); return; }
             catch (ArgumentException ex) { Report(ex); return; }
             IEnumerator e = r as IEnumerator;
-            if (e != null && c is MonoBehaviour) StartCoroutine((MonoBehaviour)c, e, m.Name);
+            if (e != null && c is MonoBehaviour) StartCoroutine((MonoBehaviour)c, e);
         }
         internal static bool Message(Component c, string name, object value = null)
         {
@@ -402,7 +386,6 @@ namespace UnityEngine
             string line = "Exception: " + ex.GetType().Name + ": " + ex.Message;
             Console.WriteLine(line + Environment.NewLine + ex.StackTrace);
             AddLog(line);
-            if (ThrowExceptions) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex).Throw();
         }
         internal static void AddLog(string line)
         {

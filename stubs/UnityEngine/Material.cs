@@ -34,7 +34,6 @@ namespace UnityEngine
 
         T Get<T>(string n, T def) { object v; return props.TryGetValue(n, out v) && v is T ? (T)v : def; }
         public void SetFloat(string n, float v) { props[n] = v; }
-        public float GetFloat(string n) { return Get(n, 0f); }
         public void SetColor(string n, Color v) { props[n] = v; }
         public Color GetColor(string n) { return Get(n, Color.white); }
     }

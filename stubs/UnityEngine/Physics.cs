@@ -4,12 +4,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2 }
 
     public struct ContactPoint
     {
         internal Vector3 p, n;
-        public Vector3 point { get { return p; } }
         public Vector3 normal { get { return n; } }
     }
 
@@ -17,13 +16,8 @@ namespace UnityEngine
     {
         internal Collider other;
         internal ContactPoint[] cps;
-        internal Vector3 relVel;
         public Collider collider { get { return other; } }
-        public GameObject gameObject { get { return other.gameObject; } }
-        public Rigidbody rigidbody { get { return other.attachedRigidbody; } }
-        public Transform transform { get { Rigidbody r = rigidbody; return r != null ? r.transform : other.transform; } }
         public ContactPoint[] contacts { get { return cps; } }
-        public Vector3 relativeVelocity { get { return relVel; } }
     }
 
     public static class Physics
@@ -84,7 +78,6 @@ namespace UnityEngine
                         Send(a, m, b); Send(b, m, a);
                         continue;
                     }
-                    Vector3 va = x.rb != null ? x.rb.velocity : Vector3.zero, vb = y.rb != null ? y.rb.velocity : Vector3.zero;
                     if (depth > 0f)
                     {
                         float sa = x.dyn ? (y.dyn ? 0.5f : 1f) : 0f;
@@ -92,8 +85,8 @@ namespace UnityEngine
                         if (y.dyn) Push(y.rb, -n, depth * (1f - sa));
                     }
                     string cm = enter ? "OnCollisionEnter" : "OnCollisionStay";
-                    Send(a, cm, Make(b, pt, n, va - vb));
-                    Send(b, cm, Make(a, pt, -n, vb - va));
+                    Send(a, cm, Make(b, pt, n));
+                    Send(b, cm, Make(a, pt, -n));
                 }
             List<long> gone = new List<long>();
             foreach (KeyValuePair<long, Pair> kv in pairs) if (!now.Contains(kv.Key)) gone.Add(kv.Key);
@@ -111,9 +104,9 @@ namespace UnityEngine
             }
         }
 
-        static Collision Make(Collider other, Vector3 pt, Vector3 n, Vector3 rel)
+        static Collision Make(Collider other, Vector3 pt, Vector3 n)
         {
-            return new Collision { other = other, relVel = rel, cps = new[] { new ContactPoint { p = pt, n = n } } };
+            return new Collision { other = other, cps = new[] { new ContactPoint { p = pt, n = n } } };
         }
 
         static void Push(Rigidbody r, Vector3 n, float d)

@@ -1,7 +1,7 @@
 // Stand-in for Unity's RenderSettings and FogMode (UnityEngine): plain scene fog and ambient state.
 namespace UnityEngine
 {
-    public enum FogMode { Linear = 1, Exponential = 2, ExponentialSquared = 3 }
+    public enum FogMode { Linear = 1, ExponentialSquared = 3 }
 
     public static class RenderSettings
     {

@@ -7,7 +7,6 @@ namespace UnityEngine
         [SerializeField] Material[] mats = new Material[0];
         bool own;
 
-        public Material sharedMaterial { get { return mats.Length > 0 ? mats[0] : null; } set { First(value); own = false; } }
         public Material material { get { Own(); return mats[0]; } set { First(value); own = true; } }
         public Material[] materials { get { Own(); return (Material[])mats.Clone(); } set { mats = (Material[])value.Clone(); own = true; } }
 

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Resources (UnityEngine): assets registered by the host with Host.RegisterResource.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -13,12 +12,6 @@ namespace UnityEngine
             Object o;
             return registry.TryGetValue(path, out o) && o ? o : null;
         }
-        public static Object Load(string path, Type systemTypeInstance)
-        {
-            Object o = Load(path);
-            return o != null && systemTypeInstance.IsInstanceOfType(o) ? o : null;
-        }
-        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
         internal static void HostReset() { registry.Clear(); }
     }

@@ -20,7 +20,6 @@ namespace UnityEngine
             switch (mode)
             {
                 case ForceMode.Force: force += f; break;
-                case ForceMode.Acceleration: force += f * mass; break;
                 case ForceMode.Impulse: velocity += f / mass; break;
                 default: velocity += f; break;
             }

@@ -5,9 +5,8 @@ namespace UnityEngine
     {
         public static int width { get; set; } = 1024;
         public static int height { get; set; } = 768;
-        public static float dpi { get; set; } = 96f;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 
-        internal static void HostReset() { width = 1024; height = 768; dpi = 96f; sleepTimeout = SleepTimeout.SystemSetting; }
+        internal static void HostReset() { width = 1024; height = 768; sleepTimeout = SleepTimeout.SystemSetting; }
     }
 }

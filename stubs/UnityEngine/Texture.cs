@@ -3,10 +3,7 @@ namespace UnityEngine
 {
     public class Texture : Object { }
 
-    public class RenderTexture : Texture
-    {
-        public RenderTexture(int width, int height, int depth) { }
-    }
+    public class RenderTexture : Texture { }
 
     public static class Graphics
     {
