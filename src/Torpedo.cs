@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Fired torpedo: runs forward for delayToFollow seconds, then steers (touch for a player's
-/// torpedo, homing for an enemy's), loses thrust above the water line and explodes on contact, on
-/// reaching its target, near a decoy flare or after LiveTime.
+/// torpedo, homing for an enemy's or a sonar shot), loses thrust above the water line and
+/// explodes on contact, on reaching its target, near a decoy flare or after LiveTime.
 /// </summary>
 public class Torpedo : Photon.MonoBehaviour
 {
@@ -229,6 +229,13 @@ public class Torpedo : Photon.MonoBehaviour
 
     void Update_Player()
     {
+        if (targetPosition != Vector3.zero)
+        {
+            MoveAt(targetPosition);
+            if ((targetPosition - transf.position).sqrMagnitude < (0.5f * 0.5f))
+                Explode();
+            return;
+        }
 
         PlayerControl();
     }

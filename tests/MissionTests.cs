@@ -163,26 +163,42 @@ public class MissionTests
 		Harness.Click("SonarMap");
 		Assert.Equal(SonarMapController.SonarStates.FULL_SCREEN, sonar.sonarState);
 		Assert.False(Harness.Active("Container-Buttons"));
-		Host.MousePosition = new Vector3(600f, 400f, 0f);
-		Tap();
-		Assert.True(RunUntil(() => sonar.sonarState == SonarMapController.SonarStates.IN_ZOOM_MODE, 5));
-		Assert.Equal(sonar.ZoomMax, sonar.ZoomCurrent);
-		Host.Run(0.3f);
-		Tap();
-		Assert.Equal(MapFollowShader.SonarMoves.BOUNCE_VERTICAL, map.currentMove);
-		Host.Run(0.3f);
-		Tap();
-		Torpedo t = Object.FindObjectOfType<Torpedo>();
+		Torpedo t = SonarShot(sonar, 0.1f, 1.5f);
 		Vector3 aim = new Vector3(sonar.LineAim_V.position.x, sonar.LineAim_H.position.y, 0f) - map.sonarLevelOffset;
-		Assert.True((t.targetPosition - aim).magnitude < 0.01f);
+		Assert.True((t.targetPosition - aim).magnitude < 0.01f && aim.x < -10f && aim.y < -30f);
 		Assert.Equal(CameraManager.CamStates.FOLLOW_TORPEDO, CameraManager.Instance.currentState);
 		Host.Run(0.5f);
 		Assert.False(Harness.Active("SonarMap"));
+		Assert.True(ExplodesAt(t, aim, 15));
 		Harness.Click("Btn_SonarBack");
 		Assert.Equal(SonarMapController.SonarStates.MINI_MAP, sonar.sonarState);
 		Assert.True(Harness.Active("SonarMap") && Harness.Active("Container-Buttons"));
 		Assert.True(Cameras.Instance.cam_Game.enabled);
+		Harness.Click("SonarMap");
+		t = SonarShot(sonar, 1.5f, 0.9f);
+		Assert.True(t.targetPosition.x > 30f && ExplodesAt(t, t.targetPosition, 15));
 		Harness.NoErrors();
+	}
+
+	// Taps to zoom, then to fix x and y after the given waits; returns the torpedo fired.
+	static Torpedo SonarShot(SonarMapController sonar, float waitX, float waitY)
+	{
+		Host.MousePosition = new Vector3(600f, 400f, 0f);
+		Tap();
+		Assert.True(RunUntil(() => sonar.sonarState == SonarMapController.SonarStates.IN_ZOOM_MODE, 5));
+		Assert.Equal(sonar.ZoomMax, sonar.ZoomCurrent);
+		Host.Run(waitX);
+		Tap();
+		Host.Run(waitY);
+		Tap();
+		return Object.FindObjectOfType<Torpedo>();
+	}
+
+	static bool ExplodesAt(Torpedo t, Vector3 aim, float seconds)
+	{
+		Vector3 last = t.transform.position;
+		RunUntil(() => { if (t) last = t.transform.position; return !t; }, seconds);
+		return !t && (last - aim).magnitude < 0.5f;
 	}
 
 	// Job 11
