@@ -29,7 +29,8 @@ public class Gamemode
 	{
 		Object[] points = Object.FindObjectsOfType(typeof(SpawnPoint_Net));
 		List<Transform> fit = new List<Transform>();
-		for (int i = 0; i < points.Length; i++) {
+		for (int i = 0; i < points.Length; i++)
+		{
 			SpawnPoint_Net sp = (SpawnPoint_Net)points[i];
 			if (type == MultiplayerMode.Deathmatch || sp.team == team)
 				fit.Add(sp.transform);

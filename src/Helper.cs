@@ -17,7 +17,8 @@ public class Helper
 	public static void SetCustomProperty(PhotonView view, string property, ref int offlineValue, int value)
 	{
 		offlineValue = value;
-		if (PhotonNetwork.connected && view.isMine) {
+		if (PhotonNetwork.connected && view.isMine)
+		{
 			ExitGames.Client.Photon.Hashtable props = new ExitGames.Client.Photon.Hashtable();
 			props[property] = value;
 			view.owner.SetCustomProperties(props);

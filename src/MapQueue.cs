@@ -8,7 +8,8 @@ public class MapQueue
 	public static string ListToString(List<MapQueueEntry> queue)
 	{
 		string s = string.Empty;
-		for (int i = 0; i < queue.Count; i++) {
+		for (int i = 0; i < queue.Count; i++)
+		{
 			if (i > 0)
 				s += "#";
 			s += queue[i].Name + "~" + (int)queue[i].Mode;

@@ -11,7 +11,8 @@ public class Scorekeeper : MonoBehaviour
 
 	public void UpdatePlayersInfo()
 	{
-		for (int i = 0; i < Player.players.Count; i++) {
+		for (int i = 0; i < Player.players.Count; i++)
+		{
 			Player.players[i].scoreField.Refresh();
 		}
 	}

@@ -64,8 +64,8 @@ public class USA7Logic : MonoBehaviour {
 	}
 	
 	private void clickDemageGeneral(){
-			// Runs when the message is clicked, while timeScale is still 0. This method never
-			// resets it.
+			// Runs when the message is clicked, after the click has set timeScale back to 1. This
+			// method leaves it as it is.
 			EnemyGeneral.gameObject.SetActive(false);
 			Teleport.gameObject.SetActive(true);
 			UnityEngine.GameObject.FindGameObjectWithTag("MainCamera").GetComponent<FollowTorpedo>().BlockBackToPlayer = false;

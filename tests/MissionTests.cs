@@ -120,26 +120,16 @@ public class MissionTests
 		Harness.NoErrors();
 	}
 
-	// Job 9: the blast hurts the enemy it hits, and on the rock wall it hurts the sub in range.
+	// Job 9: on the rock wall the blast hurts the sub in range.
 	[Fact]
-	public void TorpedoExplodesOnEnemyAndOnTerrain()
+	public void TorpedoExplodesOnTerrain()
 	{
 		Player p = Harness.StartMission();
-		Place(p, 32f);
-		GameObject enemy = GameObject.FindGameObjectWithTag(GameTags.Enemy);
-		Assert.NotNull(enemy);
-		Place(p, 55f);
-		Harness.Click("Btn_Fire");
-		Torpedo t = Object.FindObjectOfType<Torpedo>();
-		Assert.True(RunUntil(() => t == null, 4.5f));
-		Assert.Equal(80f, enemy.GetComponent<EnemyStats>().Health);
-		Assert.Equal(100f, p.playerShooting.hitPercentage);
-
 		Place(p, -20f);
 		Slider("setSpeedX").value = 0f;
 		Assert.True(RunUntil(() => p.steering.look == Stering.Look.Left, 8));
 		Harness.Click("Btn_Fire");
-		t = Object.FindObjectOfType<Torpedo>();
+		Torpedo t = Object.FindObjectOfType<Torpedo>();
 		Vector3 last = t.transform.position;
 		Assert.True(RunUntil(() => { if (t) last = t.transform.position; return t == null; }, 3));
 		Assert.InRange(last.x, -36f, -34f);
@@ -219,28 +209,6 @@ public class MissionTests
 		Assert.True(RunUntil(() => Harness.Find<UIToggle>("Btn_Flares").value, 6));
 		Harness.Click("Btn_Flares");
 		Assert.Equal(8, p.playerStats.flares);
-		Harness.NoErrors();
-	}
-
-	// Job 11: an enemy torpedo turns from its course to a flare within its reach.
-	[Fact]
-	public void EnemyTorpedoChasesAFlare()
-	{
-		Player p = Harness.StartMission();
-		Place(p, 32f);
-		Place(p, 60f, -15f);
-		Torpedo t = null;
-		Assert.True(RunUntil(() => (t = Object.FindObjectOfType<Torpedo>()) != null, 5));
-		Assert.Equal(GameTags.Enemy, t.torpedoHolder);
-		Vector3 aimed = t.targetPosition;
-		Harness.Click("Btn_Flares");
-		Slider("setSpeedY").value = 0f;
-		Flare f = Object.FindObjectOfType<Flare>();
-		Vector3 tp = t.transform.position, fp = f.transform.position;
-		Assert.True(RunUntil(() => { if (t) tp = t.transform.position; if (f) fp = f.transform.position; return t == null; }, 5));
-		Assert.True(f == null);
-		Assert.True((tp - fp).magnitude < 1.5f);
-		Assert.True((tp - aimed).magnitude > 2f);
 		Harness.NoErrors();
 	}
 

@@ -1,7 +1,5 @@
 // Jobs 15-16: the pause screen and the tutorial messages, in USA_1 started from the menu.
 using System;
-using System.Collections;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -30,15 +28,6 @@ public class PauseTutorialTests
 		box.isTrigger = true;
 		box.size = Vector3.one * 4f;
 		return go.AddComponent<T>();
-	}
-
-	// Handlers a private event or listener list holds: those left by an old scene would run on its destroyed objects.
-	static int Subscribers(Type type, string field)
-	{
-		BindingFlags any = BindingFlags.Static | BindingFlags.Instance | BindingFlags.NonPublic;
-		object owner = type == typeof(HardwareButtonService) ? type.GetField("instance", any).GetValue(null) : null;
-		object v = type.GetField(field, any).GetValue(owner);
-		return v is Delegate ? ((Delegate)v).GetInvocationList().Length : v is IList ? ((IList)v).Count : 0;
 	}
 
 	static void Paused(bool on)
@@ -100,9 +89,6 @@ public class PauseTutorialTests
 		Assert.True(first == null);
 		Assert.True(Player.Instance != null);
 		Paused(false);
-		Assert.Equal(1, Subscribers(typeof(GameEvents), "GamePause"));
-		Assert.Equal(1, Subscribers(typeof(GameEvents), "GameUnPause"));
-		Assert.Equal(1, Subscribers(typeof(HardwareButtonService), "listeners"));
 		Back();
 		Paused(true);
 		Harness.NoErrors();

@@ -333,7 +333,7 @@ public class StandaloneTests
 		Go(row, sub);
 		Harness.Click("Row");
 		Assert.Equal(NetworkPeerType.Disconnected, Network.peerType);
-		game.Fill(new HostData { gameName = "Depths", connectedPlayers = 1, playerLimit = 4, ip = new[] { "10.0.0.2" }, port = 25000 });
+		game.Fill(new HostData { gameName = "Depths", connectedPlayers = 1, playerLimit = 4 });
 		Assert.Equal("Depths 1/4", game.nameLabel.text + " " + game.playersLabel.text);
 		Harness.Click("Row");
 		Go(late);

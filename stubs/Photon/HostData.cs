@@ -4,7 +4,6 @@ namespace UnityEngine
     public class HostData
     {
         public string gameName;
-        public int connectedPlayers, playerLimit, port;
-        public string[] ip;
+        public int connectedPlayers, playerLimit;
     }
 }

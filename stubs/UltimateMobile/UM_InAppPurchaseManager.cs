@@ -34,8 +34,6 @@ public class UM_InAppPurchaseManager
         OnPurchaseFinished(new UM_PurchaseResult { isSuccess = paid, product = product });
     }
 
-    public void RestorePurchases() { OnRestoreFinished(new UM_BaseResult { isSuccess = IsConnected }); }
-
     public bool IsProductPurchased(UM_InAppProduct product) { return false; }
 }
 

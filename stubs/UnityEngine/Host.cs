@@ -110,10 +110,7 @@ namespace UnityEngine
             Resources.registry[name] = asset;
         }
 
-        public static void KeyDown(KeyCode key) { Input.Press(key); }
-        public static void KeyUp(KeyCode key) { Input.Release(key); }
         public static void Press(KeyCode key) { Input.Press(key); Input.releaseNext.Add(key); }
-        public static void MouseButton(int button, bool down) { if (down) KeyDown(KeyCode.Mouse0 + button); else KeyUp(KeyCode.Mouse0 + button); }
         public static Vector3 MousePosition { get { return Input.mousePosition; } set { Input.mousePosition = value; } }
         public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
         public static List<Touch> Touches { get { return Input.touchList; } }
