@@ -1,5 +1,6 @@
 // Menu_Main as the scene holds it: the persistent managers, the menu screens and what the menu scripts look for.
 using System;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 
@@ -7,7 +8,6 @@ public static partial class Scenes
 {
 	// ShipTypes of USA missions 1..7, then ZSRR missions 1..7.
 	static readonly int[] missionShips = { 0, 5, 11, 8, 10, 9, 9, 3, 2, 1, 7, 4, 6, 6 };
-	const string LanguageFile = "KEY,English,Polski\nMISSIONS,Missions,Misje\nOPTIONS,Options,Opcje\nMULTIPLAYER,Multiplayer,Gra sieciowa\nPLAY,Play,Graj\nBACK,Back,Wstecz\n";
 
 	static void Menu()
 	{
@@ -55,7 +55,9 @@ public static partial class Scenes
 		startLogic.ExitWindow = exit;
 		NavButton(start, "Btn_Missions", "MISSIONS", missions, Call(startLogic, "DisableHardwareButton"));
 		NavButton(start, "Btn_Options", "OPTIONS", options, Call(startLogic, "DisableHardwareButton"));
-		NavButton(start, "Btn_Multiplayer", "MULTIPLAYER", net).AddComponent<BtnMultiplayerLogic>();
+		GameObject multiplayer = NavButton(start, "Btn_Multiplayer", "MULTIPLAYER", net);
+		multiplayer.AddComponent<BtnMultiplayerLogic>(); // its Awake clears the button's onClick, hence the OnClickAction
+		multiplayer.AddComponent<OnClickAction>().onClick.Add(Call(startLogic, "DisableHardwareButton"));
 		Button(start, "Btn_Facebook", Call(startLogic, "FacebookLunch"));
 		Button(start, "Btn_Twitter", Call(startLogic, "TwitterLunch"));
 		Button(start, "Btn_Trophy", Call(startLogic, "TrophyObiad"));
@@ -94,6 +96,7 @@ public static partial class Scenes
 		BarBeh bar = Add<BarBeh>(options, "Bar_Sensitivity");
 		bar.bar = bar.gameObject.AddComponent<UISprite>();
 		bar.name = Label(bar.gameObject, "Label", "Sensitivity");
+		slider.onChange.Add(new EventDelegate(bar, "Refresh") { parameters = new[] { new EventDelegate.Parameter(slider, "value") } });
 		NavButton(options, "Btn_Credits", null, credits);
 		BackButton(options, "Btn_Back", start, options);
 
@@ -231,7 +234,7 @@ public static partial class Scenes
 		f.bubblesFront = Child(flare, "BubblesFront").transform;
 		prefabs.flare = SealPrefab(flare);
 
-		Root("LocalizationManager").AddComponent<LocalizationManager>().languagesFile = new TextAsset(LanguageFile);
+		Root("LocalizationManager").AddComponent<LocalizationManager>().languagesFile = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Localization.csv")));
 	}
 
 	// The sound manager every scene holds (tag "SndManager"): SfxAnchor for one-shots, looping bubble music, blank clips.

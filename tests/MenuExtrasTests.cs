@@ -12,15 +12,15 @@ public class MenuExtrasTests
 		Harness.Click("Btn_Options");
 		UISlider slider = Harness.Find<UISlider>("Slider_Sensitivity");
 		UILabel value = Harness.Find<UILabel>("Label_Value");
+		UISprite bar = Harness.Find<BarBeh>("Bar_Sensitivity").bar;
 		Assert.Equal("7", value.text);
 		slider.value = 0.2f;
 		Assert.Equal("1", value.text);
+		Assert.Equal(0.2f, bar.fillAmount);
 		UICamera.Notify(slider.gameObject, "OnDoubleClick", null);
 		Assert.Equal(0.5f, slider.value);
 		Assert.Equal("4", value.text);
-		BarBeh bar = Harness.Find<BarBeh>("Bar_Sensitivity");
-		bar.Refresh(0.25f);
-		Assert.Equal(0.25f, bar.bar.fillAmount);
+		Assert.Equal(0.5f, bar.fillAmount);
 
 		Harness.Click("Btn_Credits");
 		Transform view = GameObject.Find("CreditsView").transform;

@@ -16,7 +16,7 @@ public class MenuTests
 	public void MainMenuShowsOneScreenAtATime()
 	{
 		Harness.NewGame();
-		Assert.True(Harness.Active("StartMenu"));
+		ExitLogic exit = Harness.Find<StartMenuLogic>("StartMenu").ExitWindow;
 		Escape();
 		Assert.True(Harness.Active("ExitWindow"));
 		Escape();
@@ -24,14 +24,20 @@ public class MenuTests
 		Harness.Click("Btn_Missions");
 		Assert.True(Harness.Active("MissionsMenu") && !Harness.Active("StartMenu"));
 		Harness.Click("Btn_Back");
+		for (int i = 0; i < 2; i++)
+		{
+			Harness.Click("Btn_Multiplayer");
+			Assert.True(Harness.Active("NetworkWindow") && Harness.Active("UserName"));
+			Harness.Click("Btn_Back_1_Photon");
+			Assert.True(Harness.Active("StartMenu") && !Harness.Active("NetworkWindow"));
+		}
 		Harness.Click("Btn_Options");
 		Assert.True(Harness.Active("OptionsMenu") && !Harness.Active("StartMenu"));
+		Harness.Click("Btn_Credits");
+		Escape(); // back to Options; a quit-window listener left by Multiplayer -> Back would open it too
+		Assert.True(Harness.Active("OptionsMenu") && !exit.gameObject.activeSelf);
 		Escape();
 		Assert.True(Harness.Active("StartMenu") && !Harness.Active("OptionsMenu"));
-		Harness.Click("Btn_Multiplayer");
-		Assert.True(Harness.Active("NetworkWindow") && Harness.Active("UserName"));
-		Harness.Click("Btn_Back_1_Photon");
-		Assert.True(Harness.Active("StartMenu") && !Harness.Active("NetworkWindow"));
 		Harness.Click("Btn_Facebook");
 		Harness.Click("Btn_Twitter");
 		Assert.Equal(new[] { "https://www.facebook.com/samplestudiogames?ref=hl", "https://twitter.com/samplestudio" }, Host.OpenedUrls);
@@ -264,9 +270,8 @@ public class MenuTests
 		Harness.Click("Btn_Back");
 		Assert.True(Harness.Active("Btn_RemoveAds"));
 		Play("USA_1");
-		int asked = AdService.Requests;
 		ObjectivesManager.Instance.Collect(3); // the mission summary opens and asks for an ad
-		Assert.Equal(asked + 1, AdService.Requests);
+		Assert.Contains("Log: Ad requested: NotRewarded", Host.Log);
 	}
 
 	// Owned no-ads (as a restore sets it) hides the button and no ad is asked for, in a mission too.
@@ -279,9 +284,8 @@ public class MenuTests
 		Harness.Click("Btn_Back");
 		Assert.False(Harness.Active("Btn_RemoveAds"));
 		Play("USA_1");
-		int asked = AdService.Requests;
 		ObjectivesManager.Instance.Collect(3);
-		Assert.Equal(asked, AdService.Requests);
+		Assert.DoesNotContain("Log: Ad requested: NotRewarded", Host.Log);
 	}
 
 	// Job 7

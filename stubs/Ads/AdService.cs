@@ -1,11 +1,7 @@
-// Stand-in for the ad network SDK: logs that an ad was asked for and counts the requests.
+// Stand-in for the ad network SDK: logs that an ad was asked for.
 using UnityEngine;
 
 public static class AdService
 {
-    public static int Requests;
-
-    public static void Show(string adType) { Debug.Log("Ad requested: " + adType); Requests++; }
-
-    internal static void HostReset() { Requests = 0; }
+    public static void Show(string adType) { Debug.Log("Ad requested: " + adType); }
 }

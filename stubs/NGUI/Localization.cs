@@ -72,7 +72,7 @@ public static class Localization
 		mLanguageIndex = -1;
 		if (mLanguages == null) return;
 		for (int i = 0; i < mLanguages.Length; ++i)
-			if (string.Equals(mLanguages[i], mLanguage, StringComparison.OrdinalIgnoreCase)) { mLanguageIndex = i; break; }
+			if (mLanguages[i] == mLanguage) { mLanguageIndex = i; break; }
 		foreach (UILocalize loc in UnityEngine.Object.FindObjectsOfType<UILocalize>()) loc.OnLocalize();
 	}
 
