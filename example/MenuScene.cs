@@ -200,7 +200,7 @@ public static partial class Scenes
 			if (i < 7) res.USA_Missions[i] = m; else res.ZSRR_Missions[i - 7] = m;
 		}
 		for (int i = 0; i < 12; i++)
-			res.shipsParams[i] = new Game_Resources.ShipParams { speed = 3f + i * 0.25f, healthFactor = 1f + i * 0.1f, MaxNoise = 50 + i * 5, repairSpeed = 10f, TorpedoPower = 20f + i * 2f, TorpdeoLife = 5f, TorpdeoMaxSpeed = 4f, TorpdeoRotSpeed = 2f };
+			res.shipsParams[i] = new Game_Resources.ShipParams { speed = 3f + i * 0.25f, healthFactor = 1f + i * 0.05f, MaxNoise = 50 + i * 5, repairSpeed = 10f, TorpedoPower = 20f + i * 2f, TorpdeoLife = 5f, TorpdeoMaxSpeed = 4f, TorpdeoRotSpeed = 2f };
 		Root("GameSettings").AddComponent<GameSettings>();
 
 		PrefabsManager prefabs = Root("PrefabsManager").AddComponent<PrefabsManager>();

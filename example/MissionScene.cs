@@ -37,9 +37,9 @@ public static partial class Scenes
 		Solid("Seabed", new Vector3(50f, -85f, 0f), new Vector3(500f, 10f, 40f));
 		Solid("RockWall", new Vector3(-40f, -40f, 0f), new Vector3(10f, 74f, 40f));
 
-		// One enemy submarine, hidden until the player sails into the spawn zone.
-		GameObject spawn = Trigger("EnemySpawnTrigger", SpawnZone, new Vector3(20f, 40f, 20f));
-		spawn.AddComponent<TriggerEnemySpawn>().enemies = new[] { EnemySub(EnemyStart, EnemyStart + Vector3.left * 6f, EnemyStart + Vector3.right * 6f) };
+		// One enemy submarine, hidden until the player sails into the spawn zone (not in USA_6, whose script watches only its guard).
+		if (level != Levels.USA_Scene_6.ToString())
+			Trigger("EnemySpawnTrigger", SpawnZone, new Vector3(20f, 40f, 20f)).AddComponent<TriggerEnemySpawn>().enemies = new[] { EnemySub(EnemyStart, EnemyStart + Vector3.left * 6f, EnemyStart + Vector3.right * 6f) };
 
 		// A tutorial message deep below the start: it pauses the game until clicked.
 		TriggerMessageInfo tip = Trigger("TutorialTrigger", new Vector3(0f, -35f, 0f), new Vector3(10f, 10f, 10f)).AddComponent<TriggerMessageInfo>();
@@ -58,6 +58,7 @@ public static partial class Scenes
 		GameObject go = Root("Player", GameTags.Player);
 		Rigidbody body = go.AddComponent<Rigidbody>();
 		body.useGravity = false;
+		body.constraints = RigidbodyConstraints.FreezePositionZ;
 		go.AddComponent<SphereCollider>().radius = 1f;
 		GameObject lights = Child(go, "PointLightAnchor");
 		Add<Light>(lights, "PointLight").transform.localPosition = new Vector3(1f, 0f, 0f);
@@ -91,7 +92,9 @@ public static partial class Scenes
 	public static GameObject EnemySub(Vector3 pos, params Vector3[] wayPoints)
 	{
 		GameObject go = Root("EnemySub", GameTags.Enemy);
-		go.AddComponent<Rigidbody>().useGravity = false;
+		Rigidbody body = go.AddComponent<Rigidbody>();
+		body.useGravity = false;
+		body.constraints = RigidbodyConstraints.FreezePositionZ;
 		go.AddComponent<SphereCollider>().radius = 1.5f;
 		FollowWayPoints patrol = go.AddComponent<FollowWayPoints>();
 		patrol.MaxSpeed = 1f;
@@ -170,7 +173,7 @@ public static partial class Scenes
 		GameObject main = Root("Main Camera", "MainCamera");
 		Camera cam = main.AddComponent<Camera>();
 		main.AddComponent<CamWaterEffect>().renderMaterial = new Material();
-		main.AddComponent<RenderFx_ScreenColor>().renderMaterial = new Material();
+		main.AddComponent<RenderFx_ScreenColor>().renderMaterial = new Material(Shader.Find("FX/ScreenColor"));
 		main.AddComponent<ControlDisplace>();
 		GameObject target = Root("CameraTarget");
 		target.AddComponent<LookAtPlayer>();
@@ -193,6 +196,9 @@ public static partial class Scenes
 
 	static void Atmosphere(Camera cam)
 	{
+		RenderSettings.fogMode = FogMode.Linear;
+		RenderSettings.fogStartDistance = 10f;
+		RenderSettings.fogEndDistance = 50f;
 		GameObject go = Root("Atmosphere");
 		Transform up = Child(go, "Up_point").transform, down = Child(go, "Down_point").transform;
 		down.localPosition = new Vector3(0f, -60f, 0f);
@@ -412,8 +418,13 @@ public static partial class Scenes
 			m.targetPointer = Add<UISprite>(m.gameObject, "Dot");
 			m.terrainTexture = Add<UITexture>(m.gameObject, "TerrainTexture");
 		}
+		UIPanel panel = big.gameObject.AddComponent<UIPanel>();
+		panel.clipping = UIDrawCall.Clipping.SoftClip;
+		panel.baseClipRegion = new Vector4(0f, 0f, 400f, 300f);
 		big.horizontalLine = Add<UISprite>(big.gameObject, "LineHorizontal");
 		big.verticalLine = Add<UISprite>(big.gameObject, "LineVertical");
+		big.horizontalLine.bottomAnchor.target = big.horizontalLine.topAnchor.target = big.transform;
+		big.verticalLine.leftAnchor.target = big.verticalLine.rightAnchor.target = big.transform;
 		Button(big.gameObject, "Btn_StopX", Call(big, "OnStopX"));
 		Button(big.gameObject, "Btn_StopY", Call(big, "OnStopY"));
 	}

@@ -260,11 +260,15 @@ public class MissionTests
 		Harness.NoErrors();
 	}
 
-	// Job 12: a damaged sonar hides the map; repaired, it comes back only if its tab is open. A damaged torpedo part blocks the fire button.
+	// Job 12: ramming the rock wall costs USA_3's strongest hull health. A damaged sonar hides the map; repaired, it comes back only if its tab is open. A damaged torpedo part blocks the fire button.
 	[Fact]
 	public void DamagedSonarAndTorpedoPartsDisableTheirTools()
 	{
-		Player p = Harness.StartMission();
+		Player p = Harness.StartMission("USA_3");
+		Place(p, -30f);
+		Slider("setSpeedX").value = 0f;
+		Assert.True(RunUntil(() => Parts.Sum(x => x.health) < 400f, 5));
+		Slider("setSpeedX").value = 0.5f;
 		HUD_EngineRoom.ShipPart sonar = Parts[0];
 		sonar.health = 30f;
 		Host.Frame();

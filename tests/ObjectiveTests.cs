@@ -103,6 +103,8 @@ public class ObjectiveTests
 	public void KillingTheGuardCostsObjectiveOneAndTheSummaryTimeRoundsToAMinute()
 	{
 		Player p = Harness.StartMission("USA_6");
+		Harness.Place(p, Scenes.SpawnZone);
+		Assert.Equal(new[] { "EnemyGuard" }, Object.FindObjectsOfType<Enemy>().Select(e => e.name));
 		Harness.Place(p, Scenes.GuardPos + new Vector3(-25f, 0f, 0f));
 		SinkWithTorpedoes(p, GameObject.Find("EnemyGuard"));
 
@@ -116,6 +118,18 @@ public class ObjectiveTests
 		AssertSummary(true, "medal_silver_usa");
 		Assert.Equal("01:00 MIN", Text("Label-time-val"));
 		Assert.Equal("1", Text("Label-killed-val"));
+		Harness.NoErrors();
+	}
+
+	// Full ahead into the guard, the sub stays on the play plane (z 0), in line with the escape zone.
+	[Fact]
+	public void PushingAgainstTheGuardKeepsTheSubOnThePlayPlane()
+	{
+		Player p = Harness.StartMission("USA_6");
+		Harness.Place(p, Scenes.GuardPos + new Vector3(-25f, 0f, 0f));
+		Harness.Find<UISlider>("slider_back_setSpeedX").value = 1f;
+		Host.Run(30f);
+		Assert.Equal(0f, p.transform.position.z);
 		Harness.NoErrors();
 	}
 

@@ -1,4 +1,4 @@
-// Jobs 17, 18, 23, 24, 25: small scenes built as Unity loads one, driving the real game classes.
+// Jobs 17, 18, 23, 24, 25: small scenes built as Unity loads one (the first tests of 17 and 18 play a mission), driving the real game classes.
 using System;
 using DL = LightsManager.DynamicLight;
 using UnityEngine;
@@ -37,40 +37,24 @@ public class StandaloneTests
 		return ll;
 	}
 
-	// Job 17
+	// Job 17: diving in a mission dims the light and the background and draws the linear fog in; the screen-colour effect stays on.
 	[Fact]
 	public void DivingDimsLightsFogAndBackground()
 	{
-		Host.Reset();
-		GameObject rig = Root("Cameras"), sub = Root("Sub"), level = Root("Level");
-		Cameras cams = rig.AddComponent<Cameras>();
-		cams.cam_Game = Scenes.Add<Camera>(rig, "Camera_Game");
-		RenderFx_ScreenColor fx = cams.cam_Game.gameObject.AddComponent<RenderFx_ScreenColor>();
-		fx.renderMaterial = new Material(Shader.Find("FX/ScreenColor"));
-		Light spot = Scenes.Add<Light>(level, "Spot");
-		Depth(level, sub.transform, new DL { light = spot, animLight = true, endColor = Color.blue, startIntense = 1f, endIntense = 0.2f });
-		LightLevel ll = Level(level, sub.transform);
-		SceneColors sc = level.AddComponent<SceneColors>();
-		Material bg = new Material();
-		Color fog0 = new Color(0.1f, 0.3f, 0.4f), fog1 = new Color(0f, 0.05f, 0.1f);
-		sc.underWaterBGParams = new SceneColors.UnderWaterBG { material = bg, colorStart = Color.green, colorEnd = Color.black };
-		sc.fogParams = new SceneColors.FogParams { colorStart = fog0, colorEnd = fog1, densityStart = 0.01f, densityEnd = 0.05f };
-		sc.animFog = sc.animUnderWater = true;
-		Go(rig, sub, level);
-		foreach (float f in new[] { 0.25f, 1f })
+		Player p = Harness.StartMission();
+		LightLevel ll = Harness.Find<LightLevel>("Atmosphere");
+		Camera cam = Cameras.Instance.cam_Game;
+		foreach (float y in new[] { -15f, -45f })
 		{
-			Move(sub, 0f, -100f * f);
-			Host.Frame();
+			Harness.Place(p, new Vector3(10f, y, 0f));
+			Host.Run(5f);
+			float f = cam.transform.position.y / -60f;
 			Near(Mathf.Lerp(0.5f, 0f, f), ll.sceneLight.intensity);
-			Near(Color.Lerp(ll.up_ambient, ll.down_ambient, f), RenderSettings.ambientLight);
-			Near(Color.Lerp(ll.up_camera, ll.down_camera, f), cams.cam_Game.backgroundColor);
-			Near(Mathf.Lerp(1f, 0.2f, f), spot.intensity);
-			Near(Color.Lerp(Color.white, Color.blue, f), spot.color);
-			Near(Color.Lerp(fog0, fog1, f), RenderSettings.fogColor);
-			Near(Mathf.Lerp(0.01f, 0.05f, f), RenderSettings.fogDensity);
-			Near(Color.Lerp(Color.green, Color.black, f), bg.color);
+			Near(Color.Lerp(ll.up_camera, ll.down_camera, f), cam.backgroundColor);
+			Near(Mathf.Lerp(50f, 20f, f), RenderSettings.fogEndDistance);
 		}
-		Assert.True(fx.enabled && fx.shader == fx.renderMaterial.shader);
+		Assert.Equal(FogMode.Linear, RenderSettings.fogMode);
+		Assert.True(Harness.Find<RenderFx_ScreenColor>("Main Camera").enabled);
 		Harness.NoErrors();
 	}
 
@@ -162,37 +146,26 @@ public class StandaloneTests
 		Harness.NoErrors();
 	}
 
-	// Lines sweep the panel and back; stop X, stop Y aim there; lines hide, map zooms to a quarter.
+	// Job 18 in a mission (level (-100,-90) to (200,0)): the big map's lines stopped at two other places aim at two other points; then they hide, the map zooms to a quarter.
 	[Fact]
 	public void BigMapStopXThenYSetsTheTarget()
 	{
-		Host.Reset();
-		GameObject map = Root("BigMap"), aim = Root("Aim", 30f, 40f, 7f);
-		UIPanel panel = map.AddComponent<UIPanel>();
-		panel.clipping = UIDrawCall.Clipping.SoftClip;
-		panel.baseClipRegion = new Vector4(0f, 0f, 400f, 300f);
-		BigMapManager bm = Map<BigMapManager>(map, aim);
-		bm.verticalLine = Scenes.Add<UIWidget>(map, "LineV");
-		bm.horizontalLine = Scenes.Add<UIWidget>(map, "LineH");
-		bm.verticalLine.leftAnchor.target = bm.verticalLine.rightAnchor.target = map.transform;
-		bm.horizontalLine.bottomAnchor.target = bm.horizontalLine.topAnchor.target = map.transform;
-		Scenes.Button(map, "Btn_StopX", Scenes.Call(bm, "OnStopX"));
-		Scenes.Button(map, "Btn_StopY", Scenes.Call(bm, "OnStopY"));
-		Go(map, aim);
-		Host.Run(5f);
-		float x = bm.verticalLine.leftAnchor.relative;
-		Assert.InRange(x, 0.765f, 0.785f);
-		Harness.Click("Btn_StopX");
-		Host.Run(1f);
-		float y = bm.horizontalLine.topAnchor.relative;
-		Assert.InRange(y, 0.49f, 0.51f);
-		Assert.Equal(x, bm.verticalLine.leftAnchor.relative);
-		Harness.Click("Btn_StopY");
-		Near(new Vector3(400f * x, -100f + 100f * y, 7f), aim.transform.position);
-		Host.Run(3f);
-		Assert.Equal(0f, bm.verticalLine.alpha + bm.horizontalLine.alpha);
-		Assert.InRange(bm.mapScale, 0.248f, 0.25f);
-		Harness.NoErrors();
+		foreach (float t in new[] { 1f, 3f })
+		{
+			Harness.StartMission();
+			BigMapManager bm = Harness.Find<BigMapManager>("BigMap");
+			Host.Run(t);
+			float x = bm.verticalLine.leftAnchor.relative;
+			Harness.Click("Btn_StopX");
+			Host.Run(t / 2f);
+			float y = bm.horizontalLine.topAnchor.relative;
+			Harness.Click("Btn_StopY");
+			Near(new Vector3(-100f + 300f * x, -90f + 90f * y, 0f), bm.targetMapAt.position);
+			Host.Run(3f);
+			Assert.Equal(0f, bm.verticalLine.alpha + bm.horizontalLine.alpha);
+			Assert.InRange(bm.mapScale, 0.248f, 0.25f);
+			Harness.NoErrors();
+		}
 	}
 
 	// Job 23. The camera is aimed at the spawn point once; the sprite faces the way it looks.

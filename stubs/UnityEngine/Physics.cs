@@ -111,6 +111,7 @@ namespace UnityEngine
 
         static void Push(Rigidbody r, Vector3 n, float d)
         {
+            n = r.Free(n);
             r.transform.position += n * d;
             float vn = Vector3.Dot(r.velocity, n);
             if (vn < 0f) r.velocity -= n * vn;

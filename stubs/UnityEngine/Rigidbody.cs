@@ -1,16 +1,21 @@
-// Stand-in for Unity's Rigidbody (UnityEngine): mass, drag, gravity and forces integrated by Physics.Simulate each fixed step.
+// Stand-in for Unity's Rigidbody and RigidbodyConstraints (UnityEngine): mass, drag, gravity, forces and a frozen z integrated by Physics.Simulate each fixed step.
 namespace UnityEngine
 {
+    [System.Flags] public enum RigidbodyConstraints { FreezePositionZ = 8 }
+
     public class Rigidbody : Component
     {
         public float mass = 1f, drag, angularDrag = 0.05f;
         public bool useGravity = true, isKinematic;
         public Vector3 velocity, angularVelocity;
+        public RigidbodyConstraints constraints;
         Vector3 force;
         Quaternion? nextRot;
 
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
+
+        internal Vector3 Free(Vector3 v) { if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0f; return v; }
 
         public void MoveRotation(Quaternion r) { nextRot = r; }
 
@@ -38,7 +43,7 @@ namespace UnityEngine
         {
             if (nextRot.HasValue) { transform.rotation = nextRot.Value; nextRot = null; }
             if (isKinematic) { force = Vector3.zero; return; }
-            velocity += (force / mass + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
+            velocity = Free(velocity + (force / mass + (useGravity ? Physics.gravity : Vector3.zero)) * dt);
             force = Vector3.zero;
             velocity *= Mathf.Max(0f, 1f - drag * dt);
             angularVelocity *= Mathf.Max(0f, 1f - angularDrag * dt);
