@@ -130,9 +130,7 @@ public class MissionTests
 		Assert.True(RunUntil(() => p.steering.look == Stering.Look.Left, 8));
 		Harness.Click("Btn_Fire");
 		Torpedo t = Object.FindObjectOfType<Torpedo>();
-		Vector3 last = t.transform.position;
-		Assert.True(RunUntil(() => { if (t) last = t.transform.position; return t == null; }, 3));
-		Assert.InRange(last.x, -36f, -34f);
+		Assert.InRange(End(t, 3).x, -36f, -34f);
 		Assert.Contains(Parts, x => x.health < 100f);
 		Harness.NoErrors();
 	}
@@ -159,14 +157,14 @@ public class MissionTests
 		Assert.Equal(CameraManager.CamStates.FOLLOW_TORPEDO, CameraManager.Instance.currentState);
 		Host.Run(0.5f);
 		Assert.False(Harness.Active("SonarMap"));
-		Assert.True(ExplodesAt(t, aim, 15));
+		Assert.True((End(t, 15) - aim).magnitude < 0.5f);
 		Harness.Click("Btn_SonarBack");
 		Assert.Equal(SonarMapController.SonarStates.MINI_MAP, sonar.sonarState);
 		Assert.True(Harness.Active("SonarMap") && Harness.Active("Container-Buttons"));
 		Assert.True(Cameras.Instance.cam_Game.enabled);
 		Harness.Click("SonarMap");
 		t = SonarShot(sonar, 1.5f, 0.9f);
-		Assert.True(t.targetPosition.x > 30f && ExplodesAt(t, t.targetPosition, 15));
+		Assert.True(t.targetPosition.x > 30f && (End(t, 15) - t.targetPosition).magnitude < 0.5f);
 		Harness.NoErrors();
 	}
 
@@ -184,11 +182,12 @@ public class MissionTests
 		return Object.FindObjectOfType<Torpedo>();
 	}
 
-	static bool ExplodesAt(Torpedo t, Vector3 aim, float seconds)
+	// Where the torpedo was when it blew up; it must be gone within the given seconds.
+	static Vector3 End(Torpedo t, float seconds)
 	{
 		Vector3 last = t.transform.position;
-		RunUntil(() => { if (t) last = t.transform.position; return !t; }, seconds);
-		return !t && (last - aim).magnitude < 0.5f;
+		Assert.True(RunUntil(() => { if (t) last = t.transform.position; return t == null; }, seconds));
+		return last;
 	}
 
 	// Job 11
