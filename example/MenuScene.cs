@@ -175,6 +175,7 @@ public static partial class Scenes
 		ModelLoader loader = popup.AddComponent<ModelLoader>();
 		loader.loadTo = Add<SpinWithMouse>(popup, "ModelHolder").transform;
 		loader.destroyPrevious = true;
+		loader.tag = ""; // left blank in the inspector
 
 		GameObject stats = Child(popup, "ShipStats");
 		Label(stats, "Label-name");

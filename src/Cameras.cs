@@ -8,8 +8,8 @@ public class Cameras : MonoBehaviour
     public Camera cam_Sonar;
 
 	/// <summary>
-	/// The instance is found lazily if read before Awake. A second instance destroys its own game
-	/// object.
+	/// The instance is found lazily if read before Awake, which may find this same object. A second
+	/// instance destroys its own game object.
 	/// </summary>
 	private static Cameras _Instance;
 	public static Cameras Instance 
@@ -26,7 +26,7 @@ public class Cameras : MonoBehaviour
 	{
 		if(_Instance == null)
 			_Instance = this;
-		else 
+		else if(_Instance != this)
 			DestroyImmediate(gameObject);
 	}
 }

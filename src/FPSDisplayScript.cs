@@ -8,21 +8,21 @@ public class FPSDisplayScript : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        timeA = Time.timeSinceLevelLoad;
+        timeA = Time.time;
         // Keeps this component alive across scene loads.
         DontDestroyOnLoad(this);
     }
 	
 	// Update is called once per frame
 	void Update () {
-        if (Time.timeSinceLevelLoad - timeA <= 1) {
+        if (Time.time - timeA <= 1) {
             fps++;
         } else {
             // The frame that closes the window is counted here too, so a window of 60 updates
             // shows 60.
             lastFPS = fps + 1;
             FPSLabel.text = "FPS:" + lastFPS;
-            timeA = Time.timeSinceLevelLoad;
+            timeA = Time.time;
             fps = 0;
         }
     }

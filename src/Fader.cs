@@ -12,6 +12,7 @@ public class Fader : MonoBehaviour {
 		else {
 			// A second fader destroys itself so only the first stays shared.
 			DestroyImmediate(this.gameObject);
+			return;
 		}
 		tweenAlpha = GetComponent<TweenAlpha>();
 	}

@@ -84,8 +84,8 @@ public class HUD_BtnFlares : MonoBehaviour
 		if (check++ != 0 && !toggle.value && Player.Instance != null && isReady)
 		{
 			timer = 0f;
-			// Under Photon the flare goes out through an RPC to all clients. Offline it fires
-			// locally.
+			// Under Photon or legacy networking the flare goes out through an RPC to all clients.
+			// Offline it fires locally.
 			if (PhotonNetwork.connected)
 			{
 				if (!Player.Instance.playerShooting.enabled)
@@ -101,6 +101,10 @@ public class HUD_BtnFlares : MonoBehaviour
 			else if (!Player.Instance.playerShooting.enabled)
 			{
 				return;
+			}
+			else
+			{
+				Player.Instance.playerShooting.networkView.RPC("FireFlareNetwork", RPCMode.All, Player.Instance.playerShooting.flareLaunch.position, Player.Instance.playerShooting.flareLaunch.rotation);
 			}
 			// The cooldown restarts only when a flare was actually sent.
 			SetEmpty();

@@ -29,6 +29,7 @@ public class LightLevel : MonoBehaviour {
         {
             Debug.Log("Assign Objects!");
             enabled = false;
+            return;
         }
 
         if (Cameras.Instance != null) {

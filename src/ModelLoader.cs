@@ -40,7 +40,7 @@ public class ModelLoader : MonoBehaviour
             GameObject model = (GameObject)Instantiate(PrefabsManager.Instance.GetPrefab(prefabType), new Vector3(0, 0, 0),
                 Quaternion.identity);
             model.transform.localScale = scale;
-            if (tag != null) model.tag = tag;
+            if (!string.IsNullOrEmpty(tag)) model.tag = tag;
             previousModel = model;
         }else
         {
@@ -48,7 +48,7 @@ public class ModelLoader : MonoBehaviour
                 loadTo.rotation);
             model.transform.parent = loadTo;
             model.transform.localScale = scale;
-            if (tag != null) model.tag = tag;
+            if (!string.IsNullOrEmpty(tag)) model.tag = tag;
             previousModel = model;
         }
     }

@@ -777,7 +777,7 @@ public class Player : Photon.MonoBehaviour
         float max_len = 10.0f;
         Bounds bounds = PlayerName.renderer.bounds;
         string s = PlayerName.text;
-        for (int i = 0; i < PlayerName.text.Length; i++)
+        for (int i = 0; i < s.Length; i++)
         {
             PlayerName.text = s.Substring(0, s.Length - i);
 

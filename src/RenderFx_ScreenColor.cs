@@ -11,17 +11,20 @@ public class RenderFx_ScreenColor : MonoBehaviour
 	
 	private Material material
 	{			
-		// If none is assigned, a material is created lazily from shader.
+		// If none is assigned, a material is created lazily from shader, and only that one is
+		// destroyed on disable.
 		get 
 		{
 			if(null == renderMaterial)
 			{
 				renderMaterial = new Material(shader);
+				ownMaterial = true;
 			}
 			
 			return renderMaterial;
 		}
 	}
+	private bool ownMaterial;
 
 	void Start () 
 	{
@@ -59,9 +62,9 @@ public class RenderFx_ScreenColor : MonoBehaviour
 
     void OnDisable() 
 	{
-		// The material is destroyed on disable, so the accessor builds a new one from shader when
-		// used again.
-		if(material)
+		// A created material is destroyed on disable, so the accessor builds a new one from shader
+		// when used again; an assigned one is kept.
+		if(ownMaterial && renderMaterial)
 			DestroyImmediate(renderMaterial);	
 	}
 	

@@ -35,8 +35,8 @@ public class StartMenuLogic : MonoBehaviour
     }
 
     /// <summary>
-    /// Each enable hides the exit window and subscribes the hardware button to open it. The no-ads
-    /// button is hidden once ad removal is owned.
+    /// Each enable hides the exit window and subscribes the hardware button to open it, and each
+    /// disable unsubscribes it. The no-ads button is hidden once ad removal is owned.
     /// </summary>
     void OnEnable()
     {
@@ -49,6 +49,11 @@ public class StartMenuLogic : MonoBehaviour
         {
             this.NoAdsButton.SetActive(!MonoBehaviourSingleton<AdsManager>.Instance.GetNoAds());
         }
+    }
+
+    void OnDisable()
+    {
+        DisableHardwareButton();
     }
 
     /// <summary>

@@ -118,12 +118,11 @@ public class Stering : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		player = GetComponent<Player> ();
-		// Runs for remote players too so facing and lights match; everything after is local-only
-		// UI wiring.
+		// Runs for remote players too so facing, lights and bubbles match; everything after is
+		// local-only UI wiring.
 		SetLook (look, true);
-		if (!player.isLocalPlayer) return;
-
 		baseEmistionRate = bubblesLeft.emissionRate;
+		if (!player.isLocalPlayer) return;
 
 		if (steeringPart == null)
 			steeringPart = HUD_EngineRoom.Instance.steeringPart;
@@ -165,32 +164,32 @@ public class Stering : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		if (Input.GetKeyDown(KeyCode.Alpha1))
+		if (player.isLocalPlayer && Input.GetKeyDown(KeyCode.Alpha1))
 		{
 			HUD_EngineRoom.Instance.sonarPart.health -= 10f;
 		}
 
-		if (Input.GetKeyDown(KeyCode.Alpha2))
+		if (player.isLocalPlayer && Input.GetKeyDown(KeyCode.Alpha2))
 		{
 			HUD_EngineRoom.Instance.torpedoPart.health -= 10f;
 		}
 
-		if (Input.GetKeyDown(KeyCode.Alpha3))
+		if (player.isLocalPlayer && Input.GetKeyDown(KeyCode.Alpha3))
 		{
 			HUD_EngineRoom.Instance.balastPart.health -= 10f;
 		}
 
-		if (Input.GetKeyDown(KeyCode.Alpha4))
+		if (player.isLocalPlayer && Input.GetKeyDown(KeyCode.Alpha4))
 		{
 			HUD_EngineRoom.Instance.steeringPart.health -= 10f;
 		}
 		
-		if (Input.GetKeyDown(KeyCode.Space))
+		if (player.isLocalPlayer && Input.GetKeyDown(KeyCode.Space))
 		{
 			Player.Instance.GetHit(100f);
 		}
 		
-		if (Input.GetKeyDown(KeyCode.LeftShift))
+		if (player.isLocalPlayer && Input.GetKeyDown(KeyCode.LeftShift))
 		{
 			HUD_EngineRoom.ShipPart[] damagedParts = HUD_EngineRoom.Instance.shipParts;
 			foreach (HUD_EngineRoom.ShipPart part in damagedParts)
@@ -199,13 +198,13 @@ public class Stering : MonoBehaviour {
 			}
 		}
 
-		if (Input.GetKeyUp (KeyCode.UpArrow)) {
+		if (player.isLocalPlayer && Input.GetKeyUp (KeyCode.UpArrow)) {
 			sliderSetSpeedY.value = sliderSetSpeedY.value + 0.1f;
-		} else if (Input.GetKeyUp (KeyCode.DownArrow)) {
+		} else if (player.isLocalPlayer && Input.GetKeyUp (KeyCode.DownArrow)) {
 			sliderSetSpeedY.value = sliderSetSpeedY.value - 0.1f;
-		} else if (Input.GetKeyUp (KeyCode.LeftArrow)) {
+		} else if (player.isLocalPlayer && Input.GetKeyUp (KeyCode.LeftArrow)) {
 			sliderSetSpeedX.value = sliderSetSpeedX.value - 0.1f;
-		} else if (Input.GetKeyUp (KeyCode.RightArrow)) {
+		} else if (player.isLocalPlayer && Input.GetKeyUp (KeyCode.RightArrow)) {
 			sliderSetSpeedX.value = sliderSetSpeedX.value + 0.1f;
 		}
 
@@ -507,12 +506,12 @@ public class Stering : MonoBehaviour {
 
 			currentVelocity = rigidbody.velocity;
 			// The ±2 threshold keeps the sub from flipping facing while it drifts near zero
-			// horizontal speed.
-			if (currentVelocity.x > 2 && look != Look.Right) {
+			// horizontal speed; it is reached at full speed with the default MaxSpeed of 2.
+			if (currentVelocity.x >= 2 && look != Look.Right) {
 				SetLook (Look.Right, false);
 				Debug.Log ("Set Look Right");
 			} 
-			if (currentVelocity.x < -2  && look != Look.Left) {
+			if (currentVelocity.x <= -2  && look != Look.Left) {
 				SetLook (Look.Left, false);
 				Debug.Log ("Set Look Left");
 			}

@@ -41,9 +41,9 @@ public class USA7Logic : MonoBehaviour {
 	}
 
 	private void getHitEnemyGeneral(){
-			// Fires on every hit. Once health falls GeneralDemage or more below the start value,
-			// each further hit repeats the invoke and the objective collect.
-			if(healthStart-GeneralDemage >= EnemyGeneral.GetComponent<EnemyStats>().Health){
+			// Fires on every hit. The first hit that takes health GeneralDemage or more below the
+			// start value queues the message and collects the objective, once.
+			if(!killGeneral && healthStart-GeneralDemage >= EnemyGeneral.GetComponent<EnemyStats>().Health){
 				
 			killGeneral = true;
 			

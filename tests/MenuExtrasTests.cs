@@ -47,6 +47,10 @@ public class MenuExtrasTests
 		Host.Frame();
 		Assert.Equal(63.33f, GameObject.Find("BG_Image").transform.localScale.x, 2);
 		Assert.Equal(new Rect(960f, 540f, 0f, 0f), GameObject.Find("BG").GetComponent<GUITexture>().pixelInset);
+		// The FPS counter, kept across the load, goes on counting in the new level.
+		for (int i = 0; i < 60; i++) Host.Frame(1f / 30f);
+		fps = int.Parse(GameObject.Find("Label_FPS").GetComponent<UILabel>().text.Substring(4));
+		Assert.InRange(fps, 29, 31);
 		Harness.NoErrors();
 	}
 }

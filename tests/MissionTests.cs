@@ -62,6 +62,12 @@ public class MissionTests
 		Assert.True(RunUntil(() => GameObject.Find("dive") != null, 3));
 		Assert.Equal(1, under);
 		Assert.Equal(s.currentVelocity.y.ToString("0.0"), Harness.Find<UILabel>("LabelY").text);
+
+		// Full speed with the default maximum speed of 2 turns the sub to face its way.
+		s.MaxSpeed = 2f;
+		Slider("setSpeedX").value = 1f;
+		Host.Run(10);
+		Assert.Equal(Stering.Look.Right, s.look);
 		Harness.NoErrors();
 	}
 

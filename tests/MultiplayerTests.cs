@@ -232,14 +232,17 @@ public class MultiplayerTests
 		Harness.NoErrors();
 	}
 
-	// Deathmatch: a rival of either side shows on sonar only within its noise range; kills re-sort the rows; a killed
-	// sub respawns repaired at a spawn point; the round end pays 200 plus 50 per kill, once.
+	// Deathmatch: an arrow key moves only this sub's slider; a rival of either side shows on sonar only within its noise
+	// range; kills re-sort the rows; a killed sub respawns repaired at a spawn point; the round end pays 200 plus 50 per
+	// kill, once.
 	[Fact]
 	public void DeathmatchKillsRespawnAndPay()
 	{
 		EnterArena("Btn_Deathmatch");
 		Player me = Player.Instance, ivan = Rival("Ivan", Sides.USA, 10);
 		Assert.False(Harness.Active("TeamHudAnchor"));
+		Host.Press(KeyCode.UpArrow); Host.Frame(); Host.Frame();
+		Assert.Equal(0.6f, Harness.Find<UISlider>("slider_back_setSpeedY").value, 3);
 		Host.Run(0.6f);
 		Assert.False(ivan.sonarPointer.visible);
 		ivan.PhotonView.owner.SetCustomProperties(new Hashtable { { "NoiseCol", 5000 } });

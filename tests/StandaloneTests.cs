@@ -88,7 +88,8 @@ public class StandaloneTests
 	}
 
 	// Unanimated light, empty light slot, no background material: left alone. A second
-	// camera rig removes itself; a material's unsupported shader turns the screen effect off.
+	// camera rig removes itself; a material's unsupported shader turns the screen effect off and
+	// the assigned material is kept.
 	[Fact]
 	public void DepthLeavesIncompletePartsAloneAndScreenEffectNeedsShader()
 	{
@@ -104,14 +105,15 @@ public class StandaloneTests
 		RenderFx_ScreenColor fx = Scenes.Add<RenderFx_ScreenColor>(rigA, "Camera_Game");
 		fx.shader = Shader.Find("FX/New");
 		fx.renderMaterial = new Material(Shader.Find("FX/Old"));
-		fx.renderMaterial.shader.isSupported = false;
+		Material assigned = fx.renderMaterial;
+		assigned.shader.isSupported = false;
 		Go(sub, a, rigA, rigB);
 		Host.Run(0.1f);
 		Near(0.7f, fixedLight.intensity);
 		Near(Color.red, fixedLight.color);
 		Near(fog, RenderSettings.fogColor);
 		Assert.True(GameObject.Find("CamerasB") == null && Cameras.Instance == first);
-		Assert.True(!fx.enabled && fx.renderMaterial == null);
+		Assert.True(!fx.enabled && fx.renderMaterial == assigned && assigned != null);
 		Harness.NoErrors();
 	}
 

@@ -2,7 +2,7 @@
 namespace UnityEngine
 {
     public enum NetworkPeerType { Disconnected, Server, Client, Connecting }
-    public enum RPCMode { AllBuffered }
+    public enum RPCMode { All, AllBuffered }
 
     public static class Network
     {

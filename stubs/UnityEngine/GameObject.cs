@@ -9,7 +9,9 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeFlag = true, asset, dontDestroy;
         readonly Transform tr;
-        public string tag = "Untagged";
+        string tagName = "Untagged";
+        // A blank tag is never defined, so setting it throws as the engine does.
+        public string tag { get { return tagName; } set { if (value == "") throw new ArgumentException("Tag:  is not defined."); tagName = value; } }
         public int layer;
 
         public GameObject(string name)
