@@ -1,4 +1,4 @@
-// Job 13: the enemies of the mission scenes (started from the menu as a player does): subs, ships, mines, kills.
+// The enemies of the mission scenes (started from the menu as a player does): subs, ships, mines, kills.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Job 22: credits, slider double tap and value label, bars, FPS counter, background scaling.
+// Credits, slider double tap and value label, bars, FPS counter, background scaling.
 using UnityEngine;
 using Xunit;
 

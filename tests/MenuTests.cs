@@ -1,4 +1,4 @@
-// Jobs 1-7: the main menu, mission selection, saved progress, options, language, ads and achievements.
+// The main menu, mission selection, saved progress, options, language, ads and achievements.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -11,7 +11,6 @@ public class MenuTests
 	static ShowObjectiveMark Star(int n) { return Harness.Find<ShowObjectiveMark>("Star_" + n); }
 	static void Play(string icon) { Harness.Click("Btn_Missions"); Harness.Click(icon); Harness.Click("Btn_Play"); Host.Frame(); }
 
-	// Job 1
 	[Fact]
 	public void MainMenuShowsOneScreenAtATime()
 	{
@@ -84,7 +83,6 @@ public class MenuTests
 		Harness.NoErrors();
 	}
 
-	// Job 2
 	[Fact]
 	public void MissionIconFillsPopupAndPlayLoadsItsLevel()
 	{
@@ -154,7 +152,6 @@ public class MenuTests
 		Assert.True(Harness.Active("MissionsMenu"));
 	}
 
-	// Job 3
 	[Fact]
 	public void ProgressIsSavedAndReadOnNextStart()
 	{
@@ -190,7 +187,6 @@ public class MenuTests
 		Assert.False(Game_Resources.Instance.Missions[1, 0].objectives[2]);
 	}
 
-	// Job 4
 	[Fact]
 	public void OptionsAreSavedAndApplied()
 	{
@@ -239,7 +235,6 @@ public class MenuTests
 		Assert.Equal(0, anchor.childCount);
 	}
 
-	// Job 5
 	[Fact]
 	public void LanguageSwitchReadsOtherColumn()
 	{
@@ -258,7 +253,6 @@ public class MenuTests
 		Assert.Equal("Misje", GameObject.Find("Btn_Missions").transform.FindChild("Label").GetComponent<UILabel>().text);
 	}
 
-	// Job 6
 	[Fact]
 	public void RemoveAdsUnpaidStillAsksForAds()
 	{
@@ -288,7 +282,6 @@ public class MenuTests
 		Assert.DoesNotContain("Log: Ad requested: NotRewarded", Host.Log);
 	}
 
-	// Job 7
 	[Fact]
 	public void AchievementsReportedAndListed()
 	{

@@ -1,4 +1,4 @@
-// Jobs 8-12 in USA_1 started from the menu: steering, torpedo, sonar, flares, damage and repair.
+// USA_1 started from the menu: steering, torpedo, sonar, flares, damage and repair.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -31,7 +31,6 @@ public class MissionTests
 		for (int i = 0; i < 1000 && p.isDamaged; i++) Harness.Click("Btn_Repair" + part);
 	}
 
-	// Job 8
 	[Fact]
 	public void SlidersAndArrowKeysSteerTheSub()
 	{
@@ -96,7 +95,6 @@ public class MissionTests
 		Harness.NoErrors();
 	}
 
-	// Job 9
 	[Fact]
 	public void FireButtonLaunchesTorpedoTheCameraFollowsUntilItsLifeEnds()
 	{
@@ -126,7 +124,7 @@ public class MissionTests
 		Harness.NoErrors();
 	}
 
-	// Job 9: on the rock wall the blast hurts the sub in range.
+	// On the rock wall the blast hurts the sub in range.
 	[Fact]
 	public void TorpedoExplodesOnTerrain()
 	{
@@ -141,7 +139,6 @@ public class MissionTests
 		Harness.NoErrors();
 	}
 
-	// Job 10
 	[Fact]
 	public void SonarSweepsAndTheFullSonarFiresAtTheAimedPoint()
 	{
@@ -196,7 +193,6 @@ public class MissionTests
 		return last;
 	}
 
-	// Job 11
 	[Fact]
 	public void FlareHasACooldownAndRisesToTheSurface()
 	{
@@ -217,7 +213,6 @@ public class MissionTests
 		Harness.NoErrors();
 	}
 
-	// Job 12
 	[Fact]
 	public void HitsBreakPartsRepairRestoresThreeBrokenPartsEndTheMission()
 	{
@@ -249,7 +244,7 @@ public class MissionTests
 		Harness.NoErrors();
 	}
 
-	// Job 12: ramming the rock wall costs USA_3's strongest hull health. A damaged sonar hides the map; repaired, it comes back only if its tab is open. A damaged torpedo part blocks the fire button.
+	// Ramming the rock wall costs USA_3's strongest hull health. A damaged sonar hides the map; repaired, it comes back only if its tab is open. A damaged torpedo part blocks the fire button.
 	[Fact]
 	public void DamagedSonarAndTorpedoPartsDisableTheirTools()
 	{

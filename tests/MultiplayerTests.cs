@@ -1,4 +1,4 @@
-// Jobs 19-21: multiplayer connect, rooms and the arena match, through the Photon stand-in's loopback server.
+// Multiplayer connect, rooms and the arena match, through the Photon stand-in's loopback server.
 using System.Linq;
 using ExitGames.Client.Photon;
 using UnityEngine;
@@ -80,7 +80,6 @@ public class MultiplayerTests
 		finally { GlobalVariables.DEATH_MATCH_ROUND_TIME = dm; GlobalVariables.TEAM_DEATH_MATCH_ROUND_TIME = tdm; }
 	}
 
-	// Job 19
 	[Fact]
 	public void MultiplayerConnectsWithEnteredNameAndListsRooms()
 	{
@@ -148,7 +147,6 @@ public class MultiplayerTests
 		Harness.NoErrors();
 	}
 
-	// Job 20
 	[Fact]
 	public void TeamDeathmatchJoinsOpenRoomOfItsModeAndLoadsArena()
 	{
@@ -192,7 +190,6 @@ public class MultiplayerTests
 		Harness.NoErrors();
 	}
 
-	// Job 21
 	[Fact]
 	public void TeamMatchRoundScoresAndSummary()
 	{

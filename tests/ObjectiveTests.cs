@@ -1,4 +1,4 @@
-// Job 14: objectives, the mission summary, Restart and Continue, and the USA_4/6/7 mission scripts, started from the menu.
+// Objectives, the mission summary, Restart and Continue, and the USA_4/6/7 mission scripts, started from the menu.
 using System.Linq;
 using UnityEngine;
 using Xunit;

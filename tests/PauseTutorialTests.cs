@@ -1,4 +1,4 @@
-// Jobs 15-16: the pause screen and the tutorial messages, in USA_1 started from the menu.
+// The pause screen and the tutorial messages, in USA_1 started from the menu.
 using System;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 17, 18, 23, 24, 25: small scenes built as Unity loads one (the first tests of 17 and 18 play a mission), driving the real game classes.
+// Small scenes built as Unity loads one (the first depth test and the big map test play a mission), driving the real game classes.
 using System;
 using DL = LightsManager.DynamicLight;
 using UnityEngine;
@@ -37,7 +37,7 @@ public class StandaloneTests
 		return ll;
 	}
 
-	// Job 17: diving in a mission dims the light and the background and draws the linear fog in; the screen-colour effect stays on.
+	// Diving in a mission dims the light and the background and draws the linear fog in; the screen-colour effect stays on.
 	[Fact]
 	public void DivingDimsLightsFogAndBackground()
 	{
@@ -117,7 +117,7 @@ public class StandaloneTests
 		Harness.NoErrors();
 	}
 
-	// Job 18: level from (0,-100) to (400,0).
+	// Mini map: level from (0,-100) to (400,0).
 	static T Map<T>(GameObject map, GameObject target) where T : MiniMapManager
 	{
 		T mm = map.AddComponent<T>();
@@ -148,7 +148,7 @@ public class StandaloneTests
 		Harness.NoErrors();
 	}
 
-	// Job 18 in a mission (level (-100,-90) to (200,0)): the big map's lines stopped at two other places aim at two other points; then they hide, the map zooms to a quarter.
+	// Big map in a mission (level (-100,-90) to (200,0)): its lines stopped at two other places aim at two other points; then they hide, the map zooms to a quarter.
 	[Fact]
 	public void BigMapStopXThenYSetsTheTarget()
 	{
@@ -170,7 +170,7 @@ public class StandaloneTests
 		}
 	}
 
-	// Job 23. The camera is aimed at the spawn point once; the sprite faces the way it looks.
+	// The camera is aimed at the spawn point once; the sprite faces the way it looks.
 	[Fact]
 	public void AmbientObjectsMove()
 	{
@@ -234,7 +234,7 @@ public class StandaloneTests
 		Harness.NoErrors();
 	}
 
-	// Job 24. Ticked once: mirrored on X, renamed Btn1.. (not grandchildren), boxes cleared; a second
+	// Ticked once: mirrored on X, renamed Btn1.. (not grandchildren), boxes cleared; a second
 	// tick restores; with no container nothing is renamed.
 	static string Names(Transform t) { string r = ""; foreach (Transform c in t) r += c.name + " "; return r; }
 
@@ -263,7 +263,7 @@ public class StandaloneTests
 		Harness.NoErrors();
 	}
 
-	// Job 25. Holding right for 3 s moves the owner 30 to the right.
+	// Holding right for 3 s moves the owner 30 to the right.
 	[Fact]
 	public void LegacyServerSteeringAndLevelLoad()
 	{
