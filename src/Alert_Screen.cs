@@ -34,10 +34,9 @@ public class Alert_Screen : MonoBehaviour
 
 	private void HideElements(bool hide)
 	{
-		MonoBehaviour[] array = elementsComps;
-		foreach (MonoBehaviour monoBehaviour in array)
+		foreach (MonoBehaviour comp in elementsComps)
 		{
-			monoBehaviour.enabled = !hide;
+			comp.enabled = !hide;
 		}
 	}
 }

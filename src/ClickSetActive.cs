@@ -18,16 +18,10 @@ public class ClickSetActive : MonoBehaviour
 
   private void OnEnable()
   {
-
-	int zz = 0;
-	zz+=1;
   }
 
   private void OnDisable()
   {
-
-	int zz = 0;
-	zz+=1;
   }
    
 }

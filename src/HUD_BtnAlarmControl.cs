@@ -33,10 +33,9 @@ public class HUD_BtnAlarmControl : MonoBehaviour
 	{
 		get
 		{
-			bool[] array = alarms;
-			foreach (bool flag in array)
+			foreach (bool alarm in alarms)
 			{
-				if (flag)
+				if (alarm)
 				{
 					return true;
 				}

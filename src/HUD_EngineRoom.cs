@@ -197,8 +197,7 @@ public class HUD_EngineRoom : MonoBehaviour, IHUD_Tab
 			balastPart,
 			steeringPart
 		};
-		ShipPart[] array = shipParts;
-		foreach (ShipPart shipPart in array)
+		foreach (ShipPart shipPart in shipParts)
 		{
 			shipPart.Init();
 		}

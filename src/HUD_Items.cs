@@ -53,9 +53,8 @@ public class HUD_Items : MonoBehaviour
 		// These lookups need objects tagged Menu_WarScene, SonarMap and MainCamera in the scene,
 		// or Awake throws.
 		torpedoTimer = GameObject.FindGameObjectWithTag("Menu_WarScene").transform.FindChild("torpedoLabels").GetComponent<TorpedoTimer>();
-		GameObject gameObject = GameObject.FindGameObjectWithTag("SonarMap");
-		sonarMapConrainer = gameObject;
-		sonarMapController = gameObject.transform.FindChild("Camera-Sonar-Map").GetComponent<SonarMapController>();
+		sonarMapConrainer = GameObject.FindGameObjectWithTag("SonarMap");
+		sonarMapController = sonarMapConrainer.transform.FindChild("Camera-Sonar-Map").GetComponent<SonarMapController>();
 		// The first instance to wake becomes the shared one, and later ones do not replace it.
 		if (_Instance == null)
 		{

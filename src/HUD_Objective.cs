@@ -64,27 +64,27 @@ public class HUD_Objective : MonoBehaviour
 		// Only 1 to 3 are valid, and that decides which title and description are shown.
 		number = Mathf.Clamp(number, 1, 3);
 		ObjectivesInfo objectivesInfo = UnityEngine.Object.FindObjectOfType(typeof(ObjectivesInfo)) as ObjectivesInfo;
-		string text = string.Empty;
-		string text2 = string.Empty;
+		string title = string.Empty;
+		string description = string.Empty;
 		if (number == 1)
 		{
-			text = objectivesInfo.Mision1Title;
-			text2 = objectivesInfo.Mision1Desc;
+			title = objectivesInfo.Mision1Title;
+			description = objectivesInfo.Mision1Desc;
 		}
 		else if (number == 2)
 		{
-			text = objectivesInfo.Mision2Title;
-			text2 = objectivesInfo.Mision2Desc;
+			title = objectivesInfo.Mision2Title;
+			description = objectivesInfo.Mision2Desc;
 		}
 		else if (number == 3)
 		{
-			text = objectivesInfo.Mision3Title;
-			text2 = objectivesInfo.Mision3Desc;
+			title = objectivesInfo.Mision3Title;
+			description = objectivesInfo.Mision3Desc;
 		}
 		base.gameObject.transform.FindChild("INFO").FindChild("Label-title").GetComponent<UILabel>()
-			.text = text;
+			.text = title;
 		base.gameObject.transform.FindChild("INFO").FindChild("Label-opis").GetComponent<UILabel>()
-			.text = text2;
+			.text = description;
 		// Sets the initial stars and labels from whatever completion state was set earlier.
 		CheckComplete();
 	}

@@ -14,10 +14,9 @@ public class HUD_ObjectivesTab : MonoBehaviour, IHUD_Tab
 			// number, so each number must already be 1 to 3, and a repeated number overwrites the
 			// earlier slot.
 			objectives = new HUD_Objective[3];
-			HUD_Objective[] componentsInChildren = GetComponentsInChildren<HUD_Objective>();
-			foreach (HUD_Objective hUD_Objective in componentsInChildren)
+			foreach (HUD_Objective objective in GetComponentsInChildren<HUD_Objective>())
 			{
-				objectives[hUD_Objective.number - 1] = hUD_Objective;
+				objectives[objective.number - 1] = objective;
 			}
 		}
 	}

@@ -28,13 +28,13 @@ public class HUD_Tabs_Start : MonoBehaviour
 		tabs[1] = (torpedoTab = HUD_Items.Instance.torpedoTab);
 		tabs[2] = (objectivesTab = HUD_Items.Instance.objectivesTab);
 		tabs[3] = (engineTab = HUD_Items.Instance.engineTab);
-		bool[] array = new bool[4] { enableSonarTab, enableTorpedoTab, enableObjectivesTab, enableEngineTab };
-		for (int i = 0; i < array.Length; i++)
+		bool[] showTab = new bool[4] { enableSonarTab, enableTorpedoTab, enableObjectivesTab, enableEngineTab };
+		for (int i = 0; i < showTab.Length; i++)
 		{
 			// Every tab is activated first, so each one can run its own HideTab, and hidden tabs
 			// keep their objects active.
 			NGUITools.SetActive(tabs[i].gameObject, state: true);
-			if (array[i])
+			if (showTab[i])
 			{
 				tabs[i].ShowTab();
 			}

@@ -190,11 +190,6 @@ public class Player : Photon.MonoBehaviour
                 KillCount = 0;
                 DeathCount = 0;
             }
-            else
-            {
-                int kills = KillCount;
-                int deaths = DeathCount;
-            }
 
             Game_Resources.ShipParams param = Game_Resources.Instance.shipsParams[playerModelId];
             playerStats.FirePower = param.TorpedoPower * 2f;

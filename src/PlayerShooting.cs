@@ -69,8 +69,7 @@ public class PlayerShooting : MonoBehaviour
 	[RPC]
 	public void FireTorpedo(Vector3 targetPosition)
 	{
-		Torpedo go = null;
-		go = Instantiate(torpedo, torpedoLaunch.position, torpedoLaunch.rotation) as Torpedo;
+		Torpedo go = Instantiate(torpedo, torpedoLaunch.position, torpedoLaunch.rotation) as Torpedo;
 		
 		go.velocity = playerStering.currentVelocity;
 		go.SetParams(gameObject, playerStats.FirePower, targetPosition, 20, 2f, 10f, playerStats.TorpedoMaxSpeed, 0f);
@@ -104,10 +103,9 @@ public class PlayerShooting : MonoBehaviour
 			if(player.PhotonView.isMine)
 			{
 				Debug.Log("PhotonNetwork.Instantiate Torpedo on Local Player");
-				Torpedo _tempTorpedo = null;
                 // The team index goes out as instantiation data, so every client spawning this
                 // torpedo receives it.
-                _tempTorpedo = PhotonNetwork.Instantiate("Torpeda-Z_Network", torpedoLaunch.position, torpedoLaunch.rotation, 0, new object[]{((int)player.Team)}).GetComponent<Torpedo>();
+                Torpedo _tempTorpedo = PhotonNetwork.Instantiate("Torpeda-Z_Network", torpedoLaunch.position, torpedoLaunch.rotation, 0, new object[]{((int)player.Team)}).GetComponent<Torpedo>();
 				curTorpedo = _tempTorpedo;
 
 				
@@ -125,8 +123,7 @@ public class PlayerShooting : MonoBehaviour
 		}
 		else
 		{
-			Torpedo go = null;
-			go = Instantiate(torpedo, torpedoLaunch.position, torpedoLaunch.rotation) as Torpedo;
+			Torpedo go = Instantiate(torpedo, torpedoLaunch.position, torpedoLaunch.rotation) as Torpedo;
 			go.velocity = playerStering.currentVelocity;
 			go.SetParams(gameObject, playerStats.FirePower, Vector3.zero, playerStats.TorpedoLifeTime, 1f, 10f, 0f, 0f);
 			curTorpedo = go;
@@ -153,8 +150,7 @@ public class PlayerShooting : MonoBehaviour
 		float torpedoLifeTime = 20;
 		torpedosFired++;
 		
-		Torpedo go = null;
-		go = Instantiate(torpedo, torpedoLaunch.position, torpedoLaunch.rotation) as Torpedo;
+		Torpedo go = Instantiate(torpedo, torpedoLaunch.position, torpedoLaunch.rotation) as Torpedo;
 		go.velocity = playerStering.currentVelocity;
 		go.SetParams(gameObject, playerStats.FirePower, Vector3.zero, torpedoLifeTime, 1f, 10f, 0f, 100f);
 		curTorpedo = go;

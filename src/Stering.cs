@@ -396,8 +396,8 @@ public class Stering : MonoBehaviour {
 					sliderSetSpeedY.value = 0.5f;
 					force.y = 0;
 
-					GameObject todo = Instantiate(waterSplashParticle) as GameObject;	
-					todo.transform.position = transform.position;
+					GameObject splash = Instantiate(waterSplashParticle) as GameObject;	
+					splash.transform.position = transform.position;
 
 					if (rigidbody.position.y > water.position.y + 0.01f)
 					{
@@ -534,11 +534,11 @@ public class Stering : MonoBehaviour {
 				}
 					
 				Quaternion direction = Quaternion.LookRotation (dest, Vector3.up);
-				float test = Quaternion.Dot(direction, rigidbody.rotation);
+				float dot = Quaternion.Dot(direction, rigidbody.rotation);
 
 				// A dot below 0.99 means a large angular gap, so it turns at the faster rate; near
 				// the target it eases in with RotationSmoth.
-				if (test < 0.99f)
+				if (dot < 0.99f)
 				{
 					rigidbody.MoveRotation(Quaternion.Slerp (rigidbody.rotation, direction, Time.fixedDeltaTime));
 				}
