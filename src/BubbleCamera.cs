@@ -47,7 +47,7 @@ public class BubbleCamera : MonoBehaviour
     	for(int i=0; i<gameObject.transform.childCount; ++i)
     	{
     	 	// Rates are indexed by child, so children added after Awake have no entry.
-    	 	gameObject.transform.GetChild(i).Rotate(new Vector3(0,0,Time.deltaTime*(float)rotSpeedArr[i]));
+    	 	gameObject.transform.GetChild(i).Rotate(new Vector3(0,0,Time.deltaTime*rotSpeedArr[i]));
     	}
 
     }

@@ -36,9 +36,9 @@ public class CameraManager : MonoBehaviour {
     }
 
     private void Start() {
-        followScripts[CamStates.FOLLOW_PLAYER] = (MonoBehaviour)followPlayer;
-        followScripts[CamStates.FOLLOW_TORPEDO] = (MonoBehaviour)followTorpedo;
-        followScripts[CamStates.FOLLOW_ENEMY] = (MonoBehaviour)followEnemy;
+        followScripts[CamStates.FOLLOW_PLAYER] = followPlayer;
+        followScripts[CamStates.FOLLOW_TORPEDO] = followTorpedo;
+        followScripts[CamStates.FOLLOW_ENEMY] = followEnemy;
 
         SetCurrentState(CamStates.FOLLOW_PLAYER);    
     }

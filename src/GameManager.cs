@@ -293,13 +293,13 @@ public class Game_Resources : MonoBehaviour
 		{
 			// USA missions use level values 2..8 and the other side 9..15. This relies on the
 			// array elements already existing, since the indexing does not create them.
-			USA_Missions[i].level = (Levels)((int)i + 2);
+			USA_Missions[i].level = (Levels)(i + 2);
 			USA_Missions[i].mode = GameModes.SINGLEPLAYER;
 			USA_Missions[i].missionNumber = i + 1;
 			USA_Missions[i].ClearObjectives();
 			Missions[0, i] = USA_Missions[i];
 
-			ZSRR_Missions[i].level = (Levels)((int)i + 2 + 7);
+			ZSRR_Missions[i].level = (Levels)(i + 2 + 7);
 			ZSRR_Missions[i].mode = GameModes.SINGLEPLAYER;
 			ZSRR_Missions[i].missionNumber = i + 1;
 			ZSRR_Missions[i].ClearObjectives();

@@ -38,7 +38,7 @@ public class HUD_BtnFlares : MonoBehaviour
 			timer += Time.deltaTime;
 			// flareFireRate is the cooldown in seconds. For example, with a rate of 5 the button
 			// rearms once more than 5 seconds have passed since the last shot.
-			if (timer > (float)playerStats.flareFireRate && !isReady)
+			if (timer > playerStats.flareFireRate && !isReady)
 			{
 				SetReady();
 			}
@@ -65,7 +65,7 @@ public class HUD_BtnFlares : MonoBehaviour
 	{
 		if (!(playerStats == null))
 		{
-			if (timer >= (float)playerStats.flareFireRate)
+			if (timer >= playerStats.flareFireRate)
 			{
 				SetReady();
 			}

@@ -18,7 +18,7 @@ public class MessageLogic : MonoBehaviour
     void Start()
     {
         GameObject hud = GameObject.FindGameObjectWithTag("Player+HUD");
-        blockClickHud = ((GameObject)(hud.transform.FindChild("Main-HUD").transform.FindChild("BlockClicks").gameObject));
+        blockClickHud = hud.transform.FindChild("Main-HUD").transform.FindChild("BlockClicks").gameObject;
         if (BlockHud)
             blockClickHud.SetActive(true);
         btnOption = GameObject.FindGameObjectWithTag("Menu_WarScene").transform.FindChild("Btn_Back_options").gameObject;

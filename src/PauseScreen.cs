@@ -22,7 +22,7 @@ public class PauseScreen : MonoBehaviour
 		OnUnPauseSetup();
 		// The restart RPC needs a PhotonView on this object, so one is added when the scene has
 		// none.
-		if (PhotonNetwork.connected && (UnityEngine.Object)GetComponent<PhotonView>() == (UnityEngine.Object)null)
+		if (PhotonNetwork.connected && GetComponent<PhotonView>() == null)
 		{
 			base.gameObject.AddComponent<PhotonView>();
 			UnityEngine.Debug.Log("Add PhotonView to PauseScreen");

@@ -59,7 +59,7 @@ public class PlayerNoise : MonoBehaviour
 		noiseSprite = GetComponentInChildren<SonarPointer>();
 		// Scales the sonar sprite so its drawn size follows the collider radius; a 256-wide
 		// texture gives a factor of 2.
-		widthFactor = (512f/(float)noiseSprite.spritePref.GetComponent<SpriteRenderer>().sprite.textureRect.width);
+		widthFactor = (512f/noiseSprite.spritePref.GetComponent<SpriteRenderer>().sprite.textureRect.width);
 		
 		MaxPlayerSpeedMagnitudeSQ = (Player.Instance.steering.MaxSpeed * Player.Instance.steering.MaxSpeed);
 		// Holds MaxSpeed itself, not a square, so qtValue below is speed squared over max speed
@@ -94,7 +94,7 @@ public class PlayerNoise : MonoBehaviour
 			float velocityMagnitude = playerRigid.velocity.magnitude;
 			// At half of max speed this is 0.25, giving a radius of 40 + 20 * 0.25 = 45 with the
 			// defaults.
-			float qtValue = (float)(velocityMagnitude * velocityMagnitude / MaxPlayerSpeedMagnitudeSQHalf / MaxPlayerSpeedMagnitudeSQHalf);
+			float qtValue = velocityMagnitude * velocityMagnitude / MaxPlayerSpeedMagnitudeSQHalf / MaxPlayerSpeedMagnitudeSQHalf;
 			
 			addRadius = (MaxRadius - MinRadius) * playerRigid.velocity.sqrMagnitude /  MaxPlayerSpeedMagnitudeSQ;
 			addRadius = Mathf.Min((MaxRadius - MinRadius), addRadius);

@@ -91,7 +91,7 @@ public class PlayerShooting : MonoBehaviour
 	
 	void CreateTorpedo()
 	{
-		(player as Player).FiredFirstTorpedo = true;
+		player.FiredFirstTorpedo = true;
 
 		torpedosFired++;
 
@@ -145,7 +145,7 @@ public class PlayerShooting : MonoBehaviour
 	public Torpedo FireSpecialTorpedo()
 	{
 		HUD_Items.Instance.torpedoTab.SetFired();
-		(player as Player).FiredFirstTorpedo = true;
+		player.FiredFirstTorpedo = true;
 		
 		float torpedoLifeTime = 20;
 		torpedosFired++;

@@ -29,7 +29,7 @@ public class PlayerVision : MonoBehaviour
 		col.radius = MinRadius + addRadius;
 
 		noiseSprite = GetComponentInChildren<SonarPointer>();
-		widthFactor = (512f/(float)noiseSprite.spritePref.GetComponent<SpriteRenderer>().sprite.textureRect.width);
+		widthFactor = (512f/noiseSprite.spritePref.GetComponent<SpriteRenderer>().sprite.textureRect.width);
 		
 		yield return null;
 	}

@@ -7,7 +7,7 @@ public class StretchTexture : MonoBehaviour {
 	{
 		// A zero-size inset at the screen centre; the texture is placed relative to the centre,
 		// not stretched to the screen.
-		Rect r = new Rect ( (float)Screen.width / 2.0f, (float)Screen.height / 2.0f, 0.0f, 0.0f );
+		Rect r = new Rect ( Screen.width / 2.0f, Screen.height / 2.0f, 0.0f, 0.0f );
 		guiTexture.pixelInset = r;
 	}
 }
