@@ -19,17 +19,17 @@ public class Alert_Screen : MonoBehaviour
 	/// </summary>
 	public void StartTween()
 	{
-		HideElements(hide: false);
+		HideElements(false);
 		tween_alpha.PlayForward();
-		UnityEngine.Debug.Log("START ALERT");
+		Debug.Log("START ALERT");
 	}
 
 	public void StopTween()
 	{
-		HideElements(hide: true);
+		HideElements(true);
 		// Disabling the tween freezes alpha wherever it had reached.
 		tween_alpha.enabled = false;
-		UnityEngine.Debug.Log("STOP ALERT");
+		Debug.Log("STOP ALERT");
 	}
 
 	private void HideElements(bool hide)

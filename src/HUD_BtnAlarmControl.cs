@@ -70,7 +70,7 @@ public class HUD_BtnAlarmControl : MonoBehaviour
 		if (!isAlarmON)
 		{
 			isAlarmON = true;
-			alertGO.SetActive(value: true);
+			alertGO.SetActive(true);
 		}
 	}
 
@@ -79,7 +79,7 @@ public class HUD_BtnAlarmControl : MonoBehaviour
 		if (isAlarmON)
 		{
 			isAlarmON = false;
-			alertGO.SetActive(value: false);
+			alertGO.SetActive(false);
 		}
 	}
 }

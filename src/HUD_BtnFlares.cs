@@ -33,7 +33,7 @@ public class HUD_BtnFlares : MonoBehaviour
 
 	private void Update()
 	{
-		if (!(playerStats == null))
+		if (playerStats != null)
 		{
 			timer += Time.deltaTime;
 			// flareFireRate is the cooldown in seconds. For example, with a rate of 5 the button
@@ -50,7 +50,7 @@ public class HUD_BtnFlares : MonoBehaviour
 		isReady = true;
 		toggle.value = true;
 		spriteActive.spriteName = "button_on_fire";
-		UnityEngine.Debug.Log("SetReady");
+		Debug.Log("SetReady");
 	}
 
 	public void SetEmpty()
@@ -58,12 +58,12 @@ public class HUD_BtnFlares : MonoBehaviour
 		timer = 0f;
 		isReady = false;
 		spriteActive.spriteName = "button_off_unPressed";
-		UnityEngine.Debug.Log("SetEmpty");
+		Debug.Log("SetEmpty");
 	}
 
 	public void CheckFlares()
 	{
-		if (!(playerStats == null))
+		if (playerStats != null)
 		{
 			if (timer >= playerStats.flareFireRate)
 			{

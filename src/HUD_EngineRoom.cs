@@ -98,7 +98,7 @@ public class HUD_EngineRoom : MonoBehaviour, IHUD_Tab
 					{
 						alertScreen.StartTween();
 					}
-					UnityEngine.Debug.Log("isDamaged.get");
+					Debug.Log("isDamaged.get");
 				}
 				else
 				{
@@ -114,7 +114,7 @@ public class HUD_EngineRoom : MonoBehaviour, IHUD_Tab
 					{
 						alertScreen.StopTween();
 					}
-					UnityEngine.Debug.Log("isDamaged.set");
+					Debug.Log("isDamaged.set");
 				}
 				_isDamaged = value;
 			}

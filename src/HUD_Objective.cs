@@ -47,15 +47,15 @@ public class HUD_Objective : MonoBehaviour
 		// These fall back to finding children by name when the references are not assigned.
 		if (star_on == null)
 		{
-			star_on = base.transform.FindChild("Sprite-symbol").FindChild("Sprite-star_on").gameObject;
+			star_on = transform.FindChild("Sprite-symbol").FindChild("Sprite-star_on").gameObject;
 		}
 		if (missionInProgress == null)
 		{
-			missionInProgress = base.transform.FindChild("INFO").FindChild("Label-inProgress").gameObject;
+			missionInProgress = transform.FindChild("INFO").FindChild("Label-inProgress").gameObject;
 		}
 		if (missionComplete == null)
 		{
-			missionComplete = base.transform.FindChild("INFO").FindChild("Label-Complete").gameObject;
+			missionComplete = transform.FindChild("INFO").FindChild("Label-Complete").gameObject;
 		}
 	}
 
@@ -81,9 +81,9 @@ public class HUD_Objective : MonoBehaviour
 			title = objectivesInfo.Mision3Title;
 			description = objectivesInfo.Mision3Desc;
 		}
-		base.gameObject.transform.FindChild("INFO").FindChild("Label-title").GetComponent<UILabel>()
+		gameObject.transform.FindChild("INFO").FindChild("Label-title").GetComponent<UILabel>()
 			.text = title;
-		base.gameObject.transform.FindChild("INFO").FindChild("Label-opis").GetComponent<UILabel>()
+		gameObject.transform.FindChild("INFO").FindChild("Label-opis").GetComponent<UILabel>()
 			.text = description;
 		// Sets the initial stars and labels from whatever completion state was set earlier.
 		CheckComplete();
@@ -93,15 +93,15 @@ public class HUD_Objective : MonoBehaviour
 	{
 		if (_isCompleted)
 		{
-			star_on.SetActive(value: true);
-			missionInProgress.SetActive(value: false);
-			missionComplete.SetActive(value: true);
+			star_on.SetActive(true);
+			missionInProgress.SetActive(false);
+			missionComplete.SetActive(true);
 		}
 		else
 		{
-			star_on.SetActive(value: false);
-			missionInProgress.SetActive(value: true);
-			missionComplete.SetActive(value: false);
+			star_on.SetActive(false);
+			missionInProgress.SetActive(true);
+			missionComplete.SetActive(false);
 		}
 	}
 }

@@ -47,17 +47,17 @@ public class HUD_ObjectivesTab : MonoBehaviour, IHUD_Tab
 	public void ShowTab()
 	{
 		// Shown and hidden by activating the children, unlike the alpha used by the engine tab.
-		for (int i = 0; i < base.transform.childCount; i++)
+		for (int i = 0; i < transform.childCount; i++)
 		{
-			NGUITools.SetActive(base.transform.GetChild(i).gameObject, state: true);
+			NGUITools.SetActive(transform.GetChild(i).gameObject, true);
 		}
 	}
 
 	public void HideTab()
 	{
-		for (int i = 0; i < base.transform.childCount; i++)
+		for (int i = 0; i < transform.childCount; i++)
 		{
-			NGUITools.SetActive(base.transform.GetChild(i).gameObject, state: false);
+			NGUITools.SetActive(transform.GetChild(i).gameObject, false);
 		}
 	}
 

@@ -39,8 +39,8 @@ public class HUD_SonarTab : MonoBehaviour, IHUD_Tab
 		if (sonarPart.isDamaged && curSonarTabState != SonarTabStates.DAMAGED)
 		{
 			curSonarTabState = SonarTabStates.DAMAGED;
-			NGUITools.SetActive(sonarMap, state: false);
-			UnityEngine.Debug.Log("SonarTabStates.DAMAGED;");
+			NGUITools.SetActive(sonarMap, false);
+			Debug.Log("SonarTabStates.DAMAGED;");
 		}
 		else if (!sonarPart.isDamaged && curSonarTabState != SonarTabStates.REPAIRED)
 		{
@@ -53,7 +53,7 @@ public class HUD_SonarTab : MonoBehaviour, IHUD_Tab
 		curSonarTabState = SonarTabStates.REPAIRED;
 		if (isOpen)
 		{
-			NGUITools.SetActive(sonarMap, state: true);
+			NGUITools.SetActive(sonarMap, true);
 		}
 	}
 
@@ -63,14 +63,14 @@ public class HUD_SonarTab : MonoBehaviour, IHUD_Tab
 		// The map stays hidden while the sonar is damaged, even when the tab is opened.
 		if (curSonarTabState == SonarTabStates.REPAIRED)
 		{
-			NGUITools.SetActive(sonarMap, state: true);
+			NGUITools.SetActive(sonarMap, true);
 		}
 	}
 
 	public void HideTab()
 	{
 		isOpen = false;
-		NGUITools.SetActive(sonarMap, state: false);
+		NGUITools.SetActive(sonarMap, false);
 	}
 
 	public void ToggleTab()

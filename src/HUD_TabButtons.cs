@@ -21,19 +21,19 @@ public class HUD_TabButtons : MonoBehaviour
 		// Any button not assigned in the inspector is found by child name.
 		if (!btnSonar)
 		{
-			btnSonar = base.transform.FindChild("btnSonar").GetComponent<UIToggle>();
+			btnSonar = transform.FindChild("btnSonar").GetComponent<UIToggle>();
 		}
 		if (!btnTorpedo)
 		{
-			btnTorpedo = base.transform.FindChild("btnTorpedo").GetComponent<UIToggle>();
+			btnTorpedo = transform.FindChild("btnTorpedo").GetComponent<UIToggle>();
 		}
 		if (!btnManage)
 		{
-			btnManage = base.transform.FindChild("btnManage").GetComponent<UIToggle>();
+			btnManage = transform.FindChild("btnManage").GetComponent<UIToggle>();
 		}
 		if (!btnObjectives)
 		{
-			btnObjectives = base.transform.FindChild("btnObjectives").GetComponent<UIToggle>();
+			btnObjectives = transform.FindChild("btnObjectives").GetComponent<UIToggle>();
 		}
 	}
 }

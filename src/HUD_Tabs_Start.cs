@@ -33,7 +33,7 @@ public class HUD_Tabs_Start : MonoBehaviour
 		{
 			// Every tab is activated first, so each one can run its own HideTab, and hidden tabs
 			// keep their objects active.
-			NGUITools.SetActive(tabs[i].gameObject, state: true);
+			NGUITools.SetActive(tabs[i].gameObject, true);
 			if (showTab[i])
 			{
 				tabs[i].ShowTab();

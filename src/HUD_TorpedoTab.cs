@@ -56,17 +56,17 @@ public class HUD_TorpedoTab : MonoBehaviour, IHUD_Tab
 
 	public void ShowTab()
 	{
-		for (int i = 0; i < base.transform.childCount; i++)
+		for (int i = 0; i < transform.childCount; i++)
 		{
-			NGUITools.SetActive(base.transform.GetChild(i).gameObject, state: true);
+			NGUITools.SetActive(transform.GetChild(i).gameObject, true);
 		}
 	}
 
 	public void HideTab()
 	{
-		for (int i = 0; i < base.transform.childCount; i++)
+		for (int i = 0; i < transform.childCount; i++)
 		{
-			NGUITools.SetActive(base.transform.GetChild(i).gameObject, state: false);
+			NGUITools.SetActive(transform.GetChild(i).gameObject, false);
 		}
 	}
 

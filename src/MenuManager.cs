@@ -34,13 +34,11 @@ public sealed class MenuManager : MonoBehaviour
     public UILabel waiting;
     public UILabel errorConnect;
     public GamesList gameList;
-    public MenuManager.MenuType currentMenu = MenuManager.MenuType.EMPTY;
-    public MenuManager.MenuType previousMenu = MenuManager.MenuType.EMPTY;
-    public MenuManager.MenuType currentOverlayWindow = MenuManager.MenuType.EMPTY;
+    public MenuType currentMenu = MenuType.EMPTY;
+    public MenuType previousMenu = MenuType.EMPTY;
+    public MenuType currentOverlayWindow = MenuType.EMPTY;
 
-    private Dictionary<MenuManager.MenuType, GameObject
-     > menus = new Dictionary<MenuManager.MenuType
-    , GameObject>();
+    private Dictionary<MenuType, GameObject> menus = new Dictionary<MenuType, GameObject>();
 
     /// <summary>
     /// Only the first MenuManager to wake sets Instance. Any later one leaves it pointing at the
@@ -60,7 +58,7 @@ public sealed class MenuManager : MonoBehaviour
         }
 
         // Puts time back to normal speed, whatever the scene before left it at.
-        UnityEngine.Time.timeScale = 1f;
+        Time.timeScale = 1f;
 
         // Needs at least two setups. Entry 0 is for MAIN_MENU_START and entry 1 for
         // MAIN_MENU_MISSIONS; any other state leaves both as they are.
@@ -71,7 +69,7 @@ public sealed class MenuManager : MonoBehaviour
                 this.setups[0].enabled = true;
                 this.setups[1].enabled = false;
 
-                UnityEngine.Debug.Log(Game.currentState);
+                Debug.Log(Game.currentState);
 
             }
             else
@@ -81,7 +79,7 @@ public sealed class MenuManager : MonoBehaviour
                     this.setups[0].enabled = false;
                     this.setups[1].enabled = true;
 
-                    UnityEngine.Debug.Log(Game.currentState);
+                    Debug.Log(Game.currentState);
 
                 }
             }

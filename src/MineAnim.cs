@@ -31,7 +31,7 @@ public class MineAnim : MonoBehaviour
         if (asyncMove)
         {
             // Random start phase, so several mines don't move in step.
-            angle += UnityEngine.Random.value * Mathf.PI * 2;
+            angle += Random.value * Mathf.PI * 2;
         }
     }
 

@@ -176,13 +176,13 @@ public class MultiplayerLogic : Photon.MonoBehaviour {
 			lastLunchTorpedo.ExplodeForce();
 		}
 		
-		UnityEngine.GameObject.FindGameObjectWithTag("MainCamera").GetComponent<FollowTorpedo>().BlockBackToPlayer = true;
+		GameObject.FindGameObjectWithTag("MainCamera").GetComponent<FollowTorpedo>().BlockBackToPlayer = true;
 	}
 	
 	
 	public void SummaryContinue(){
 
-		UnityEngine.GameObject.FindGameObjectWithTag("SndManager").GetComponent<SndManager>().PlayClickBtnSfx();
+		GameObject.FindGameObjectWithTag("SndManager").GetComponent<SndManager>().PlayClickBtnSfx();
 
 		MultiplayerConnector.Instance.Disconnect();
 		Game.SetState(GameStates.MAIN_MENU_START);

@@ -24,8 +24,8 @@ public class PauseScreen : MonoBehaviour
 		// none.
 		if (PhotonNetwork.connected && GetComponent<PhotonView>() == null)
 		{
-			base.gameObject.AddComponent<PhotonView>();
-			UnityEngine.Debug.Log("Add PhotonView to PauseScreen");
+			gameObject.AddComponent<PhotonView>();
+			Debug.Log("Add PhotonView to PauseScreen");
 		}
 		HardwareButtonService.AddListener(OnPauseClick);
 	}
@@ -37,12 +37,12 @@ public class PauseScreen : MonoBehaviour
 		pause = !pause;
 		if (pause)
 		{
-			UnityEngine.Debug.Log("GAME PAUSED TRIGGER STATE");
+			Debug.Log("GAME PAUSED TRIGGER STATE");
 			GameEvents.TriggerGamePause();
 		}
 		else
 		{
-			UnityEngine.Debug.Log("GAME UNPAUSED TRIGGER STATE");
+			Debug.Log("GAME UNPAUSED TRIGGER STATE");
 			GameEvents.TriggerGameUnPause();
 		}
 		GameObject.FindGameObjectWithTag("SndManager").GetComponent<SndManager>().PlayClickBtnSfx();
@@ -90,7 +90,7 @@ public class PauseScreen : MonoBehaviour
 		if (!PhotonNetwork.connected)
 		{
 			LevelsLoader.LoadLevel(Game_Resources.Instance.currentMission.level);
-			UnityEngine.Debug.Log("GAME RESTART TRIGGER STATE LOADING");
+			Debug.Log("GAME RESTART TRIGGER STATE LOADING");
 			GameEvents.TriggerGameRestart();
 		}
 		else if (PhotonNetwork.isMasterClient && !isRestarting)
@@ -104,7 +104,7 @@ public class PauseScreen : MonoBehaviour
 	[RPC]
 	private void net_RestartLevel()
 	{
-		UnityEngine.Debug.Log("RestartDelay");
+		Debug.Log("RestartDelay");
 		// The reload waits 3 seconds. Invoke counts scaled time, so it depends on timeScale not
 		// being 0 here.
 		Invoke("RestartDelay", 3f);
@@ -127,7 +127,7 @@ public class PauseScreen : MonoBehaviour
 		Player.players.Clear();
 		Player.playerCount = 0;
 		PhotonNetwork.LoadLevel(Application.loadedLevelName);
-		UnityEngine.Debug.Log("GAME RESTART TRIGGER STATE LOADING");
+		Debug.Log("GAME RESTART TRIGGER STATE LOADING");
 		GameEvents.TriggerGameRestart();
 	}
 

@@ -76,11 +76,11 @@ public class PrefabsManager : MonoBehaviour
 		if (Instance == null)
 		{
 			Instance = this;
-			UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+			DontDestroyOnLoad(gameObject);
 		}
 		else
 		{
-			UnityEngine.Object.DestroyImmediate(base.gameObject);
+			DestroyImmediate(gameObject);
 		}
 		// Holds 17 entries, one per enum value. NONE maps to null.
 		prefabs = new GameObject[17]

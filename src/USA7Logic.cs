@@ -51,7 +51,7 @@ public class USA7Logic : MonoBehaviour {
 			
 			ObjectivesManager.Instance.Collect(1);
 			
-			UnityEngine.GameObject.FindGameObjectWithTag("MainCamera").GetComponent<FollowTorpedo>().BlockBackToPlayer = true;
+			GameObject.FindGameObjectWithTag("MainCamera").GetComponent<FollowTorpedo>().BlockBackToPlayer = true;
 		}
 	}
 	
@@ -68,7 +68,7 @@ public class USA7Logic : MonoBehaviour {
 			// method leaves it as it is.
 			EnemyGeneral.gameObject.SetActive(false);
 			Teleport.gameObject.SetActive(true);
-			UnityEngine.GameObject.FindGameObjectWithTag("MainCamera").GetComponent<FollowTorpedo>().BlockBackToPlayer = false;
+			GameObject.FindGameObjectWithTag("MainCamera").GetComponent<FollowTorpedo>().BlockBackToPlayer = false;
 			CameraManager.Instance.currentState = CameraManager.CamStates.RETURN_TO_PLAYER;
 	}
 	

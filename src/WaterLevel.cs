@@ -10,6 +10,6 @@ public class WaterLevel : MonoBehaviour
 	private void Awake()
 	{
 		Instance = this;
-		cachedTransf = base.transform;
+		cachedTransf = transform;
 	}
 }
