@@ -293,13 +293,13 @@ public class Game_Resources : MonoBehaviour
 		{
 			// USA missions use level values 2..8 and the other side 9..15. This relies on the
 			// array elements already existing, since the indexing does not create them.
-			USA_Missions[i].level = (Levels)(i + 2);
+			USA_Missions[i].level = Levels.USA_Scene_1 + i;
 			USA_Missions[i].mode = GameModes.SINGLEPLAYER;
 			USA_Missions[i].missionNumber = i + 1;
 			USA_Missions[i].ClearObjectives();
 			Missions[0, i] = USA_Missions[i];
 
-			ZSRR_Missions[i].level = (Levels)(i + 2 + 7);
+			ZSRR_Missions[i].level = Levels.ZSRR_Scene_1 + i;
 			ZSRR_Missions[i].mode = GameModes.SINGLEPLAYER;
 			ZSRR_Missions[i].missionNumber = i + 1;
 			ZSRR_Missions[i].ClearObjectives();
@@ -343,7 +343,7 @@ public class Game_Resources : MonoBehaviour
 		// field after the split.
 		for (int s = 0; s < 2; s++)
 		{
-			for (int m = 0; m < 7; m++)
+			for (int m = 0; m < MISSION_COUNT; m++)
 			{
 				Mission mis = Missions[s, m];
 				string st = mis.GetSave();
@@ -371,7 +371,7 @@ public class Game_Resources : MonoBehaviour
 
 		for (int s = 0; s < 2; s++)
 		{
-			for (int m = 0; m < 7; m++)
+			for (int m = 0; m < MISSION_COUNT; m++)
 			{
 				Mission mis = Missions[s, m];
 				// A save with fewer than 14 entries throws here.

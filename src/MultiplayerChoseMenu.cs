@@ -63,7 +63,7 @@ public class MultiplayerChoseMenu : Photon.MonoBehaviour {
 									
 									// Rooms are capped at 8 players. Full rooms are recorded so
 									// the new room's name avoids them.
-									if(hostsGame.playerCount < 8){		
+									if(hostsGame.playerCount < ServerOptions.MaxPlayers){		
 											joinRoom = true;	
 											Debug.LogError("join room " + mode);
 											PhotonNetwork.JoinRoom(hostsGame.name);

@@ -130,7 +130,7 @@ public class SonarMapController : MonoBehaviour
         {
             // Only applied when flagged, since it also restretches the background and pushes the
             // new aspect to the shader material.
-            sonarCam.rect = sonarCam.rect = new Rect(dimensions.x * .01f, dimensions.y * .01f, dimensions.width * .01f, dimensions.height * .01f);
+            sonarCam.rect = new Rect(dimensions.x * .01f, dimensions.y * .01f, dimensions.width * .01f, dimensions.height * .01f);
             aspect = sonarCam.pixelRect.width / sonarCam.pixelRect.height;
 
             BG.GetComponent<StretchToCamera>().OnRezChange();
