@@ -7,10 +7,10 @@ public class BtnDisconnectLogic : MonoBehaviour {
 	/// connector.
 	/// </summary>
 	void Awake () {
-		GameObject scriptPath = GameObject.FindGameObjectWithTag("MultiplayerConnector");
+		GameObject connector = GameObject.FindGameObjectWithTag("MultiplayerConnector");
 		
 		gameObject.GetComponent<UIButton>().onClick.Clear();
-		gameObject.GetComponent<UIButton>().onClick.Add(new EventDelegate(scriptPath.GetComponent<MultiplayerConnector>(),"Disconnect"));		
+		gameObject.GetComponent<UIButton>().onClick.Add(new EventDelegate(connector.GetComponent<MultiplayerConnector>(),"Disconnect"));		
 	}
 	
 	

@@ -7,10 +7,10 @@ public class BtnMultiplayerLogic : MonoBehaviour {
 	/// order they were added.
 	/// </summary>
 	void Awake () {
-		GameObject scriptPath = GameObject.FindGameObjectWithTag("MultiplayerConnector");
+		GameObject connector = GameObject.FindGameObjectWithTag("MultiplayerConnector");
 		
 		gameObject.GetComponent<UIButton>().onClick.Clear();
-		gameObject.GetComponent<UIButton>().onClick.Add(new EventDelegate(scriptPath.GetComponent<MultiplayerConnector>(),"Connect"));
-		gameObject.GetComponent<UIButton>().onClick.Add(new EventDelegate(scriptPath.GetComponent<MultiplayerConnector>(),"ConnectToPhoton"));
+		gameObject.GetComponent<UIButton>().onClick.Add(new EventDelegate(connector.GetComponent<MultiplayerConnector>(),"Connect"));
+		gameObject.GetComponent<UIButton>().onClick.Add(new EventDelegate(connector.GetComponent<MultiplayerConnector>(),"ConnectToPhoton"));
 	}
 }

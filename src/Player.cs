@@ -26,7 +26,7 @@ public class Player : Photon.MonoBehaviour
     [HideInInspector]
     public SonarPointer sonarPointer;
 
-    public static System.Collections.Generic.List<Player> players = new List<Player>();
+    public static List<Player> players = new List<Player>();
     private List<Player> playerArr = new List<Player>();
 
     private static string KillCountProperty = "KillCount";

@@ -12,7 +12,7 @@ public class PlayerShooting : MonoBehaviour
 	
 	public int torpedosFired;
 	public int torpedosHitEnemy;
-	public float hitPercentage { get { if(torpedosFired == 0) return 0; else return (float)torpedosHitEnemy/(float)torpedosFired * 100f; } }
+	public float hitPercentage { get { if(torpedosFired == 0) return 0; else return (float)torpedosHitEnemy/torpedosFired * 100f; } }
 	
 	Torpedo torpedo;
 

@@ -89,7 +89,7 @@ public class StatsContainer : MonoBehaviour
 			record.transform.parent = CenterColumn; //ustawiamy jako potomka kolumny
 			record.transform.position = Vector3.zero;
 			deathMatch.Add(record);
-		} else if ((int)player.Team == 0) {
+		} else if (player.Team == Sides.USA) {
 			record.transform.parent = LeftColumn; //w zaleznosci od wybranego teamu
 			teamBlueMatch.Add(record);
 		} else {
