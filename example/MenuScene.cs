@@ -53,11 +53,9 @@ public static partial class Scenes
 		Button(exit.gameObject, "Btn_ExitYes", Call(exit, "Quit"));
 		Button(exit.gameObject, "Btn_ExitNo", Call(exit, "Close"));
 		startLogic.ExitWindow = exit;
-		NavButton(start, "Btn_Missions", "MISSIONS", missions, Call(startLogic, "DisableHardwareButton"));
-		NavButton(start, "Btn_Options", "OPTIONS", options, Call(startLogic, "DisableHardwareButton"));
-		GameObject multiplayer = NavButton(start, "Btn_Multiplayer", "MULTIPLAYER", net);
-		multiplayer.AddComponent<BtnMultiplayerLogic>(); // its Awake clears the button's onClick, hence the OnClickAction
-		multiplayer.AddComponent<OnClickAction>().onClick.Add(Call(startLogic, "DisableHardwareButton"));
+		NavButton(start, "Btn_Missions", "MISSIONS", missions);
+		NavButton(start, "Btn_Options", "OPTIONS", options);
+		NavButton(start, "Btn_Multiplayer", "MULTIPLAYER", net).AddComponent<BtnMultiplayerLogic>();
 		Button(start, "Btn_Facebook", Call(startLogic, "FacebookLunch"));
 		Button(start, "Btn_Twitter", Call(startLogic, "TwitterLunch"));
 		Button(start, "Btn_Trophy", Call(startLogic, "TrophyObiad"));
