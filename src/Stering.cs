@@ -164,48 +164,52 @@ public class Stering : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		if (player.isLocalPlayer && Input.GetKeyDown(KeyCode.Alpha1))
+		// The debug and arrow keys act on the local sub only.
+		if (player.isLocalPlayer)
 		{
-			HUD_EngineRoom.Instance.sonarPart.health -= 10f;
-		}
-
-		if (player.isLocalPlayer && Input.GetKeyDown(KeyCode.Alpha2))
-		{
-			HUD_EngineRoom.Instance.torpedoPart.health -= 10f;
-		}
-
-		if (player.isLocalPlayer && Input.GetKeyDown(KeyCode.Alpha3))
-		{
-			HUD_EngineRoom.Instance.balastPart.health -= 10f;
-		}
-
-		if (player.isLocalPlayer && Input.GetKeyDown(KeyCode.Alpha4))
-		{
-			HUD_EngineRoom.Instance.steeringPart.health -= 10f;
-		}
-		
-		if (player.isLocalPlayer && Input.GetKeyDown(KeyCode.Space))
-		{
-			Player.Instance.GetHit(100f);
-		}
-		
-		if (player.isLocalPlayer && Input.GetKeyDown(KeyCode.LeftShift))
-		{
-			HUD_EngineRoom.ShipPart[] damagedParts = HUD_EngineRoom.Instance.shipParts;
-			foreach (HUD_EngineRoom.ShipPart part in damagedParts)
+			if (Input.GetKeyDown(KeyCode.Alpha1))
 			{
-				part.health = 100f;
+				HUD_EngineRoom.Instance.sonarPart.health -= 10f;
 			}
-		}
 
-		if (player.isLocalPlayer && Input.GetKeyUp (KeyCode.UpArrow)) {
-			sliderSetSpeedY.value = sliderSetSpeedY.value + 0.1f;
-		} else if (player.isLocalPlayer && Input.GetKeyUp (KeyCode.DownArrow)) {
-			sliderSetSpeedY.value = sliderSetSpeedY.value - 0.1f;
-		} else if (player.isLocalPlayer && Input.GetKeyUp (KeyCode.LeftArrow)) {
-			sliderSetSpeedX.value = sliderSetSpeedX.value - 0.1f;
-		} else if (player.isLocalPlayer && Input.GetKeyUp (KeyCode.RightArrow)) {
-			sliderSetSpeedX.value = sliderSetSpeedX.value + 0.1f;
+			if (Input.GetKeyDown(KeyCode.Alpha2))
+			{
+				HUD_EngineRoom.Instance.torpedoPart.health -= 10f;
+			}
+
+			if (Input.GetKeyDown(KeyCode.Alpha3))
+			{
+				HUD_EngineRoom.Instance.balastPart.health -= 10f;
+			}
+
+			if (Input.GetKeyDown(KeyCode.Alpha4))
+			{
+				HUD_EngineRoom.Instance.steeringPart.health -= 10f;
+			}
+		
+			if (Input.GetKeyDown(KeyCode.Space))
+			{
+				Player.Instance.GetHit(100f);
+			}
+		
+			if (Input.GetKeyDown(KeyCode.LeftShift))
+			{
+				HUD_EngineRoom.ShipPart[] damagedParts = HUD_EngineRoom.Instance.shipParts;
+				foreach (HUD_EngineRoom.ShipPart part in damagedParts)
+				{
+					part.health = 100f;
+				}
+			}
+
+			if (Input.GetKeyUp (KeyCode.UpArrow)) {
+				sliderSetSpeedY.value = sliderSetSpeedY.value + 0.1f;
+			} else if (Input.GetKeyUp (KeyCode.DownArrow)) {
+				sliderSetSpeedY.value = sliderSetSpeedY.value - 0.1f;
+			} else if (Input.GetKeyUp (KeyCode.LeftArrow)) {
+				sliderSetSpeedX.value = sliderSetSpeedX.value - 0.1f;
+			} else if (Input.GetKeyUp (KeyCode.RightArrow)) {
+				sliderSetSpeedX.value = sliderSetSpeedX.value + 0.1f;
+			}
 		}
 
 		Vector3 target = pointLightAnchor.transform.localPosition;
